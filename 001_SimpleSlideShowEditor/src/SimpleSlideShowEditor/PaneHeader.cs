@@ -1,0 +1,91 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using System.Drawing.Drawing2D;
+
+namespace SimpleSlideShowEditor
+{
+	public class PaneHeader : System.Windows.Forms.UserControl
+	{
+		private System.ComponentModel.IContainer components;
+
+		private LinearGradientBrush m_lgb;
+		private Font m_fnt;
+		private SolidBrush m_br;
+		private StringFormat m_format;
+		private String m_strTitle;
+
+		protected override void Dispose( bool disposing )
+		{
+			if (disposing)
+			{
+				if(components != null)
+				{
+					components.Dispose();
+				}
+			}
+			base.Dispose( disposing );
+		}
+
+		#region Component Designer generated code
+		private void InitializeComponent()
+		{
+			this.SuspendLayout();
+			// 
+			// PaneHeader
+			// 
+			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+			this.DoubleBuffered = true;
+			this.Name = "PaneHeader";
+			this.Paint += new System.Windows.Forms.PaintEventHandler(this.PaneHeader_Paint);
+			this.ResumeLayout(false);
+
+		}
+		#endregion
+
+
+		public String Title
+		{
+			get { return m_strTitle; }
+			set { m_strTitle = value; }
+		}
+
+		public PaneHeader()
+		{
+			InitializeComponent();
+			// Runs after InitializeComponent because the gradient brush takes its geometry from
+			// the client rectangle as sized by then.
+			CreateGDIObjects();
+		}
+
+		private void CreateGDIObjects()
+		{
+			// Built once, so the gradient runs from Menu at the top to HotTrack over the height
+			// the control had at construction.
+			m_lgb = new System.Drawing.Drawing2D.LinearGradientBrush(this.ClientRectangle, 
+				System.Drawing.SystemColors.Menu, System.Drawing.SystemColors.HotTrack, 
+				System.Drawing.Drawing2D.LinearGradientMode.Vertical);
+
+			m_fnt = new Font("Arial", 9, FontStyle.Bold);
+			m_br = new SolidBrush(Color.Black);
+			
+			m_format = new StringFormat();
+			m_format.Alignment = StringAlignment.Near;
+			m_format.LineAlignment = StringAlignment.Center;
+		}
+
+		private void PaneHeader_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
+		{
+			e.Graphics.FillRectangle(m_lgb, this.ClientRectangle);
+
+			// The title is inset 3 pixels from the left edge and centred over the full height.
+			e.Graphics.DrawString(m_strTitle, m_fnt, m_br, 
+				new Rectangle(
+					this.ClientRectangle.Left+3, this.ClientRectangle.Top, 
+					this.ClientRectangle.Width, this.ClientRectangle.Height), m_format);
+		}
+
+
+	}
+}
