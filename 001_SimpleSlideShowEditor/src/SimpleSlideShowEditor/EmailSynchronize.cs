@@ -4,6 +4,7 @@ namespace SimpleSlideShowEditor
     using System.Windows.Forms;
     using System.ComponentModel;
     using System.Drawing;
+    using SimpleSlideShowViewer;
 
     public class EmailSynchronize : System.Windows.Forms.Form
 	{
@@ -251,6 +252,12 @@ namespace SimpleSlideShowEditor
 						// Only headers are fetched here (0 body lines), which is why
 						// GetManifestMail must fetch the full mail by Uidl to read its body.
 						this.m_HeaderBundle = m_MailMan.GetAllHeaders(0);
+						// Mended: a failed logon (null bundle) was taken for an empty account and every image was mailed again.
+						if (this.m_HeaderBundle == null)
+						{
+							ReportProgress(m_MailMan.LastErrorText, 0, true);
+							return;
+						}
 
 						ReportProgress("Finished retrieving data from email account!", 0, true);
 
@@ -430,7 +437,7 @@ namespace SimpleSlideShowEditor
 				// uploaded.
 				if (mfRemote == null || mfRemote.FindImageIndex(sii.FilePath) == -1)
 				{
-					ReportProgress("Uploading " + SlideShowDef.GetGuidStrippedPath(sii.FilePath) + ": ", 0, false);
+					ReportProgress("Uploading " + OptionsFile.GetGuidStrippedPath(sii.FilePath) + ": ", 0, false);
 					if (this.UploadPicture(sii, mfLocal))
 					{
 						ReportProgress("Complete!", 0, false);

@@ -3,6 +3,7 @@ using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using SimpleSlideShowViewer;
 
 namespace SimpleSlideShowEditor
 {
@@ -1179,6 +1180,9 @@ namespace SimpleSlideShowEditor
 			this.m_ManifestCopy.WorkingDirectory = this.txtLocalWorkingDirectory.Text;
 			this.m_ManifestCopy.JpegCompression = this.m_nJpegCompression;
 
+			// Mended: a press of OK that failed a check below left its targets queued, so a
+			// target unchecked before the next OK was still made. The list is rebuilt each time.
+			this.m_alTDSToAdd.Clear();
 			if (this.TargetDeviceSizes != null)
 			{
 				foreach (TargetDeviceSize tds in this.TargetDeviceSizes)

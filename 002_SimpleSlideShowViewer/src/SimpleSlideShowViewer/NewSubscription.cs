@@ -14,7 +14,9 @@ namespace SimpleSlideShowViewer
                 // Each source stores its main identifier in Address: the web URL, the Flickr user
                 // name, the POP3 server or the FTP host. Fields of the sources not chosen stay at
                 // their defaults.
-                SlideShowDef ssd = new SlideShowDef();
+                // Mended: a fresh definition dropped the sync/view flags and what the Advanced
+                // dialog set into m_ssd; the definition being edited is now filled in instead.
+                SlideShowDef ssd = ( m_ssd != null ) ? m_ssd : new SlideShowDef();
                 if ( rbWeb.Checked )
                 {
                     ssd.ShowSyncType = SlideShowDef.SyncType.Web;
@@ -312,6 +314,8 @@ namespace SimpleSlideShowViewer
         private void btnAdvancedEmailSettings_Click( object sender, EventArgs e )
         {
             AdvancedEmailSettings aes = new AdvancedEmailSettings();
+            // Mended: a new subscription has no definition yet, so Advanced had nothing to edit.
+            if ( m_ssd == null ) m_ssd = new SlideShowDef();
             // This hands over m_ssd, the definition last assigned or read through ShowDefinition,
             // not the values now typed in the boxes.
             aes.ShowDefinition = m_ssd;

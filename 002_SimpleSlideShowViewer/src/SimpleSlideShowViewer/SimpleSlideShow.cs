@@ -2283,7 +2283,8 @@ namespace SimpleSlideShowViewer
 				}
 
 				// Make bitmap out of current image
-				Bitmap bmDesktop = new Bitmap(strFilePath);
+				// Read through a stream: GDI+ does not get Mono's backslash path mapping.
+				Bitmap bmDesktop = new Bitmap(new MemoryStream(File.ReadAllBytes(strFilePath)));
 				// The image is re-saved as a BMP next to the executable and passed to
 				// SystemParametersInfo as the wallpaper file.
 				bmDesktop.Save(Application.StartupPath + "\\Wallpaper.bmp", ImageFormat.Bmp);

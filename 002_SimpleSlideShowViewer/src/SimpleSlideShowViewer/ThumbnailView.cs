@@ -215,7 +215,8 @@ namespace SimpleSlideShowViewer
 			{
 				// Open the picture.
 				Bitmap bmpOriginal;
-				using(bmpOriginal = new Bitmap(strFilePath) )
+				// Read through a stream: GDI+ does not get Mono's backslash path mapping.
+				using(bmpOriginal = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(strFilePath))) )
 				{
 					// The picture has an aspect ratio.
 					// Create a thumbnail canvas that is either portrait or landscape (or square).

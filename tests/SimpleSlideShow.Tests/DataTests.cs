@@ -1,0 +1,257 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Windows.Forms;
+using SimpleSlideShowViewer;
+using Xunit;
+
+namespace SimpleSlideShow.Tests
+{
+	/// <summary>
+	/// The shared data classes: Manifest.xml and Options.xml round trips, folder listing and
+	/// sorting, GUID stripping and the choice of target device.
+	/// </summary>
+	public class DataTests : IDisposable
+	{
+		private readonly string m_strDir = Path.Combine(Path.GetTempPath(), "sss_data_" + Guid.NewGuid().ToString("N"));
+
+		// What FlickrSynchronizer.BuildFlickrManifest writes: titles with '/' and ".jpg", 12-hour dates
+		private const string FlickrXml =
+			"<SSSManifest><ImageFolders><TreeView>" +
+			"<node text=\"Slide shows\" fullpath=\"Slide shows\">" +
+			"<node text=\"Trip#1111\" fullpath=\"Slide shows\\Trip#1111\">" +
+			"<node text=\"Day1\" fullpath=\"Slide shows\\Trip#1111\\Day1\" /></node>" +
+			"<node text=\"Home\" fullpath=\"Slide shows\\Home\" /></node></TreeView>" +
+			"<TargetDevices><TargetDevice>Desktop800x600</TargetDevice><TargetDevice>PocketPC240x320</TargetDevice></TargetDevices>" +
+			"<Images>" +
+			"<Image CaptureDate=\"2007:05:01 10:00:00\" FlickrUrl=\"\">/Trip#1111/b#22.jpg</Image>" +
+			"<Image CaptureDate=\"2007:05:03 09:00:00\" FlickrUrl=\"http://127.0.0.1/c.jpg\">/Trip#1111/Day1/a#33.jpg</Image>" +
+			"<Image CaptureDate=\"2007:05:02 08:00:00\" FlickrUrl=\"\">/Trip#1111/a#44.jpg</Image>" +
+			"<Image CaptureDate=\"2007:04:01 08:00:00\" FlickrUrl=\"\">/Home/z.jpg</Image>" +
+			"</Images></ImageFolders></SSSManifest>";
+
+		public DataTests()
+		{
+			Directory.CreateDirectory(m_strDir);
+		}
+
+		public void Dispose()
+		{
+			try { Directory.Delete(m_strDir, true); } catch { }
+		}
+
+		private static string[] Paths(ArrayList alImages)
+		{
+			string[] ar = new string[alImages.Count];
+			for (int i = 0; i < ar.Length; i++)
+				ar[i] = ((SimpleImageInfo)alImages[i]).FilePath;
+			return ar;
+		}
+
+		[Fact]
+		public void ManifestRoundTripKeepsTreeImagesSettingsAndPasswords()
+		{
+			ManifestFile mf = new ManifestFile();
+			mf.LoadManifestXml(FlickrXml);
+			Assert.Equal("OK", mf.Status);
+			Assert.Equal("\\Trip#1111\\Day1\\a#33", ((SimpleImageInfo)mf.Images[1]).FilePath);
+
+			const string strOdd = "p&<w>\"'#";
+			mf.WorkingDirectory = "C:\\Work & Play";
+			mf.JpegCompression = 42;
+			mf.SyncViaEmail = true;
+			mf.FTPPassword = strOdd + "f";
+			mf.EmailPassword = strOdd + "e";
+			mf.SMTPPassword = strOdd + "s";
+			mf.EmailUserName = "me@localhost";
+			mf.POP3Port = 995;
+			mf.UsePOP3Credentials = false;
+			mf.ServerTimeouts = 7;
+			((SimpleImageInfo)mf.Images[0]).CaptureDate = new DateTime(2007, 5, 1, 15, 30, 0);
+
+			// The tree comes from ImageFolderTree when it is set, with each show's address.
+			TreeView tv = new TreeView();
+			mf.DeserializeTreeView(tv);
+			Assert.True(((TreeNodeTag)tv.Nodes[0].Nodes[0].Tag).Displayed);
+			tv.Nodes[0].Nodes[1].Tag = new TreeNodeTag(true, "http://127.0.0.1/s?a=1&b=2");
+			tv.Nodes[0].Nodes.Add("New <show>");
+			mf.ImageFolderTree = tv;
+
+			string strXml = mf.GetXml(false, false);
+			Assert.DoesNotContain(strOdd, strXml);
+
+			ManifestFile mfCopy = new ManifestFile();
+			mfCopy.LoadManifestXml(strXml);
+			Assert.Equal("OK", mfCopy.Status);
+			Assert.Equal("C:\\Work & Play", mfCopy.WorkingDirectory);
+			Assert.Equal(42, mfCopy.JpegCompression);
+			Assert.True(mfCopy.SyncViaEmail);
+			Assert.Equal(strOdd + "f", mfCopy.FTPPassword);
+			Assert.Equal(strOdd + "e", mfCopy.EmailPassword);
+			Assert.Equal(strOdd + "s", mfCopy.SMTPPassword);
+			Assert.Equal(995, mfCopy.POP3Port);
+			Assert.False(mfCopy.UsePOP3Credentials);
+			Assert.Equal(7, mfCopy.ServerTimeouts);
+			Assert.Equal(new ArrayList { "Desktop800x600", "PocketPC240x320" }, mfCopy.TargetDevices);
+			Assert.Equal(Paths(mf.Images), Paths(mfCopy.Images));
+			Assert.Equal(new DateTime(2007, 5, 1, 15, 30, 0), ((SimpleImageInfo)mfCopy.Images[0]).CaptureDate);
+			Assert.Equal("http://127.0.0.1/c.jpg", ((SimpleImageInfo)mfCopy.Images[1]).FlickrUrl);
+
+			TreeView tvCopy = new TreeView();
+			mfCopy.DeserializeTreeView(tvCopy);
+			Assert.Equal("Slide shows\\Trip#1111\\Day1", tvCopy.Nodes[0].Nodes[0].Nodes[0].FullPath);
+			Assert.Equal("http://127.0.0.1/s?a=1&b=2", ((TreeNodeTag)tvCopy.Nodes[0].Nodes[1].Tag).SlideShowAddress);
+			Assert.Equal("", ((TreeNodeTag)tvCopy.Nodes[0].Nodes[0].Tag).SlideShowAddress);
+			Assert.Equal(3, mfCopy.CountSlideShows());
+			Assert.Equal(2, mfCopy.DoesShowExist("New <show>"));
+
+			// The copy mailed to subscribers has no passwords, but the rest.
+			ManifestFile mfMailed = new ManifestFile();
+			mfMailed.LoadManifestXml(mf.GetXml(false, true));
+			Assert.Equal("OK", mfMailed.Status);
+			Assert.Equal("", mfMailed.EmailPassword);
+			Assert.Equal("", mfMailed.FTPPassword);
+			Assert.Equal("", mfMailed.SMTPPassword);
+			Assert.Equal("me@localhost", mfMailed.EmailUserName);
+			Assert.Equal(4, mfMailed.Images.Count);
+
+			// Through a file, and the failures
+			string strPath = Path.Combine(m_strDir, "Manifest.xml");
+			Assert.True(mf.SaveManifestFile(strPath));
+			ManifestFile mfFile = new ManifestFile(strPath);
+			Assert.Equal("OK", mfFile.Status);
+			Assert.Equal(strOdd + "e", mfFile.EmailPassword);
+			Assert.NotEqual("OK", new ManifestFile(Path.Combine(m_strDir, "none.xml")).Status);
+			ManifestFile mfBad = new ManifestFile();
+			mfBad.LoadManifestXml("<SSSManifest><ImageFolders><Images>");
+			Assert.NotEqual("OK", mfBad.Status);
+			mfBad.LoadManifestXml("<ShowDef><Name>x</Name></ShowDef>");
+			Assert.NotEqual("OK", mfBad.Status);
+		}
+
+		[Fact]
+		public void GetImagesByFolderFiltersSortsAndSkipsHiddenShows()
+		{
+			ManifestFile mf = new ManifestFile();
+			mf.LoadManifestXml(FlickrXml);
+
+			// One folder only, by name (GUIDs not counted): a#44 before b#22
+			Assert.Equal(new[] { "\\Trip#1111\\a#44", "\\Trip#1111\\b#22" },
+				Paths(mf.GetImagesByFolder("Slide shows\\Trip#1111", false, 0)));
+			// With subfolders, by name and by capture date
+			Assert.Equal(new[] { "\\Trip#1111\\a#44", "\\Trip#1111\\b#22", "\\Trip#1111\\Day1\\a#33" },
+				Paths(mf.GetImagesByFolder("Slide shows\\Trip#1111", true, 0)));
+			Assert.Equal(new[] { "\\Trip#1111\\b#22", "\\Trip#1111\\a#44", "\\Trip#1111\\Day1\\a#33" },
+				Paths(mf.GetImagesByFolder("Slide shows\\Trip#1111", true, 1)));
+			Assert.Equal(4, mf.GetImagesByFolder("Slide shows", true, 0).Count);
+			Assert.Empty(mf.GetImagesByFolder("Slide shows", false, 0));
+			// "\Trip#1111" is not a subfolder of "\Trip"
+			Assert.Empty(mf.GetImagesByFolder("Slide shows\\Trip", true, 0));
+
+			// A show marked as not displayed in the tree gives no images
+			TreeView tv = new TreeView();
+			mf.DeserializeTreeView(tv);
+			((TreeNodeTag)tv.Nodes[0].Nodes[0].Tag).Displayed = false;
+			mf.ImageFolderTree = tv;
+			Assert.Equal(new[] { "\\Home\\z" }, Paths(mf.GetImagesByFolder("Slide shows", true, 0)));
+
+			// The list is a new one: removing from it leaves the manifest alone
+			mf.GetImagesByFolder("Slide shows", true, 0).Clear();
+			Assert.Equal(4, mf.Images.Count);
+			Assert.Equal(2, mf.FindImageIndex("\\Trip#1111\\a#44"));
+			Assert.Equal(-1, mf.FindImageIndex("\\Trip#1111\\a"));
+
+			Assert.Equal(0, mf.DoesShowExist("Trip"));
+			Assert.Equal(0, mf.DoesShowExist("Trip#1111"));
+			Assert.Equal(1, mf.DoesShowExist("Home"));
+			Assert.Equal(-1, mf.DoesShowExist("Day1"));
+		}
+
+		[Fact]
+		public void GuidStrippedPathStripsEverySegment()
+		{
+			Assert.Equal("\\Trip\\Day1\\a", OptionsFile.GetGuidStrippedPath("\\Trip#1b4e28ba-2fa1\\Day1\\a#9c1"));
+			Assert.Equal("My #1 show", OptionsFile.GetGuidStrippedPath("My #1 show#1b4e28ba"));
+			Assert.Equal("\\Home\\z", OptionsFile.GetGuidStrippedPath("\\Home\\z"));
+		}
+
+		[Fact]
+		public void TargetDeviceChoice()
+		{
+			Assert.Equal(TargetDeviceSize.Desktop1024x768, ImageSizes.GetTDSBasedOnDimensions(1024, 768));
+			Assert.Equal(TargetDeviceSize.Desktop1024x768, ImageSizes.GetTDSBasedOnDimensions(1366, 768));
+			Assert.Equal(TargetDeviceSize.Desktop1600x1200, ImageSizes.GetTDSBasedOnDimensions(2560, 1600));
+			Assert.Equal(TargetDeviceSize.PocketPC240x320, ImageSizes.GetTDSBasedOnDimensions(240, 400));
+			Assert.Equal(TargetDeviceSize.Unknown, ImageSizes.GetTDSBasedOnDimensions(170, 1000));
+			Assert.Equal("Smartphone352x440", ImageSizes.GetFolderName(TargetDeviceSize.Smartphone352x440));
+
+			ManifestFile mf = new ManifestFile();
+			mf.LoadManifestXml(FlickrXml);
+			Assert.True(mf.IsTargetDeviceSizeInUse(TargetDeviceSize.PocketPC240x320));
+			Assert.False(mf.IsTargetDeviceSizeInUse(TargetDeviceSize.Desktop1024x768));
+			Assert.Equal(TargetDeviceSize.PocketPC240x320, mf.GetBestMatchingTargetDevice(TargetDeviceSize.PocketPC240x320));
+			// Largest listed one that fits inside the screen
+			Assert.Equal(TargetDeviceSize.Desktop800x600, mf.GetBestMatchingTargetDevice(TargetDeviceSize.Desktop1280x1024));
+			Assert.Equal(TargetDeviceSize.PocketPC240x320, mf.GetBestMatchingTargetDevice(TargetDeviceSize.PocketPC480x480));
+			Assert.Equal(TargetDeviceSize.Unknown, mf.GetBestMatchingTargetDevice(TargetDeviceSize.PocketPC320x240));
+			Assert.Equal(TargetDeviceSize.Unknown, mf.GetBestMatchingTargetDevice(TargetDeviceSize.Unknown));
+		}
+
+		[Fact]
+		public void OptionsRoundTripWithSlideShows()
+		{
+			string strPath = Path.Combine(m_strDir, "Options.xml");
+			OptionsFile ofMissing = new OptionsFile(strPath);
+			Assert.NotEqual("OK", ofMissing.Status);
+			Assert.Equal("", ofMissing.DisplayFolderPath);
+
+			SlideShowDef ssdMail = new SlideShowDef("Trip#1111", "me@localhost", SlideShowDef.SyncType.Email);
+			ssdMail.EmailPassword = "secret";
+			ssdMail.POP3Port = 1110;
+			ssdMail.ViewShow = false;
+			SlideShowDef ssdLocal = new SlideShowDef("Local", "C:\\Work", SlideShowDef.SyncType.Local);
+			ofMissing.AddSlideShow(ssdMail);
+			ofMissing.AddSlideShow(ssdLocal);
+			ofMissing.ImageStorageFolder = "C:\\Images & more";
+			ofMissing.DisplayFolderPath = "Slide shows\\Trip#1111";
+			ofMissing.DisplaySubfolders = false;
+			ofMissing.DisplaySortMode = 1;
+			ofMissing.SlideShowTransitionMode = TransitionMode.None;
+			ofMissing.AutoSync = true;
+			ofMissing.SyncDaily = false;
+			ofMissing.SyncTime = new DateTime(2000, 1, 1, 21, 15, 0);
+			ofMissing.LastSyncDateTime = new DateTime(2008, 2, 3, 4, 5, 6);
+			ofMissing.StopSSOnKeyPress = false;
+			ofMissing.MinimizeInfo = true;
+			Assert.True(ofMissing.SaveOptionsFile(strPath));
+			Assert.DoesNotContain("secret", File.ReadAllText(strPath));
+
+			OptionsFile of = new OptionsFile(strPath);
+			Assert.Equal("OK", of.Status);
+			Assert.Equal("C:\\Images & more", of.ImageStorageFolder);
+			Assert.Equal("Slide shows\\Trip#1111", of.DisplayFolderPath);
+			Assert.False(of.DisplaySubfolders);
+			Assert.Equal(1, of.DisplaySortMode);
+			Assert.Equal(TransitionMode.None, of.SlideShowTransitionMode);
+			Assert.True(of.AutoSync);
+			Assert.False(of.SyncDaily);
+			Assert.Equal(new TimeSpan(21, 15, 0), of.SyncTime.TimeOfDay);
+			Assert.Equal(new DateTime(2008, 2, 3, 4, 5, 6), of.LastSyncDateTime);
+			Assert.False(of.StopSSOnKeyPress);
+			Assert.True(of.MinimizeInfo);
+
+			Assert.Equal(2, of.SlideShows.Count);
+			SlideShowDef ssd = (SlideShowDef)of.SlideShows[0];
+			Assert.Equal("Trip#1111", ssd.Name);
+			Assert.Equal(SlideShowDef.SyncType.Email, ssd.ShowSyncType);
+			Assert.Equal("secret", ssd.EmailPassword);
+			Assert.Equal(1110, ssd.POP3Port);
+			Assert.False(ssd.ViewShow);
+
+			Assert.True(of.DoesSlideShowExist(new SlideShowDef("Local", "C:\\Work", SlideShowDef.SyncType.Web)));
+			Assert.False(of.DoesSlideShowExist(new SlideShowDef("Local", "C:\\Other", SlideShowDef.SyncType.Local)));
+			Assert.True(of.IsLocalShow("C:\\Work"));
+			Assert.False(of.IsLocalShow("me@localhost"));
+		}
+	}
+}

@@ -1,0 +1,318 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using SimpleSlideShowEditor;
+using SimpleSlideShowViewer;
+using Xunit;
+
+namespace SimpleSlideShow.Tests
+{
+	/// <summary>
+	/// Email synchronization (issue 6) against the loopback mail servers of tests/servers.sh
+	/// (POP3 127.0.0.1:110, SMTP 127.0.0.1:25, account sssmail@localhost / sssmail-pw), which a
+	/// test starts when they do not answer yet. The Chilkat stand-in refuses UnlockComponent;
+	/// these tests unlock it themselves through its private test field.
+	/// </summary>
+	public class EmailTests : IDisposable
+	{
+		private const string Show = "Family#1b4e28ba-2fa1-11d2-883f-0016d3cca427";
+		private const string Host = "localhost";
+		private const string User = "sssmail@localhost";
+		private const string Password = "sssmail-pw";
+		private readonly string m_strDir = Path.Combine(Path.GetTempPath(), "sss_mail_" + Guid.NewGuid().ToString("N"));
+
+		public EmailTests()
+		{
+			Directory.CreateDirectory(m_strDir + "/App");
+			StartServers();
+			SetUnlocked(true);
+			Chilkat.MailMan mm = Account();
+			Chilkat.EmailBundle bundle = mm.GetAllHeaders(0);
+			Assert.True(bundle != null, mm.LastErrorText);
+			for (int i = 0; i < bundle.MessageCount; i++)
+			{
+				mm.DeleteEmail(bundle.GetEmail(i));
+			}
+		}
+
+		public void Dispose()
+		{
+			SetUnlocked(false);
+			Directory.Delete(m_strDir, true);
+		}
+
+		private static void StartServers([CallerFilePath] string strSource = "")
+		{
+			string strScript = Path.GetDirectoryName(Path.GetDirectoryName(strSource)) + "/servers.sh";
+			Process p = Process.Start(new ProcessStartInfo("/bin/sh", "\"" + strScript + "\" start") { UseShellExecute = false });
+			p.WaitForExit();
+			Assert.Equal(0, p.ExitCode);
+		}
+
+		/// <summary>
+		/// The test's own unlock of the Chilkat stand-in (nothing in the programs can do this)
+		/// </summary>
+		private static void SetUnlocked(bool bUnlocked)
+		{
+			typeof(Chilkat.MailMan).GetField("s_bUnlockedByTest", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, bUnlocked);
+		}
+
+		private static Chilkat.MailMan Account()
+		{
+			Chilkat.MailMan mm = new Chilkat.MailMan();
+			mm.MailHost = Host;
+			mm.PopUsername = User;
+			mm.PopPassword = Password;
+			return mm;
+		}
+
+		/// <summary>
+		/// Headers of the account once it holds nCount mails (delivery follows SMTP shortly)
+		/// </summary>
+		private static Chilkat.EmailBundle WaitForMails(int nCount)
+		{
+			Chilkat.EmailBundle bundle = null;
+			DateTime dtEnd = DateTime.Now.AddSeconds(20);
+			do
+			{
+				System.Threading.Thread.Sleep(200);
+				bundle = Account().GetAllHeaders(0);
+			}
+			while (bundle.MessageCount < nCount && DateTime.Now < dtEnd);
+			Assert.Equal(nCount, bundle.MessageCount);
+			return bundle;
+		}
+
+		/// <summary>
+		/// The Manager's manifest with the email settings and its working directory holding the
+		/// images (Desktop1024x768) with their thumbnails.
+		/// </summary>
+		private ManifestFile MakePublisher(params string[] astrImages)
+		{
+			ManifestFile mf = new ManifestFile();
+			mf.WorkingDirectory = m_strDir + "\\Work";
+			mf.SyncViaEmail = true;
+			mf.POP3Server = Host;
+			mf.SMTPServer = Host;
+			mf.EmailUserName = User;
+			mf.EmailPassword = Password;
+			mf.TargetDevices.Add(TargetDeviceSize.Desktop1024x768.ToString());
+			mf.ImageFolderTree = new TreeView();
+			mf.ImageFolderTree.Nodes.Add("Slide shows").Nodes.Add(Show).Nodes.Add("Beach");
+			foreach (string strImage in astrImages)
+			{
+				string strPath = "\\" + Show + "\\" + strImage;
+				mf.Images.Add(new SimpleImageInfo(strPath, new DateTime(2007, 7, 1), ""));
+				string strFile = mf.WorkingDirectory + "\\" + ImageSizes.GetFolderName(TargetDeviceSize.Desktop1024x768) + strPath;
+				Directory.CreateDirectory(strFile.Substring(0, strFile.LastIndexOf('\\')));
+				foreach (string strSuffix in new string[] { ".jpg", "_t.jpg" })
+				{
+					using (Bitmap bmp = new Bitmap(8, strSuffix.Length))
+					using (MemoryStream ms = new MemoryStream())
+					{
+						bmp.Save(ms, ImageFormat.Jpeg);
+						File.WriteAllBytes(strFile + strSuffix, ms.ToArray());
+					}
+				}
+			}
+			return mf;
+		}
+
+		private static object Field(object o, string strName)
+		{
+			return o.GetType().GetField(strName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+		}
+
+		/// <summary>
+		/// Shows the form and pumps messages until bDone; returns the text of its text box.
+		/// </summary>
+		private static string RunForm(Form form, string strTextBox, Func<bool> bDone)
+		{
+			form.Show();
+			DateTime dtEnd = DateTime.Now.AddSeconds(60);
+			while (!bDone() && DateTime.Now < dtEnd)
+			{
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(20);
+			}
+			string strText = ((TextBox)Field(form, strTextBox)).Text;
+			Assert.True(bDone(), "the job did not complete: " + strText);
+			form.Close();
+			return strText;
+		}
+
+		/// <summary>
+		/// The Manager's Synchronize… dialog as MainForm opens it, run to its end
+		/// </summary>
+		private static string RunManager(ManifestFile mf)
+		{
+			EmailSynchronize es = new EmailSynchronize();
+			es.ManifestFileObject = mf;
+			es.TreeViewFolders = mf.ImageFolderTree;
+			Button btn = (Button)Field(es, "btnCancel");
+			return RunForm(es, "txtStatus", () => btn.Text == "Close");
+		}
+
+		/// <summary>
+		/// ProgramSettings' "Test email settings..." with the typed account, run to its end
+		/// </summary>
+		private static string RunTestEmailSettings(string strPassword)
+		{
+			ProgramSettings ps = new ProgramSettings();
+			ps.ManifestFileObject = new ManifestFile();
+			((TextBox)Field(ps, "txtPOP3Server")).Text = Host;
+			((TextBox)Field(ps, "txtSMTPServer")).Text = Host;
+			((TextBox)Field(ps, "txtEmailUserName")).Text = User;
+			((TextBox)Field(ps, "txtEmailPassword")).Text = strPassword;
+			string strResult = null;
+			// btnTestEmailSettings_Click shows TestEmailSettings modally: read and close it from a timer
+			Timer timer = new Timer();
+			timer.Interval = 100;
+			timer.Tick += delegate
+			{
+				foreach (Form f in Application.OpenForms)
+				{
+					if (f is TestEmailSettings && ((Button)Field(f, "btnClose")).Enabled)
+					{
+						strResult = ((TextBox)Field(f, "txtResults")).Text;
+						f.Close();
+						break;
+					}
+				}
+			};
+			timer.Start();
+			typeof(ProgramSettings).GetMethod("btnTestEmailSettings_Click", BindingFlags.Instance | BindingFlags.NonPublic)
+				.Invoke(ps, new object[] { null, EventArgs.Empty });
+			timer.Dispose();
+			ps.Dispose();
+			return strResult;
+		}
+
+		[Fact]
+		public void Manager_MailsEachImageWithItsDeviceFilesAndTheManifest()
+		{
+			ManifestFile mf = MakePublisher("Beach\\sea", "cake");
+			string strStatus = RunManager(mf);
+			Assert.Contains("Assuming first synchronization", strStatus);
+
+			Chilkat.EmailBundle bundle = WaitForMails(3);
+			Chilkat.MailMan mm = Account();
+			bool bManifest = false;
+			for (int i = 0; i < bundle.MessageCount; i++)
+			{
+				Chilkat.Email email = mm.FetchEmail(bundle.GetEmail(i).Uidl);
+				if (email.Subject == "SimpleSlideShow manifest:")
+				{
+					ManifestFile mfMailed = new ManifestFile();
+					mfMailed.LoadManifestXml(email.Body);
+					Assert.Equal("OK", mfMailed.Status);
+					Assert.Equal(2, mfMailed.Images.Count);
+					Assert.Equal(0, mfMailed.DoesShowExist("Family"));
+					bManifest = true;
+					continue;
+				}
+				string strPath = email.Subject.Replace("SimpleSlideShow image: ", "");
+				Assert.NotEqual(-1, mf.FindImageIndex(strPath));
+				string strName = strPath.Substring(strPath.LastIndexOf('\\') + 1);
+				string strFile = m_strDir + "\\Work\\Desktop1024x768" + strPath;
+				Assert.Equal(2, email.NumAttachments);
+				Assert.Equal("Desktop1024x768_" + strName + ".jpg", email.GetAttachmentFilename(0));
+				Assert.Equal(File.ReadAllBytes(strFile + ".jpg"), email.GetAttachmentData(0));
+				Assert.Equal("Desktop1024x768_" + strName + "_t.jpg", email.GetAttachmentFilename(1));
+				Assert.Equal(File.ReadAllBytes(strFile + "_t.jpg"), email.GetAttachmentData(1));
+			}
+			Assert.True(bManifest);
+
+			// A second run mails only what changed: "cake" goes, "boat" comes, the manifest is replaced
+			mf = MakePublisher("Beach\\sea", "boat");
+			RunManager(mf);
+			bundle = WaitForMails(3);
+			string strSubjects = "";
+			for (int i = 0; i < bundle.MessageCount; i++)
+			{
+				strSubjects += bundle.GetEmail(i).Subject + "|";
+			}
+			Assert.Contains("SimpleSlideShow image: \\" + Show + "\\boat|", strSubjects);
+			Assert.Contains("SimpleSlideShow manifest:|", strSubjects);
+			Assert.DoesNotContain("cake", strSubjects);
+		}
+
+		[Fact]
+		public void Viewer_EmailSubscriptionStoresTheImagesOfItsDevice()
+		{
+			RunManager(MakePublisher("Beach\\sea", "cake"));
+			WaitForMails(3);
+
+			SlideShowDef ssd = new SlideShowDef("Family", Host, SlideShowDef.SyncType.Email);
+			ssd.POP3Server = Host;
+			ssd.SMTPServer = Host;
+			ssd.EmailUserName = User;
+			ssd.EmailPassword = Password;
+			OptionsFile of = new OptionsFile(m_strDir + "\\App\\Options.xml");
+			of.ImageStorageFolder = m_strDir + "\\Images";
+			SynchronizeDialog dlg = new SynchronizeDialog();
+			dlg.ManifestFileObject = new ManifestFile(m_strDir + "\\App\\Manifest.xml");
+			dlg.OptionsFileObject = of;
+			dlg.ApplicationPath = m_strDir + "\\App";
+			dlg.SlideShowDefObject = ssd;
+			dlg.ClientWidth = 1280;
+			dlg.ClientHeight = 1024;
+			Button btn = (Button)Field(dlg, "btnCancel");
+			string strStatus = RunForm(dlg, "txtStatus", () => btn.Text == "Close");
+
+			Assert.True(dlg.NewImageCount == 2, strStatus);
+			ManifestFile mf = new ManifestFile(m_strDir + "\\App\\Manifest.xml");
+			Assert.Equal(2, mf.Images.Count);
+			foreach (string strImage in new string[] { "Beach\\sea", "cake" })
+			{
+				string strPath = "\\" + Show + "\\" + strImage;
+				Assert.NotEqual(-1, mf.FindImageIndex(strPath));
+				Assert.Equal(File.ReadAllBytes(m_strDir + "\\Work\\Desktop1024x768" + strPath + ".jpg"),
+					File.ReadAllBytes(m_strDir + "\\Images" + strPath + ".jpg"));
+				Assert.Equal(File.ReadAllBytes(m_strDir + "\\Work\\Desktop1024x768" + strPath + "_t.jpg"),
+					File.ReadAllBytes(m_strDir + "\\Images" + strPath + "_t.jpg"));
+			}
+		}
+
+		[Fact]
+		public void TestEmailSettings_ReportsEachServerWorking()
+		{
+			string strResult = RunTestEmailSettings(Password);
+			Assert.Contains("Logging on to POP3 account \"" + User + "\": OK", strResult);
+			Assert.Contains("Connecting to SMTP server \"" + Host + "\" (port 25): OK", strResult);
+			Assert.Contains("Your email settings work.", strResult);
+		}
+
+		[Fact]
+		public void WrongPassword_IsReportedAndNothingIsMailed()
+		{
+			string strResult = RunTestEmailSettings("wrong");
+			Assert.Contains("Logging on to POP3 account \"" + User + "\": FAILED", strResult);
+			Assert.Contains("Some email settings failed", strResult);
+
+			// The Manager stops at the failed logon instead of taking the account for empty
+			ManifestFile mf = MakePublisher("cake");
+			mf.EmailPassword = "wrong";
+			string strStatus = RunManager(mf);
+			Assert.DoesNotContain("Uploading", strStatus);
+			Assert.Contains("GetAllHeaders", strStatus);
+			WaitForMails(0);
+		}
+
+		[Fact]
+		public void LockedMailMan_StopsTheManagerWithTheRefusal()
+		{
+			SetUnlocked(false);
+			string strStatus = RunManager(MakePublisher("cake"));
+			Assert.Contains("The component is locked", strStatus);
+			Assert.DoesNotContain("Uploading", strStatus);
+			SetUnlocked(true);
+			WaitForMails(0);
+		}
+	}
+}

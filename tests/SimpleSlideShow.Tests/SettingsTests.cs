@@ -1,0 +1,306 @@
+using System;
+using System.Collections;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using SimpleSlideShowViewer;
+using Xunit;
+
+namespace SimpleSlideShow.Tests
+{
+	/// <summary>
+	/// The Viewer's Settings and AdvancedEmailSettings, the screen saver and auto sync (issue 3),
+	/// and NewSubscription's checks.
+	/// </summary>
+	public class SettingsTests : IDisposable
+	{
+		private readonly string m_strDir = Path.Combine(Path.GetTempPath(), "sss_set_" + Guid.NewGuid().ToString("N"));
+		private Exception m_exInTimer;
+
+		public SettingsTests()
+		{
+			Directory.CreateDirectory(m_strDir);
+		}
+
+		public void Dispose()
+		{
+			Directory.Delete(m_strDir, true);
+		}
+
+		/// <summary>
+		/// Options with a web show and an email show that is not synchronized and uses port 2525.
+		/// </summary>
+		private OptionsFile MakeOptions()
+		{
+			OptionsFile of = new OptionsFile(m_strDir + "\\None.xml");
+			of.ImageStorageFolder = m_strDir + "\\Images";
+			of.SlideShows = new ArrayList();
+			of.SlideShows.Add(new SlideShowDef("Family", "http://localhost/family", SlideShowDef.SyncType.Web));
+			SlideShowDef ssd = new SlideShowDef("Mail", "localhost", SlideShowDef.SyncType.Email);
+			ssd.POP3Server = ssd.SMTPServer = "localhost";
+			ssd.EmailUserName = "viewer@localhost";
+			ssd.EmailPassword = "pw";
+			ssd.SMTPPort = 2525;
+			ssd.SyncShow = false;
+			of.SlideShows.Add(ssd);
+			return of;
+		}
+
+		private Settings MakeSettings(OptionsFile of)
+		{
+			Settings sets = new Settings();
+			sets.OptionsFileObject = of;
+			sets.ApplicationPath = m_strDir;
+			sets.Show();
+			return sets;
+		}
+
+		private static T Field<T>(object o, string strName)
+		{
+			return (T)o.GetType().GetField(strName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+		}
+
+		private static void Call(object o, string strName)
+		{
+			o.GetType().GetMethod(strName, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, new object[] { null, EventArgs.Empty });
+		}
+
+		/// <summary>
+		/// Runs act on the first visible open form that bMatch accepts, from a timer, so that
+		/// modal dialogs can be driven. A failure is kept for the test and closes the form.
+		/// </summary>
+		private void WhenShown(Func<Form, bool> bMatch, Action<Form> act)
+		{
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Interval = 100;
+			timer.Tick += delegate
+			{
+				foreach (Form f in Application.OpenForms)
+				{
+					if (f.Visible && bMatch(f))
+					{
+						timer.Stop();
+						try
+						{
+							act(f);
+						}
+						catch (Exception ex)
+						{
+							m_exInTimer = ex;
+							f.Close();
+						}
+						return;
+					}
+				}
+			};
+			timer.Start();
+		}
+
+		[Fact]
+		public void OK_SavesOptionsAndAsksForRefreshWhenAFlagChanged()
+		{
+			Settings sets = MakeSettings(MakeOptions());
+			Field<ListView>(sets, "listViewShows").Items[0].Selected = true;
+			Field<CheckBox>(sets, "chkViewShow").Checked = false;
+			Field<TextBox>(sets, "txtImageStorageFolder").Text = m_strDir + "\\Pictures";
+			Field<CheckBox>(sets, "chkDisplaySubfolders").Checked = false;
+			Field<ComboBox>(sets, "cboSortMode").SelectedIndex = 1;
+			Field<ComboBox>(sets, "cboTransition").SelectedIndex = 0;
+			Field<CheckBox>(sets, "chkAutoSync").Checked = true;
+			Field<RadioButton>(sets, "rbSyncDaily").Checked = true;
+			Field<DateTimePicker>(sets, "dtpSyncTime").Value = DateTime.Today.AddHours(18.5);
+			Field<CheckBox>(sets, "chkStopSSOnKeyPress").Checked = false;
+			Call(sets, "btnOK_Click");
+
+			Assert.Equal(DialogResult.OK, sets.DialogResult);
+			Assert.True(sets.RefreshNeeded);
+			OptionsFile of = new OptionsFile(m_strDir + "\\Options.xml");
+			Assert.Equal("OK", of.Status);
+			Assert.False(((SlideShowDef)of.SlideShows[0]).ViewShow);
+			Assert.True(((SlideShowDef)of.SlideShows[0]).SyncShow);
+			Assert.Equal(m_strDir + "\\Pictures", of.ImageStorageFolder);
+			Assert.False(of.DisplaySubfolders);
+			Assert.Equal(1, of.DisplaySortMode);
+			Assert.Equal(TransitionMode.None, of.SlideShowTransitionMode);
+			Assert.True(of.AutoSync);
+			Assert.True(of.SyncDaily);
+			Assert.Equal(new TimeSpan(18, 30, 0), of.SyncTime.TimeOfDay);
+			Assert.False(of.StopSSOnKeyPress);
+			sets.Close();
+		}
+
+		[Fact]
+		public void CancelChangesNothing_OKWithoutShowChangesNeedsNoRefresh()
+		{
+			OptionsFile of = MakeOptions();
+			Settings sets = MakeSettings(of);
+			Field<ListView>(sets, "listViewShows").Items[1].Selected = true;
+			Field<CheckBox>(sets, "chkSyncShow").Checked = true;
+			Call(sets, "btnRemoveShow_Click");
+			Field<ComboBox>(sets, "cboSortMode").SelectedIndex = 1;
+			Field<Button>(sets, "btnCancel").PerformClick();
+			sets.Close();
+			Assert.Equal(2, of.SlideShows.Count);
+			Assert.False(((SlideShowDef)of.SlideShows[1]).SyncShow);
+			Assert.Equal(0, of.DisplaySortMode);
+			Assert.False(File.Exists(m_strDir + "\\Options.xml"));
+
+			sets = MakeSettings(of);
+			Field<ComboBox>(sets, "cboSortMode").SelectedIndex = 1;
+			Call(sets, "btnOK_Click");
+			Assert.False(sets.RefreshNeeded);
+			Assert.Equal(1, new OptionsFile(m_strDir + "\\Options.xml").DisplaySortMode);
+			sets.Close();
+		}
+
+		[Fact]
+		public void Subscriptions_AddEditThroughNewSubscriptionAndRemove()
+		{
+			Settings sets = MakeSettings(MakeOptions());
+			ListView lv = Field<ListView>(sets, "listViewShows");
+
+			WhenShown(f => f is NewSubscription, f =>
+			{
+				Field<TextBox>(f, "txtShowName").Text = "Friends";
+				Field<TextBox>(f, "txtWebAddress").Text = "localhost/friends";
+				Call(f, "btnOK_Click");
+			});
+			Call(sets, "btnAddShow_Click");
+
+			// Editing the email show keeps its flags and advanced settings
+			lv.Items[1].Selected = true;
+			WhenShown(f => f is NewSubscription, f =>
+			{
+				Assert.Equal("Edit slide show subscription", f.Text);
+				Field<TextBox>(f, "txtEmailPassword").Text = "new";
+				Call(f, "btnOK_Click");
+			});
+			Call(sets, "btnEditShow_Click");
+
+			lv.Items[0].Selected = true;
+			Call(sets, "btnRemoveShow_Click");
+			Call(sets, "btnOK_Click");
+			sets.Close();
+			Assert.Null(m_exInTimer);
+
+			Assert.True(sets.RefreshNeeded);
+			ArrayList alShows = new OptionsFile(m_strDir + "\\Options.xml").SlideShows;
+			Assert.Equal(2, alShows.Count);
+			SlideShowDef ssdMail = (SlideShowDef)alShows[0];
+			Assert.Equal("new", ssdMail.EmailPassword);
+			Assert.False(ssdMail.SyncShow);
+			Assert.Equal(2525, ssdMail.SMTPPort);
+			SlideShowDef ssdNew = (SlideShowDef)alShows[1];
+			Assert.Equal("Friends", ssdNew.Name);
+			Assert.Equal("http://localhost/friends", ssdNew.Address);
+			Assert.Equal(SlideShowDef.SyncType.Web, ssdNew.ShowSyncType);
+		}
+
+		[Fact]
+		public void NewSubscription_EmptyFieldGivesItsMessageAndKeepsDialogOpen()
+		{
+			NewSubscription ns = new NewSubscription();
+			ns.Show();
+			ArrayList alCaptions = new ArrayList();
+			Action[] aSteps = new Action[]
+			{
+				() => { },
+				() => Field<TextBox>(ns, "txtShowName").Text = "Show",
+				() => Field<RadioButton>(ns, "rbEmail").Checked = true,
+				() => Field<RadioButton>(ns, "rbFtp").Checked = true,
+				() => Field<RadioButton>(ns, "rbFlickr").Checked = true,
+			};
+			foreach (Action step in aSteps)
+			{
+				step();
+				WhenShown(f => f.GetType().Name == "MessageBoxForm", f => { alCaptions.Add(f.Text); f.Close(); });
+				Call(ns, "btnOK_Click");
+				Application.DoEvents();
+				Assert.NotEqual(DialogResult.OK, ns.DialogResult);
+				Assert.True(ns.Visible);
+			}
+			Assert.Null(m_exInTimer);
+			Assert.Equal(new object[] { "Missing show name", "Missing web address (URL)", "Missing email user name",
+				"Missing FTP user name", "Missing Flickr(TM) user name" }, alCaptions.ToArray());
+			ns.Close();
+		}
+
+		[Fact]
+		public void AdvancedEmailSettings_OKWritesBackCancelDoesNot()
+		{
+			// From NewSubscription's Advanced... for a new email subscription
+			NewSubscription ns = new NewSubscription();
+			Field<RadioButton>(ns, "rbEmail").Checked = true;
+			WhenShown(f => f is AdvancedEmailSettings, f =>
+			{
+				Field<NumericUpDown>(f, "nudSMTPPort").Value = 587;
+				Field<CheckBox>(f, "chkSendSTARTTLS").Checked = true;
+				Field<CheckBox>(f, "chkSMTPAuth").Checked = true;
+				Field<CheckBox>(f, "chkUsePOP3Credentials").Checked = false;
+				Field<TextBox>(f, "txtSMTPUserName").Text = "smtpuser";
+				Field<NumericUpDown>(f, "nudServerTimeouts").Value = 45;
+				Field<Button>(f, "btnOK").PerformClick();
+			});
+			Call(ns, "btnAdvancedEmailSettings_Click");
+			SlideShowDef ssd = ns.ShowDefinition;
+			Assert.Equal(587, ssd.SMTPPort);
+			Assert.True(ssd.SendSTARTTLS && ssd.SMTPAuth && !ssd.UsePOP3Credentials);
+			Assert.Equal("smtpuser", ssd.SMTPUserName);
+			Assert.Equal(45, ssd.ServerTimeouts);
+
+			// From the Manager's ProgramSettings: the manifest's values, Cancel keeps them
+			ManifestFile mf = new ManifestFile();
+			mf.POP3Port = 995;
+			mf.UsePOP3SSL = true;
+			AdvancedEmailSettings aes = new AdvancedEmailSettings();
+			aes.ManifestFileObject = mf;
+			Assert.Equal(995m, Field<NumericUpDown>(aes, "nudPOP3Port").Value);
+			Assert.True(Field<CheckBox>(aes, "chkUsePOP3SSL").Checked);
+			Field<NumericUpDown>(aes, "nudPOP3Port").Value = 110;
+			Field<CheckBox>(aes, "chkUsePOP3SPA").Checked = true;
+			WhenShown(f => f is AdvancedEmailSettings, f => Field<Button>(f, "btnCancel").PerformClick());
+			Assert.Equal(DialogResult.Cancel, aes.ShowDialog());
+			Assert.Equal(995, mf.POP3Port);
+			Assert.False(mf.UsePOP3SPA);
+			Assert.Null(m_exInTimer);
+		}
+
+		[Fact]
+		public void ScreenSaverRegistry_SetPointsAtScrCopyOfTheViewer()
+		{
+			string strViewer = typeof(Settings).Assembly.Location;
+			string strScr = Path.Combine(Path.GetDirectoryName(strViewer), "SimpleSlideShow.scr");
+			RegistryKey key = Registry.CurrentUser.CreateSubKey("Control Panel\\Desktop");
+			object oldValue = key.GetValue("SCRNSAVE.EXE");
+			try
+			{
+				key.SetValue("SCRNSAVE.EXE", "C:\\Windows\\system32\\Bubbles.scr");
+				Assert.False(Settings.IsSSSTheScreenSaver());
+				Settings.SetSSSAsScreenSaver();
+				Assert.True(Settings.IsSSSTheScreenSaver());
+				using (RegistryKey keyNow = Registry.CurrentUser.OpenSubKey("Control Panel\\Desktop"))
+				{
+					Assert.Equal("1", keyNow.GetValue("ScreenSaveActive"));
+					Assert.Equal(File.ReadAllBytes(strViewer), File.ReadAllBytes(keyNow.GetValue("SCRNSAVE.EXE").ToString()));
+				}
+
+				// Unchecking it in Settings turns the screen saver off
+				Settings sets = MakeSettings(MakeOptions());
+				Field<CheckBox>(sets, "chkScreenSaver").Checked = false;
+				Call(sets, "btnOK_Click");
+				sets.Close();
+				Assert.False(Settings.IsSSSTheScreenSaver());
+			}
+			finally
+			{
+				if (oldValue != null) key.SetValue("SCRNSAVE.EXE", oldValue);
+				else key.DeleteValue("SCRNSAVE.EXE", false);
+				File.Delete(strScr);
+				File.Delete(strScr + ".config");
+			}
+		}
+	}
+}

@@ -1,0 +1,368 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Net;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using SimpleSlideShowSync;
+using SimpleSlideShowViewer;
+using Xunit;
+
+namespace SimpleSlideShow.Tests
+{
+	/// <summary>
+	/// The Viewer's start and licence, the update check on exit, Getting started and About (issue 2).
+	/// </summary>
+	public class StartTests : IDisposable
+	{
+		private readonly string m_strHome = Path.Combine(Path.GetTempPath(), "sss_start_" + Guid.NewGuid().ToString("N"));
+		private readonly Type m_tKeyHandler = typeof(RegistryKey).Assembly.GetType("Microsoft.Win32.KeyHandler");
+		private readonly object m_oldUserStore;
+		private Exception m_exInTimer;
+
+		/// <summary>
+		/// Each test gets its own HOME for Mono's registry (Mono keeps the registry folder it found
+		/// first, so it is pointed at this test's folder and back).
+		/// </summary>
+		public StartTests()
+		{
+			Directory.CreateDirectory(m_strHome);
+			m_oldUserStore = SetUserStore(Path.Combine(m_strHome, ".mono/registry"));
+		}
+
+		public void Dispose()
+		{
+			SetUserStore(m_oldUserStore);
+			Directory.Delete(m_strHome, true);
+		}
+
+		private object SetUserStore(object store)
+		{
+			FieldInfo fi = m_tKeyHandler.GetField("user_store", BindingFlags.Static | BindingFlags.NonPublic);
+			object old = fi.GetValue(null);
+			lock (m_tKeyHandler)
+			{
+				fi.SetValue(null, store);
+				((Hashtable)m_tKeyHandler.GetField("key_to_handler", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
+				((Hashtable)m_tKeyHandler.GetField("dir_to_handler", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
+			}
+			return old;
+		}
+
+		private static T Field<T>(object o, string strName)
+		{
+			return (T)o.GetType().GetField(strName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+		}
+
+		private static object Call(object o, string strName, params object[] args)
+		{
+			return o.GetType().GetMethod(strName, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, args);
+		}
+
+		/// <summary>
+		/// Runs act on each visible open form that bMatch accepts, one a tick, until the timer is
+		/// stopped; returns the timer. A failure is kept for the test and closes the form.
+		/// </summary>
+		private System.Windows.Forms.Timer WhenShown(Func<Form, bool> bMatch, Action<Form> act)
+		{
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Interval = 100;
+			timer.Tick += delegate
+			{
+				foreach (Form f in Application.OpenForms)
+				{
+					if (f.Visible && bMatch(f))
+					{
+						try
+						{
+							act(f);
+						}
+						catch (Exception ex)
+						{
+							m_exInTimer = ex;
+							f.Close();
+						}
+						return;
+					}
+				}
+			};
+			timer.Start();
+			return timer;
+		}
+
+		private static bool IsMessageBox(Form f)
+		{
+			return f.GetType().Name == "MessageBoxForm";
+		}
+
+		private static string MessageText(Form f)
+		{
+			return Field<string>(f, "msgbox_text");
+		}
+
+		private static PhotoSync MakeEvalKey(DateTime dtBegin, int nDays)
+		{
+			PhotoSync p = new PhotoSync();
+			p.Application = "SSSVIEW";
+			p.PhotoSyncType = PhotoSyncType.Eval;
+			p.EB = dtBegin;
+			p.ED = nDays;
+			p.K = PhotoSyncer.GetK();
+			p.PhotoType();
+			return p;
+		}
+
+		[Fact]
+		public void Start_StoresEvalKeyShowsEvaluationRefusesBadKeyAndKeepsOptions()
+		{
+			string strApp = Application.StartupPath;
+			string strOptions = Path.Combine(strApp, "Options.xml");
+			string strManifest = Path.Combine(strApp, "Manifest.xml");
+			File.Delete(strOptions);
+			File.WriteAllText(strManifest, "<SSSManifest><ImageFolders><TreeView><node text=\"Slide shows\" fullpath=\"Slide shows\">" +
+				"<node text=\"Family\" fullpath=\"Slide shows\\Family\" /></node></TreeView><TargetDevices /><Images /></ImageFolders></SSSManifest>");
+			OptionsFile of = new OptionsFile(strOptions);
+			of.ImageStorageFolder = m_strHome + "\\Images";
+			of.DisplayFolderPath = "Slide shows\\Family";
+			of.DisplaySortMode = 1;
+			of.SaveOptionsFile(strOptions);
+
+			SimpleSlideShowViewer.SimpleSlideShow sss = new SimpleSlideShowViewer.SimpleSlideShow();
+			string strDays = "";
+			System.Windows.Forms.Timer timer = WhenShown(f => f is Evaluation, f =>
+			{
+				strDays = f.Controls.Find("lblDaysLeft", false)[0].Text;
+				f.CancelButton.PerformClick();
+			});
+			try
+			{
+				sss.Show();
+				timer.Stop();
+				Assert.Null(m_exInTimer);
+
+				// The first start stored a generated evaluation key and went on as an evaluation
+				RegistryKey reg = Registry.CurrentUser.OpenSubKey("Software\\Zenvotec Family Industry\\SimpleSlideShow Viewer");
+				PhotoSync key = new PhotoSync((string)reg.GetValue("RegKey"), PhotoSyncer.GetK());
+				Assert.Equal("OK", key.Status);
+				Assert.Equal(PhotoSyncType.Eval, key.PhotoSyncType);
+				Assert.Equal(strApp, (string)reg.GetValue("ApplicationPath"));
+				Assert.Contains("3000 days", strDays);
+				Assert.Contains("Evaluation version", sss.Text);
+
+				// Options.xml and Manifest.xml were read from the program folder
+				Assert.Equal(1, Field<OptionsFile>(sss, "m_OptionsFile").DisplaySortMode);
+				Assert.Equal("OK", Field<ManifestFile>(sss, "m_ManifestFile").Status);
+
+				// A typed key that is not valid is refused with the program's message
+				string strKey = MakeEvalKey(DateTime.Now, 3000).EL.Replace("---END", "x---END");
+				string strMessage = "";
+				timer = WhenShown(f => f is Evaluation || IsMessageBox(f), f =>
+				{
+					if (IsMessageBox(f))
+					{
+						strMessage = MessageText(f);
+						f.Close();
+						return;
+					}
+					((Evaluation)f).KeyString = strKey;
+					f.AcceptButton.PerformClick();
+				});
+				Assert.Equal(PhotoSyncType.Eval, Call(sss, "ValidateLicenseRegistrySettings"));
+				timer.Stop();
+				Assert.Null(m_exInTimer);
+				Assert.Equal("The SimpleSlideShow license key you entered is not valid.", strMessage);
+				Assert.Contains("Evaluation version", sss.Text);
+
+				// Options.xml is saved when the window is left, and when it is closed
+				File.Delete(strOptions);
+				Call(sss, "SimpleSlideShow_Deactivate", null, EventArgs.Empty);
+				Assert.Equal("Slide shows\\Family", new OptionsFile(strOptions).DisplayFolderPath);
+				File.Delete(strOptions);
+				sss.Close();
+				Assert.Equal(1, new OptionsFile(strOptions).DisplaySortMode);
+			}
+			finally
+			{
+				timer.Stop();
+				sss.Dispose();
+				Mutex mutex = (Mutex)typeof(SimpleSlideShowViewer.SimpleSlideShow).GetField("_mutex", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+				if (mutex != null)
+				{
+					mutex.ReleaseMutex();
+					mutex.Close();
+					typeof(SimpleSlideShowViewer.SimpleSlideShow).GetField("_mutex", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+				}
+				File.Delete(strOptions);
+				File.Delete(strManifest);
+			}
+		}
+
+		[Fact]
+		public void Licence_TamperedOrForeignKeysAreRefused()
+		{
+			string strKey = MakeEvalKey(DateTime.Now, 30).EL;
+			Assert.Equal("OK", new PhotoSync(strKey, PhotoSyncer.GetK()).Status);
+
+			// One changed character of the body, another integrity key, no markers
+			int i = strKey.IndexOf("---\r\n") + 8;
+			string strTampered = strKey.Substring(0, i) + (strKey[i] == 'A' ? 'B' : 'A') + strKey.Substring(i + 1);
+			foreach (PhotoSync p in new PhotoSync[] { new PhotoSync(strTampered, PhotoSyncer.GetK()),
+				new PhotoSync(strKey, "another k"), new PhotoSync(strKey.Replace("---END KEY---", ""), PhotoSyncer.GetK()) })
+			{
+				Assert.NotEqual("OK", p.Status);
+				Assert.Equal(PhotoSyncType.Invalid, p.PhotoSyncType);
+			}
+		}
+
+		[Fact]
+		public void Licence_EvalDaysAreCountedFromTheBeginAndExpire()
+		{
+			SimpleSlideShowViewer.SimpleSlideShow sss = new SimpleSlideShowViewer.SimpleSlideShow();
+			try
+			{
+				// A key begun 10 days ago for 30 days leaves 20, and the Viewer takes them as its days left
+				string strKey = MakeEvalKey(DateTime.Now.AddDays(-10), 30).EL;
+				Assert.Equal(20, new PhotoSync(strKey, PhotoSyncer.GetK()).EDR);
+				Assert.Equal(PhotoSyncType.Eval, Call(sss, "ValidateLicense", strKey, true));
+				Assert.Equal(20, SimpleSlideShowViewer.SimpleSlideShow.g_nEvalDays);
+
+				// After its days the key is refused
+				PhotoSync pExpired = new PhotoSync(MakeEvalKey(DateTime.Now.AddDays(-30), 30).EL, PhotoSyncer.GetK());
+				Assert.NotEqual("OK", pExpired.Status);
+				Assert.Equal(PhotoSyncType.Invalid, Call(sss, "ValidateLicense", pExpired.EL, true));
+			}
+			finally
+			{
+				sss.Dispose();
+			}
+		}
+
+		/// <summary>
+		/// A loopback update server answering each request with strReply; the request lines go to alAsked.
+		/// </summary>
+		private static HttpListener StartUpdateServer(string strReply, ArrayList alAsked, out string strAddress)
+		{
+			System.Net.Sockets.TcpListener tcp = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+			tcp.Start();
+			strAddress = "http://127.0.0.1:" + ((IPEndPoint)tcp.LocalEndpoint).Port + "/update/";
+			tcp.Stop();
+			HttpListener listener = new HttpListener();
+			listener.Prefixes.Add(strAddress);
+			listener.Start();
+			Thread t = new Thread(delegate ()
+			{
+				try
+				{
+					while (true)
+					{
+						HttpListenerContext ctx = listener.GetContext();
+						lock (alAsked) alAsked.Add(ctx.Request.Url.PathAndQuery);
+						byte[] buf = System.Text.Encoding.ASCII.GetBytes(strReply);
+						ctx.Response.OutputStream.Write(buf, 0, buf.Length);
+						ctx.Response.Close();
+					}
+				}
+				catch (Exception)
+				{
+				}
+			});
+			t.IsBackground = true;
+			t.Start();
+			return listener;
+		}
+
+		[Fact]
+		public void Exit_UpdateCheckAsksTheServerFromTheSettingAndIsSilentWhenNothingAnswers()
+		{
+			string strOld = Environment.GetEnvironmentVariable("UpdateServerAddress");
+			string strVersion = typeof(UpdateChecker).Assembly.GetName().Version.ToString();
+			ArrayList alAsked = new ArrayList();
+			ArrayList alShown = new ArrayList();
+			string strAddress;
+			HttpListener listener = StartUpdateServer(strVersion, alAsked, out strAddress);
+			System.Windows.Forms.Timer timer = WhenShown(f => IsMessageBox(f), f => { alShown.Add(MessageText(f)); f.Close(); });
+			try
+			{
+				// Up to date: the exit's silent check asks the server and says nothing
+				Environment.SetEnvironmentVariable("UpdateServerAddress", strAddress);
+				new UpdateChecker().CheckForUpdates(true, "SSSVIEW");
+				Assert.Equal(new string[] { "/update/?app=SSSVIEW" }, alAsked.ToArray());
+
+				// Nothing answers: silent as well
+				listener.Close();
+				new UpdateChecker().CheckForUpdates(true, "SSSVIEW");
+				Application.DoEvents();
+				Assert.Empty(alShown);
+			}
+			finally
+			{
+				timer.Stop();
+				listener.Close();
+				Environment.SetEnvironmentVariable("UpdateServerAddress", strOld);
+			}
+		}
+
+		[Fact]
+		public void UpdateCheck_TellsOfANewerVersionEvenWhenSilent()
+		{
+			string strOld = Environment.GetEnvironmentVariable("UpdateServerAddress");
+			Version v = typeof(UpdateChecker).Assembly.GetName().Version;
+			ArrayList alAsked = new ArrayList();
+			ArrayList alShown = new ArrayList();
+			string strAddress;
+			HttpListener listener = StartUpdateServer(new Version(v.Major, v.Minor, v.Build, v.Revision + 1) + "\n", alAsked, out strAddress);
+			System.Windows.Forms.Timer timer = WhenShown(f => IsMessageBox(f), f => { alShown.Add(MessageText(f)); f.Close(); });
+			try
+			{
+				Environment.SetEnvironmentVariable("UpdateServerAddress", strAddress);
+				new UpdateChecker().CheckForUpdates(true, "SSSVIEW");
+				Assert.Single(alShown);
+				Assert.Contains("newer version", (string)alShown[0]);
+			}
+			finally
+			{
+				timer.Stop();
+				listener.Close();
+				Environment.SetEnvironmentVariable("UpdateServerAddress", strOld);
+			}
+		}
+
+		[Fact]
+		public void GettingStartedShowsItsTextWithThePlaceholdersReplaced_AboutOpens()
+		{
+			SimpleSlideShowViewer.SimpleSlideShow sss = new SimpleSlideShowViewer.SimpleSlideShow();
+			string strText = null;
+			string strVersion = null;
+			System.Windows.Forms.Timer timer = WhenShown(f => f is GetStarted || f is About, f =>
+			{
+				if (f is GetStarted)
+				{
+					strText = Field<RichTextBox>(f, "rtbGetStarted").Text;
+				}
+				else
+				{
+					strVersion = Field<Label>(f, "lblVersion").Text;
+				}
+				f.Close();
+			});
+			try
+			{
+				Call(sss, "gettingStartedToolStripMenuItem_Click", null, EventArgs.Empty);
+				Assert.Contains("To see if there are any new images", strText);
+				Assert.Contains("http://www.photoviewer.example/support.aspx", strText);
+				Assert.DoesNotContain("%", strText);
+
+				Call(sss, "aboutSimpleSlideShowToolStripMenuItem_Click", null, EventArgs.Empty);
+				Assert.Equal("Version " + typeof(About).Assembly.GetName().Version, strVersion);
+				Assert.Null(m_exInTimer);
+			}
+			finally
+			{
+				timer.Stop();
+				sss.Dispose();
+			}
+		}
+	}
+}
