@@ -249,7 +249,11 @@ namespace Chilkat
 				if (m_bPop3SPA)
 					pop.Authenticate(new SaslMechanismNtlm(cred));
 				else
+				{
+					// Plain POP3 logon (USER/PASS, or APOP where offered), one try as Chilkat's
+					pop.AuthenticationMechanisms.Clear();
 					pop.Authenticate(cred);
+				}
 				return pop;
 			}
 			catch

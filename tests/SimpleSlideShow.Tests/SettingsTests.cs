@@ -268,24 +268,32 @@ namespace SimpleSlideShow.Tests
 			Assert.Null(m_exInTimer);
 		}
 
+		private static object DesktopValue(string strName, object oSet, bool bSet)
+		{
+			// A key is opened for each use: Mono's registry may not show one handle the values
+			// written through another.
+			using (RegistryKey key = Registry.CurrentUser.CreateSubKey("Control Panel\\Desktop"))
+			{
+				if (bSet && oSet != null) key.SetValue(strName, oSet);
+				else if (bSet) key.DeleteValue(strName, false);
+				return key.GetValue(strName);
+			}
+		}
+
 		[Fact]
 		public void ScreenSaverRegistry_SetPointsAtScrCopyOfTheViewer()
 		{
 			string strViewer = typeof(Settings).Assembly.Location;
 			string strScr = Path.Combine(Path.GetDirectoryName(strViewer), "SimpleSlideShow.scr");
-			RegistryKey key = Registry.CurrentUser.CreateSubKey("Control Panel\\Desktop");
-			object oldValue = key.GetValue("SCRNSAVE.EXE");
+			object oldValue = DesktopValue("SCRNSAVE.EXE", null, false);
 			try
 			{
-				key.SetValue("SCRNSAVE.EXE", "C:\\Windows\\system32\\Bubbles.scr");
+				DesktopValue("SCRNSAVE.EXE", "C:\\Windows\\system32\\Bubbles.scr", true);
 				Assert.False(Settings.IsSSSTheScreenSaver());
 				Settings.SetSSSAsScreenSaver();
 				Assert.True(Settings.IsSSSTheScreenSaver());
-				using (RegistryKey keyNow = Registry.CurrentUser.OpenSubKey("Control Panel\\Desktop"))
-				{
-					Assert.Equal("1", keyNow.GetValue("ScreenSaveActive"));
-					Assert.Equal(File.ReadAllBytes(strViewer), File.ReadAllBytes(keyNow.GetValue("SCRNSAVE.EXE").ToString()));
-				}
+				Assert.Equal("1", DesktopValue("ScreenSaveActive", null, false));
+				Assert.Equal(File.ReadAllBytes(strViewer), File.ReadAllBytes(DesktopValue("SCRNSAVE.EXE", null, false).ToString()));
 
 				// Unchecking it in Settings turns the screen saver off
 				Settings sets = MakeSettings(MakeOptions());
@@ -296,8 +304,7 @@ namespace SimpleSlideShow.Tests
 			}
 			finally
 			{
-				if (oldValue != null) key.SetValue("SCRNSAVE.EXE", oldValue);
-				else key.DeleteValue("SCRNSAVE.EXE", false);
+				DesktopValue("SCRNSAVE.EXE", oldValue, true);
 				File.Delete(strScr);
 				File.Delete(strScr + ".config");
 			}

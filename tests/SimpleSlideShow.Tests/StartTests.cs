@@ -3,7 +3,6 @@ using System.Collections;
 using System.IO;
 using System.Net;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using SimpleSlideShowSync;
@@ -114,14 +113,15 @@ namespace SimpleSlideShow.Tests
 			return p;
 		}
 
+		/// <summary>
+		/// Load's steps are called one by one on a form that is not shown, with the program folder
+		/// (Application.StartupPath in Load, the test host's folder here) set to the test's own.
+		/// </summary>
 		[Fact]
 		public void Start_StoresEvalKeyShowsEvaluationRefusesBadKeyAndKeepsOptions()
 		{
-			string strApp = Application.StartupPath;
-			string strOptions = Path.Combine(strApp, "Options.xml");
-			string strManifest = Path.Combine(strApp, "Manifest.xml");
-			File.Delete(strOptions);
-			File.WriteAllText(strManifest, "<SSSManifest><ImageFolders><TreeView><node text=\"Slide shows\" fullpath=\"Slide shows\">" +
+			string strOptions = m_strHome + "\\Options.xml";
+			File.WriteAllText(m_strHome + "/Manifest.xml", "<SSSManifest><ImageFolders><TreeView><node text=\"Slide shows\" fullpath=\"Slide shows\">" +
 				"<node text=\"Family\" fullpath=\"Slide shows\\Family\" /></node></TreeView><TargetDevices /><Images /></ImageFolders></SSSManifest>");
 			OptionsFile of = new OptionsFile(strOptions);
 			of.ImageStorageFolder = m_strHome + "\\Images";
@@ -138,22 +138,23 @@ namespace SimpleSlideShow.Tests
 			});
 			try
 			{
-				sss.Show();
+				// Options.xml and Manifest.xml are read from the program folder
+				sss.GetType().GetField("m_strApplicationPath", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(sss, m_strHome);
+				Call(sss, "LoadManifestAndOptions", m_strHome);
+				Assert.Equal(1, Field<OptionsFile>(sss, "m_OptionsFile").DisplaySortMode);
+				Assert.Equal("OK", Field<ManifestFile>(sss, "m_ManifestFile").Status);
+
+				// The first start stores a generated evaluation key and goes on as an evaluation
+				Assert.Equal(PhotoSyncType.Eval, Call(sss, "ValidateLicenseRegistrySettings"));
 				timer.Stop();
 				Assert.Null(m_exInTimer);
-
-				// The first start stored a generated evaluation key and went on as an evaluation
 				RegistryKey reg = Registry.CurrentUser.OpenSubKey("Software\\Zenvotec Family Industry\\SimpleSlideShow Viewer");
 				PhotoSync key = new PhotoSync((string)reg.GetValue("RegKey"), PhotoSyncer.GetK());
 				Assert.Equal("OK", key.Status);
 				Assert.Equal(PhotoSyncType.Eval, key.PhotoSyncType);
-				Assert.Equal(strApp, (string)reg.GetValue("ApplicationPath"));
+				Assert.Equal(Application.StartupPath, (string)reg.GetValue("ApplicationPath"));
 				Assert.Contains("3000 days", strDays);
 				Assert.Contains("Evaluation version", sss.Text);
-
-				// Options.xml and Manifest.xml were read from the program folder
-				Assert.Equal(1, Field<OptionsFile>(sss, "m_OptionsFile").DisplaySortMode);
-				Assert.Equal("OK", Field<ManifestFile>(sss, "m_ManifestFile").Status);
 
 				// A typed key that is not valid is refused with the program's message
 				string strKey = MakeEvalKey(DateTime.Now, 3000).EL.Replace("---END", "x---END");
@@ -180,22 +181,13 @@ namespace SimpleSlideShow.Tests
 				Call(sss, "SimpleSlideShow_Deactivate", null, EventArgs.Empty);
 				Assert.Equal("Slide shows\\Family", new OptionsFile(strOptions).DisplayFolderPath);
 				File.Delete(strOptions);
-				sss.Close();
+				Call(sss, "SimpleSlideShow_FormClosing", null, new FormClosingEventArgs(CloseReason.UserClosing, false));
 				Assert.Equal(1, new OptionsFile(strOptions).DisplaySortMode);
 			}
 			finally
 			{
 				timer.Stop();
 				sss.Dispose();
-				Mutex mutex = (Mutex)typeof(SimpleSlideShowViewer.SimpleSlideShow).GetField("_mutex", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-				if (mutex != null)
-				{
-					mutex.ReleaseMutex();
-					mutex.Close();
-					typeof(SimpleSlideShowViewer.SimpleSlideShow).GetField("_mutex", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-				}
-				File.Delete(strOptions);
-				File.Delete(strManifest);
 			}
 		}
 
@@ -251,7 +243,7 @@ namespace SimpleSlideShow.Tests
 			HttpListener listener = new HttpListener();
 			listener.Prefixes.Add(strAddress);
 			listener.Start();
-			Thread t = new Thread(delegate ()
+			System.Threading.Thread t = new System.Threading.Thread(delegate ()
 			{
 				try
 				{

@@ -201,6 +201,28 @@ namespace SimpleSlideShow.Tests
 		}
 
 		[Fact]
+		public void Cancel_WhileTheJobRunsStopsItAndClosesTheDialog()
+		{
+			StartServers();
+			MakePublisher(m_strServerRoot + "\\web\\" + m_strName, "cake");
+			OptionsFile of = new OptionsFile(m_strDir + "\\App\\Options.xml");
+			of.ImageStorageFolder = m_strDir + "\\Images";
+			SynchronizeDialog dlg = new SynchronizeDialog();
+			dlg.ManifestFileObject = new ManifestFile(m_strDir + "\\App\\Manifest.xml");
+			dlg.OptionsFileObject = of;
+			dlg.ApplicationPath = m_strDir + "\\App";
+			dlg.SlideShowDefObject = new SlideShowDef("Family", "http://127.0.0.1:18080/" + m_strName, SlideShowDef.SyncType.Web);
+			dlg.Show();
+
+			// The job has started and not yet reported its end when the user clicks Cancel
+			typeof(SynchronizeDialog).GetMethod("btnCancel_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dlg, new object[] { null, EventArgs.Empty });
+			TextBox txt = (TextBox)typeof(SynchronizeDialog).GetField("txtStatus", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dlg);
+			Assert.Contains("Synchronization job cancelled", txt.Text);
+			Assert.Equal(DialogResult.Cancel, dlg.DialogResult);
+			dlg.Close();
+		}
+
+		[Fact]
 		public void FailingFetch_MissingManifestOrWrongPasswordIsShownAndNothingChanges()
 		{
 			StartServers();

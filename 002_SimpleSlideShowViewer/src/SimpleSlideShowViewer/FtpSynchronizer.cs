@@ -62,7 +62,8 @@ namespace SimpleSlideShowViewer
 		{
 			try
 			{
-				CreateRequest(strFile, WebRequestMethods.Ftp.GetFileSize).GetResponse().Close();
+				// MDTM: servers refuse SIZE in ASCII mode, and Mono sends no TYPE before it
+				CreateRequest(strFile, WebRequestMethods.Ftp.GetDateTimestamp).GetResponse().Close();
 				return true;
 			}
 			catch (WebException we)

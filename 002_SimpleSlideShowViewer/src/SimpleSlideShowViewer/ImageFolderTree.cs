@@ -8,7 +8,7 @@ namespace SimpleSlideShowViewer
 	/// <summary>
 	/// Tree of the manifest's image folders. Its DrawMode is OwnerDrawAll: it draws its nodes
 	/// itself, light text on dark, the selected row highlighted, and the shows that are not
-	/// viewed (TreeNodeTag.Displayed false) with everything below them greyed and marked.
+	/// viewed (TreeNodeTag.Displayed false) marked, greyed with everything below them.
 	/// </summary>
 	public class ImageFolderTree : System.Windows.Forms.TreeView
 	{
@@ -125,7 +125,8 @@ namespace SimpleSlideShowViewer
 			Color clrText = bDisplayed ? Color.FromArgb(230, 230, 230) : Color.FromArgb(120, 120, 120);
 			TextRenderer.DrawText(g, strText, Font, new Point(x, rcRow.Top + (rcRow.Height - Font.Height) / 2), clrText, TextFormatFlags.NoPrefix);
 
-			if (!bDisplayed)
+			TreeNodeTag tntOwn = e.Node.Tag as TreeNodeTag;
+			if (tntOwn != null && !tntOwn.Displayed)
 			{
 				// Shows that are not viewed are marked after their name
 				Size szText = TextRenderer.MeasureText(g, strText, Font, Size.Empty, TextFormatFlags.NoPrefix);

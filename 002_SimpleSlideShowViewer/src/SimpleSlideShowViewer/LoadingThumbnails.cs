@@ -83,6 +83,12 @@ namespace SimpleSlideShowViewer
 		}
 		#endregion
 
+		protected override bool ShowWithoutActivation
+		{
+			// The main window keeps the keyboard while this shows
+			get { return true; }
+		}
+
 		private void LoadingThumbnails_Shown(object sender, System.EventArgs e)
 		{
 			// Paint now: the thumbnails are loaded on the UI thread right after

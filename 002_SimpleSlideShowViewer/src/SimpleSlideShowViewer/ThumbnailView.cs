@@ -333,10 +333,16 @@ namespace SimpleSlideShowViewer
 				// Files that fail to load are skipped. List positions then line up with
 				// m_alImageFiles only when every file loads.
 				if ( (pic != null) &&  (pic.Index != -1) )
-					listViewImages.Items.Add(GetImageFileName(Obj.FilePath),pic.Index);
+					// FilePath has no extension, so GetImageFileName kept the whole path as the caption: give it the file name.
+					listViewImages.Items.Add(GetImageFileName(Obj.FilePath+".jpg"),pic.Index);
 			}
 
 			ComputeNumThumbs();
+
+			// The index was set before the items existed, so nothing was highlighted: select it now.
+			CurrentImageIndex = m_nCurrentImageIndex;
+Form fdbg = FindForm(); bool bF = listViewImages.Focus(); Console.WriteLine("DBG focus()=" + bF + " canfocus=" + listViewImages.CanFocus + " formvis=" + fdbg.Visible + " thisvis=" + Visible + " lvvis=" + listViewImages.Visible); Console.WriteLine("DBG formfocused=" + fdbg.Focused + " contains=" + fdbg.ContainsFocus + " activectl=" + (fdbg.ActiveControl == null ? "null" : fdbg.ActiveControl.Name) + " thisContains=" + ContainsFocus);
+Console.WriteLine("DBG focused=" + listViewImages.Focused + " canselect=" + listViewImages.CanSelect + " active=" + Form.ActiveForm + " sel=" + listViewImages.SelectedIndices.Count + " idx=" + m_nCurrentImageIndex);
 
 			dlgWait.Hide();
 		}

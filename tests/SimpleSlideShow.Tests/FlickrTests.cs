@@ -1,0 +1,180 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using SimpleSlideShowViewer;
+using Xunit;
+
+namespace SimpleSlideShow.Tests
+{
+	/// <summary>
+	/// Flickr subscriptions (issue 7): the SynchronizeDialog runs FlickrSynchronizer against the
+	/// FlickrNet stand-in, whose service is a folder here served by python's http.server.
+	/// </summary>
+	public class FlickrTests : IDisposable
+	{
+		private readonly string m_strWork = Path.Combine(Path.GetTempPath(), "sss_flickr_" + Guid.NewGuid().ToString("N"));
+		private readonly string m_strService;
+		private readonly Process m_procHttp;
+
+		public FlickrTests()
+		{
+			// alice publishes the show "Holiday" in her "SimpleSlideShow" set; bob has only another set
+			m_strService = Path.Combine(m_strWork, "service");
+			MakePhoto("alice/SimpleSlideShow/Holiday/Beach/a.jpg");
+			MakePhoto("alice/SimpleSlideShow/Holiday/Beach/b.jpg");
+			MakePhoto("alice/SimpleSlideShow/Holiday/c.jpg");
+			MakePhoto("bob/Cats/d.jpg");
+			Directory.CreateDirectory(Path.Combine(m_strWork, "store"));
+
+			TcpListener tl = new TcpListener(IPAddress.Loopback, 0);
+			tl.Start();
+			int nPort = ((IPEndPoint)tl.LocalEndpoint).Port;
+			tl.Stop();
+			m_procHttp = Process.Start(new ProcessStartInfo(File.Exists("/usr/bin/python3") ? "/usr/bin/python3" : "python3",
+				"-m http.server --bind 127.0.0.1 --directory \"" + m_strService + "\" " + nPort) { UseShellExecute = false, RedirectStandardError = true, RedirectStandardOutput = true });
+			for (int i = 0; i < 100; i++)
+			{
+				try
+				{
+					using (TcpClient tc = new TcpClient("127.0.0.1", nPort))
+						break;
+				}
+				catch (SocketException)
+				{
+					Thread.Sleep(100);
+				}
+			}
+			Environment.SetEnvironmentVariable("FlickrServiceFolder", m_strService);
+			Environment.SetEnvironmentVariable("FlickrServiceUrl", "http://127.0.0.1:" + nPort + "/");
+		}
+
+		public void Dispose()
+		{
+			Environment.SetEnvironmentVariable("FlickrServiceFolder", null);
+			Environment.SetEnvironmentVariable("FlickrServiceUrl", null);
+			m_procHttp.Kill();
+			m_procHttp.WaitForExit();
+			Directory.Delete(m_strWork, true);
+		}
+
+		private void MakePhoto(string strPath)
+		{
+			string strFile = Path.Combine(m_strService, strPath);
+			Directory.CreateDirectory(Path.GetDirectoryName(strFile));
+			using (Bitmap bmp = new Bitmap(1024, 768))
+			{
+				using (Graphics g = Graphics.FromImage(bmp))
+					g.Clear(Color.SeaGreen);
+				bmp.Save(strFile, ImageFormat.Jpeg);
+			}
+		}
+
+		private static T Field<T>(object o, string strName)
+		{
+			return (T)o.GetType().GetField(strName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+		}
+
+		/// <summary>
+		/// The subscription as NewSubscription makes it for a Flickr user name.
+		/// </summary>
+		private static SlideShowDef Subscribe(string strShow, string strUser)
+		{
+			using (NewSubscription ns = new NewSubscription())
+			{
+				Field<RadioButton>(ns, "rbFlickr").Checked = true;
+				Field<TextBox>(ns, "txtShowName").Text = strShow;
+				Field<TextBox>(ns, "txtFlickrUserName").Text = strUser;
+				return ns.ShowDefinition;
+			}
+		}
+
+		/// <summary>
+		/// Shows the SynchronizeDialog as the Viewer does, answers OK to the sign-in prompt, and
+		/// closes the dialog once the job is complete; returns the dialog's status text.
+		/// </summary>
+		private string RunDialog(SlideShowDef ssd, ManifestFile mfLocal, out int nNewImages)
+		{
+			OptionsFile of = new OptionsFile(Path.Combine(m_strWork, "Options.xml"));
+			of.ImageStorageFolder = Path.Combine(m_strWork, "store");
+			using (SynchronizeDialog dlg = new SynchronizeDialog())
+			{
+				dlg.ManifestFileObject = mfLocal;
+				dlg.OptionsFileObject = of;
+				dlg.ApplicationPath = m_strWork;
+				dlg.SlideShowDefObject = ssd;
+				dlg.ClientWidth = 1280;
+				dlg.ClientHeight = 1024;
+				DateTime dtEnd = DateTime.Now.AddSeconds(60);
+				System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+				timer.Interval = 100;
+				timer.Tick += delegate
+				{
+					foreach (Form f in Application.OpenForms)
+					{
+						if (f.Text == "Awaiting authorization")
+						{
+							Form fPrompt = f;
+							fPrompt.BeginInvoke(new MethodInvoker(delegate { fPrompt.DialogResult = DialogResult.OK; }));
+						}
+					}
+					if (Field<Button>(dlg, "btnCancel").Text == "Close" || DateTime.Now > dtEnd)
+					{
+						timer.Stop();
+						dlg.DialogResult = DialogResult.OK;
+					}
+				};
+				timer.Start();
+				Application.ThreadException += (s, e) => File.AppendAllText("/tmp/flk/dbg.txt", e.Exception.ToString());
+				dlg.Load += (s, e) => File.AppendAllText("/tmp/flk/dbg.txt", "load " + Environment.StackTrace);
+				dlg.Disposed += (s, e) => File.AppendAllText("/tmp/flk/dbg.txt", "disposed " + Environment.StackTrace);
+				dlg.ShowDialog();
+				timer.Dispose();
+				nNewImages = dlg.NewImageCount;
+				return Field<TextBox>(dlg, "txtStatus").Text;
+			}
+		}
+
+		[Fact]
+		public void FlickrSubscriptionSynchronizesTheShow()
+		{
+			ManifestFile mfLocal = new ManifestFile(Path.Combine(m_strWork, "Manifest.xml"));
+			int nNew;
+			string strStatus = RunDialog(Subscribe("Holiday", "Alice"), mfLocal, out nNew);
+
+			Assert.True(nNew == 3, strStatus);
+			Assert.Contains("3 new images to download", strStatus);
+			string strStore = Path.Combine(m_strWork, "store");
+			foreach (string strImage in new string[] { "Holiday/Beach/a.jpg", "Holiday/Beach/b.jpg", "Holiday/c.jpg" })
+			{
+				Assert.Equal(File.ReadAllBytes(Path.Combine(m_strService, "alice/SimpleSlideShow", strImage)),
+					File.ReadAllBytes(Path.Combine(strStore, strImage)));
+			}
+
+			// The saved manifest holds the show with its folder and its images
+			ManifestFile mfSaved = new ManifestFile(Path.Combine(m_strWork, "Manifest.xml"));
+			Assert.Equal("OK", mfSaved.Status);
+			Assert.Equal(0, mfSaved.DoesShowExist("Holiday"));
+			Assert.Equal(2, mfSaved.GetImagesByFolder("Slide shows\\Holiday\\Beach", false, 0).Count);
+			Assert.Equal(3, mfSaved.GetImagesByFolder("Slide shows\\Holiday", true, 0).Count);
+		}
+
+		[Fact]
+		public void UserWithoutTheSetAndUnknownUserAreReported()
+		{
+			int nNew;
+			string strStatus = RunDialog(Subscribe("Holiday", "bob"), new ManifestFile(), out nNew);
+			Assert.Contains("No SimpleSlideShow photoset was found for the specified user.", strStatus);
+
+			strStatus = RunDialog(Subscribe("Holiday", "carol"), new ManifestFile(), out nNew);
+			Assert.Contains("Communication with Flickr failed:\nUser not found", strStatus);
+			Assert.Equal(0, nNew);
+		}
+	}
+}
