@@ -1,13 +1,13 @@
 // Stand-in for Chilkat.MailMan (Chilkat Software's POP3/SMTP mail component, not served by any
 // registry). Only the members SimpleSlideShow calls are here; the POP3 and SMTP work is handed
-// to MailKit. Like Chilkat's, each call opens its own session and closes it when done.
+// to MailKit. Each call opens its own POP3 or SMTP session and closes it when done, so a
+// deletion is committed at once (as with Chilkat's ImmediateDelete default).
 // UnlockComponent is Chilkat's licence check and stays in force: it refuses every code, and a
 // locked MailMan fails every call. Only a test may unlock it, by setting the private static
 // field s_bUnlockedByTest through reflection; nothing in the programs does.
 using System;
 using System.Collections.Generic;
 using System.Net;
-using MailKit;
 using MailKit.Net.Pop3;
 using MailKit.Net.Smtp;
 using MailKit.Security;
@@ -121,8 +121,8 @@ namespace Chilkat
 		}
 
 		/// <summary>
-		/// Headers (and the first nBodyLines lines of each body) of every mail of the POP3
-		/// account, each with its Uidl. Null on failure (LastErrorText tells why).
+		/// Headers of every mail of the POP3 account, each with its Uidl (the project asks for
+		/// 0 body lines; none are kept). Null on failure (LastErrorText tells why).
 		/// </summary>
 		public EmailBundle GetAllHeaders(int nBodyLines)
 		{
@@ -136,8 +136,7 @@ namespace Chilkat
 					IList<string> uids = pop.GetMessageUids();
 					for (int i = 0; i < pop.Count; i++)
 					{
-						Email email = new Email(pop.GetMessageHeaders(i), i < uids.Count ? uids[i] : "");
-						bundle.Add(email);
+						bundle.Add(new Email(pop.GetMessageHeaders(i), uids[i]));
 					}
 					pop.Disconnect(true);
 					m_strLastErrorText = "";

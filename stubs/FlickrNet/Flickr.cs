@@ -21,7 +21,6 @@ namespace FlickrNet
 		private static bool s_bCacheDisabled;
 		private static Hashtable s_htFrobs = new Hashtable();
 		private string m_strApiKey;
-		private string m_strSharedSecret;
 		private string m_strApiToken;
 
 		public Flickr(string strApiKey)
@@ -29,10 +28,11 @@ namespace FlickrNet
 			m_strApiKey = strApiKey;
 		}
 
-		public Flickr(string strApiKey, string strSharedSecret)
+		/// <summary>
+		/// The shared secret signs calls to the real service; the folder needs no signature.
+		/// </summary>
+		public Flickr(string strApiKey, string strSharedSecret) : this(strApiKey)
 		{
-			m_strApiKey = strApiKey;
-			m_strSharedSecret = strSharedSecret;
 		}
 
 		/// <summary>

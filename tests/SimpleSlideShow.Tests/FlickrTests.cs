@@ -131,9 +131,6 @@ namespace SimpleSlideShow.Tests
 					}
 				};
 				timer.Start();
-				Application.ThreadException += (s, e) => File.AppendAllText("/tmp/flk/dbg.txt", e.Exception.ToString());
-				dlg.Load += (s, e) => File.AppendAllText("/tmp/flk/dbg.txt", "load " + Environment.StackTrace);
-				dlg.Disposed += (s, e) => File.AppendAllText("/tmp/flk/dbg.txt", "disposed " + Environment.StackTrace);
 				dlg.ShowDialog();
 				timer.Dispose();
 				nNewImages = dlg.NewImageCount;

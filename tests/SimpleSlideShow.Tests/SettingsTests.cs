@@ -309,5 +309,74 @@ namespace SimpleSlideShow.Tests
 				File.Delete(strScr + ".config");
 			}
 		}
+
+		private static void SetField(object o, string strName, object oValue)
+		{
+			o.GetType().GetField(strName, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(o, oValue);
+		}
+
+		[Fact]
+		public void AutoSync_TimerSyncsTheShowsMarkedForSyncWhenDue()
+		{
+			// The Manager on this computer publishes \Show\Trip\a for 800x600 screens
+			string strMgr = m_strDir + "\\Mgr", strWork = m_strDir + "\\Work";
+			string strDevice = Path.Combine(m_strDir, "Work", "Desktop800x600", "Show", "Trip");
+			Directory.CreateDirectory(strDevice);
+			Directory.CreateDirectory(Path.Combine(m_strDir, "Mgr"));
+			using (System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(800, 600))
+			{
+				bmp.Save(Path.Combine(strDevice, "a.jpg"), System.Drawing.Imaging.ImageFormat.Jpeg);
+				bmp.Save(Path.Combine(strDevice, "a_t.jpg"), System.Drawing.Imaging.ImageFormat.Jpeg);
+			}
+			ManifestFile mf = new ManifestFile();
+			mf.LoadManifestXml("<SSSManifest><ImageFolders><TreeView><node text=\"Slide shows\" fullpath=\"Slide shows\">"
+				+ "<node text=\"Show\" fullpath=\"Slide shows\\Show\"><node text=\"Trip\" fullpath=\"Slide shows\\Show\\Trip\" />"
+				+ "</node></node></TreeView><TargetDevices><TargetDevice>Desktop800x600</TargetDevice></TargetDevices><Images>"
+				+ "<Image CaptureDate=\"2020:05:01 10:00:00\" FlickrUrl=\"\">\\Show\\Trip\\a</Image></Images></ImageFolders></SSSManifest>");
+			mf.WorkingDirectory = strWork;
+			mf.SaveManifestFile(strMgr + "\\Manifest.xml");
+
+			OptionsFile of = MakeOptions();
+			of.SlideShows.Add(new SlideShowDef("Local - SimpleSlideShow Manager images", strWork, SlideShowDef.SyncType.Local));
+			((SlideShowDef)of.SlideShows[0]).SyncShow = false;
+			of.AutoSync = true;
+			of.SyncDaily = true;
+			of.SyncTime = DateTime.Today.AddSeconds(86399);
+			of.LastSyncDateTime = DateTime.Now.AddDays(-1);
+			string strImage = m_strDir + "\\Images\\Show\\Trip\\a.jpg";
+
+			// A sync dialog still open after 60 s did not close by itself: the test closes it
+			bool bClosedByTest = false;
+			System.Windows.Forms.Timer timerWatch = new System.Windows.Forms.Timer();
+			timerWatch.Interval = 60000;
+			timerWatch.Tick += delegate
+			{
+				foreach (Form f in Application.OpenForms)
+				{
+					if (f is SynchronizeDialog) { bClosedByTest = true; f.Close(); return; }
+				}
+			};
+			using (SimpleSlideShowViewer.SimpleSlideShow sss = new SimpleSlideShowViewer.SimpleSlideShow())
+			{
+				SetField(sss, "m_OptionsFile", of);
+				SetField(sss, "m_ManifestFile", new ManifestFile());
+				SetField(sss, "m_strApplicationPath", m_strDir);
+				SetField(sss, "m_strManagerPath", strMgr);
+
+				// Daily at 23:59:59: not due yet
+				Call(sss, "timerAutoSync_Tick");
+				Assert.False(File.Exists(strImage));
+				Assert.True(of.LastSyncDateTime.Date < DateTime.Today);
+
+				// Hourly: due, the last sync was in an earlier hour
+				of.SyncDaily = false;
+				timerWatch.Start();
+				Call(sss, "timerAutoSync_Tick");
+				timerWatch.Stop();
+			}
+			Assert.False(bClosedByTest);
+			Assert.True(File.Exists(strImage));
+			Assert.Equal(DateTime.Today, new OptionsFile(m_strDir + "\\Options.xml").LastSyncDateTime.Date);
+		}
 	}
 }

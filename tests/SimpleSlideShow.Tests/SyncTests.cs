@@ -201,6 +201,31 @@ namespace SimpleSlideShow.Tests
 		}
 
 		[Fact]
+		public void Viewer_SynchronizeShowsTheNewImagesAtTheFirstNewOne()
+		{
+			StartServers();
+			// The first new image (harbour) sorts after cake on screen
+			MakePublisher(m_strServerRoot + "\\web\\" + m_strName, "harbour", "cake");
+			OptionsFile of = new OptionsFile(m_strDir + "\\App\\Options.xml");
+			of.ImageStorageFolder = m_strDir + "\\Images";
+			of.SlideShows.Add(new SlideShowDef("Family", "http://127.0.0.1:18080/" + m_strName, SlideShowDef.SyncType.Web));
+			Assert.True(of.SaveOptionsFile(m_strDir + "\\App\\Options.xml"));
+
+			SimpleSlideShowViewer.SimpleSlideShow sss = new SimpleSlideShowViewer.SimpleSlideShow();
+			BindingFlags bf = BindingFlags.Instance | BindingFlags.NonPublic;
+			typeof(SimpleSlideShowViewer.SimpleSlideShow).GetField("m_strApplicationPath", bf).SetValue(sss, m_strDir + "\\App");
+			typeof(SimpleSlideShowViewer.SimpleSlideShow).GetMethod("LoadManifestAndOptions", bf).Invoke(sss, new object[] { m_strDir + "\\App" });
+			// The window is hidden, so the dialog closes by itself when the job is done
+			sss.Synchronize();
+
+			ViewImage vi = (ViewImage)typeof(SimpleSlideShowViewer.SimpleSlideShow).GetField("viewImage1", bf).GetValue(sss);
+			System.Collections.ArrayList al = (System.Collections.ArrayList)typeof(SimpleSlideShowViewer.SimpleSlideShow).GetField("m_alImageFiles", bf).GetValue(sss);
+			Assert.Equal(2, al.Count);
+			Assert.Equal("\\" + Show + "\\harbour", ((SimpleImageInfo)al[vi.CurrentImageIndex]).FilePath);
+			sss.Dispose();
+		}
+
+		[Fact]
 		public void Cancel_WhileTheJobRunsStopsItAndClosesTheDialog()
 		{
 			StartServers();

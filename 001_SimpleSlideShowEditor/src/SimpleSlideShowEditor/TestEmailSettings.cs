@@ -145,8 +145,8 @@ namespace SimpleSlideShowEditor
 			Chilkat.MailMan mailMan = new Chilkat.MailMan();
 			if (!mailMan.UnlockComponent(m_Mail))
 			{
+				// A refused licence says nothing of the settings: no verdict follows
 				Report(mailMan.LastErrorText);
-				e.Result = false;
 				return;
 			}
 
@@ -174,24 +174,16 @@ namespace SimpleSlideShowEditor
 			mailMan.ConnectTimeout = mf.ServerTimeouts;
 			mailMan.ReadTimeout = mf.ServerTimeouts;
 
-			if (Check("Connecting to POP3 server \"" + mf.POP3Server + "\" (port " + mf.POP3Port + ")", mailMan.VerifyPopConnection(), mailMan))
+			if (!Check("Connecting to POP3 server \"" + mf.POP3Server + "\" (port " + mf.POP3Port + ")", mailMan.VerifyPopConnection(), mailMan)
+				|| !Check("Logging on to POP3 account \"" + mf.EmailUserName + "\"", mailMan.VerifyPopLogin(), mailMan))
 			{
-				if (!Check("Logging on to POP3 account \"" + mf.EmailUserName + "\"", mailMan.VerifyPopLogin(), mailMan))
-					nFailed++;
-			}
-			else
 				nFailed++;
-
-			if (Check("Connecting to SMTP server \"" + mf.SMTPServer + "\" (port " + mf.SMTPPort + ")", mailMan.VerifySmtpConnection(), mailMan))
+			}
+			if (!Check("Connecting to SMTP server \"" + mf.SMTPServer + "\" (port " + mf.SMTPPort + ")", mailMan.VerifySmtpConnection(), mailMan)
+				|| (mf.SMTPAuth && !Check("Logging on to SMTP server as \"" + mailMan.SmtpUsername + "\"", mailMan.VerifySmtpLogin(), mailMan)))
 			{
-				if (mf.SMTPAuth)
-				{
-					if (!Check("Logging on to SMTP server as \"" + mailMan.SmtpUsername + "\"", mailMan.VerifySmtpLogin(), mailMan))
-						nFailed++;
-				}
-			}
-			else
 				nFailed++;
+			}
 
 			e.Result = (nFailed == 0);
 		}
@@ -200,7 +192,9 @@ namespace SimpleSlideShowEditor
 		{
 			Report(strStep + ": " + (bSuccess ? "OK" : "FAILED"));
 			if (!bSuccess)
+			{
 				Report("    " + mailMan.LastErrorText);
+			}
 			return bSuccess;
 		}
 
@@ -217,11 +211,21 @@ namespace SimpleSlideShowEditor
 		private void backgroundWorker1_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
 		{
 			if (e.Error != null)
+			{
 				this.txtResults.AppendText(e.Error.Message + "\r\n");
+			}
+			else if (e.Result == null)
+			{
+				this.txtResults.AppendText("\r\nThe email settings were not tested.\r\n");
+			}
 			else if ((bool)e.Result)
+			{
 				this.txtResults.AppendText("\r\nYour email settings work.\r\n");
+			}
 			else
+			{
 				this.txtResults.AppendText("\r\nSome email settings failed. Please check them.\r\n");
+			}
 			this.Cursor = Cursors.Default;
 			btnClose.Enabled = true;
 		}

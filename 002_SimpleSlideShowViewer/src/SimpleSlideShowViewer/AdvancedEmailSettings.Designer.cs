@@ -275,7 +275,7 @@ namespace SimpleSlideShowViewer
 			this.MinimizeBox = false;
 			this.Name = "AdvancedEmailSettings";
 			this.ShowInTaskbar = false;
-			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.Text = "Advanced email settings";
 			this.groupBoxPOP3.ResumeLayout(false);
 			this.groupBoxPOP3.PerformLayout();

@@ -314,7 +314,7 @@ namespace SimpleSlideShowViewer
 			this.dtpSyncTime.Location = new System.Drawing.Point(120, 44);
 			this.dtpSyncTime.Name = "dtpSyncTime";
 			this.dtpSyncTime.ShowUpDown = true;
-			this.dtpSyncTime.Size = new System.Drawing.Size(100, 20);
+			this.dtpSyncTime.Size = new System.Drawing.Size(110, 20);
 			this.dtpSyncTime.TabIndex = 2;
 			// 
 			// rbSyncHourly

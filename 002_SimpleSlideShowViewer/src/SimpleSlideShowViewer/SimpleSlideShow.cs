@@ -1669,7 +1669,10 @@ namespace SimpleSlideShowViewer
 						}
 
 						// Jump to new image
-						thumbnailView1.CurrentImageIndex = viewImage1.CurrentImageIndex = m_ManifestFile.FindImageIndex(strFirstNewImagePath);
+						// Mended: FindImageIndex is the place in the manifest's Images, not in the
+						// list on screen, so another image was shown; the on-screen place is used.
+						int nNewImage = m_ManifestFile.FindImageIndex(strFirstNewImagePath);
+						thumbnailView1.CurrentImageIndex = viewImage1.CurrentImageIndex = (nNewImage == -1) ? -1 : m_alImageFiles.IndexOf(m_ManifestFile.Images[nNewImage]);
 						// FindImageIndex gives -1 when the path is not in the current list, so
 						// both views fall back to the first image.
 						if (viewImage1.CurrentImageIndex == -1)
@@ -2188,8 +2191,9 @@ namespace SimpleSlideShowViewer
 					bSyncOkay = true;
 				}
 			
-				// After midnight
-				if (m_OptionsFile.LastSyncDateTime.Date < DateTime.Now.Date)
+				// After midnight (hourly only: mended, in daily mode this synced at midnight
+				// whatever SyncTime was set)
+				if (!m_OptionsFile.SyncDaily && m_OptionsFile.LastSyncDateTime.Date < DateTime.Now.Date)
 				{
 					bSyncOkay = true;
 				}

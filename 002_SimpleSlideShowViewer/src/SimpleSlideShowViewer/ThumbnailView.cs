@@ -339,10 +339,10 @@ namespace SimpleSlideShowViewer
 
 			ComputeNumThumbs();
 
-			// The index was set before the items existed, so nothing was highlighted: select it now.
+			// The index was set before the items existed, so nothing was highlighted: select it now
+			// and give the list the keys (Select() alone does not focus it under Mono).
 			CurrentImageIndex = m_nCurrentImageIndex;
-Form fdbg = FindForm(); bool bF = listViewImages.Focus(); Console.WriteLine("DBG focus()=" + bF + " canfocus=" + listViewImages.CanFocus + " formvis=" + fdbg.Visible + " thisvis=" + Visible + " lvvis=" + listViewImages.Visible); Console.WriteLine("DBG formfocused=" + fdbg.Focused + " contains=" + fdbg.ContainsFocus + " activectl=" + (fdbg.ActiveControl == null ? "null" : fdbg.ActiveControl.Name) + " thisContains=" + ContainsFocus);
-Console.WriteLine("DBG focused=" + listViewImages.Focused + " canselect=" + listViewImages.CanSelect + " active=" + Form.ActiveForm + " sel=" + listViewImages.SelectedIndices.Count + " idx=" + m_nCurrentImageIndex);
+			listViewImages.Focus();
 
 			dlgWait.Hide();
 		}

@@ -1,0 +1,419 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using SimpleSlideShowViewer;
+using Xunit;
+using ViewerForm = SimpleSlideShowViewer.SimpleSlideShow;
+
+namespace SimpleSlideShow.Tests
+{
+	/// <summary>
+	/// The Viewer's jobs 2 to 6 (still images, slide show, thumbnails, image folders, tray), each
+	/// through the real SimpleSlideShow form started as the program starts it: Options.xml and
+	/// Manifest.xml in the program folder, the evaluation dialog closed with Cancel.
+	/// </summary>
+	public class ViewerTests : IDisposable
+	{
+		const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+		readonly string m_strAppDir = Application.StartupPath;
+		readonly string m_strStore = Path.Combine(Path.GetTempPath(), "sss-viewer-" + Guid.NewGuid().ToString("N"));
+
+		static readonly Type m_tKeyHandler = typeof(Microsoft.Win32.RegistryKey).Assembly.GetType("Microsoft.Win32.KeyHandler");
+		readonly object m_oldUserStore;
+
+		// A fresh Mono registry in the store folder. Family (viewed): Summer\beach red, Summer\sunset
+		// green, Winter\ski blue portrait, Winter\snow yellow. Work (not viewed): Office\desk.
+		public ViewerTests()
+		{
+			m_oldUserStore = SetUserStore(Path.Combine(m_strStore, ".mono/registry"));
+			MakeJpeg("Family/Summer/beach", Color.Red, 400, 300);
+			MakeJpeg("Family/Summer/sunset", Color.Lime, 400, 300);
+			MakeJpeg("Family/Winter/ski", Color.Blue, 200, 400);
+			MakeJpeg("Family/Winter/snow", Color.Yellow, 400, 300);
+			MakeJpeg("Work/Office/desk", Color.White, 400, 300);
+			string strImages = "";
+			foreach (string s in "Family\\Summer\\beach Family\\Summer\\sunset Family\\Winter\\ski Family\\Winter\\snow Work\\Office\\desk".Split(' '))
+			{
+				strImages += "<Image CaptureDate=\"2020:01:01 10:00:00\" FlickrUrl=\"\">\\" + s + "</Image>";
+			}
+			File.WriteAllText(Path.Combine(m_strAppDir, "Manifest.xml"), "<SSSManifest><ImageFolders><TreeView>" +
+				"<node text=\"Slide shows\" fullpath=\"Slide shows\">" +
+				"<node text=\"Family\" fullpath=\"Slide shows\\Family\" address=\"http://127.0.0.1:9/f\">" +
+				"<node text=\"Summer\" fullpath=\"Slide shows\\Family\\Summer\" /><node text=\"Winter\" fullpath=\"Slide shows\\Family\\Winter\" /></node>" +
+				"<node text=\"Work\" fullpath=\"Slide shows\\Work\" address=\"http://127.0.0.1:9/w\"><node text=\"Office\" fullpath=\"Slide shows\\Work\\Office\" /></node>" +
+				"</node></TreeView><TargetDevices><TargetDevice>Desktop1280x1024</TargetDevice></TargetDevices><Images>" + strImages +
+				"</Images></ImageFolders></SSSManifest>");
+			File.WriteAllText(Path.Combine(m_strAppDir, "Options.xml"), "<SSSOptions><ImageStorageFolder>" + m_strStore + "</ImageStorageFolder>" +
+				"<DisplayFolderPath>Slide shows</DisplayFolderPath><SlideShowTransitionMode>Slide</SlideShowTransitionMode><MinimizeInfo>true</MinimizeInfo>" +
+				"<SlideShows><ShowDef><Name>Work</Name><Address>http://127.0.0.1:9/w</Address><Type>Web</Type><SyncShow>False</SyncShow><ViewShow>False</ViewShow></ShowDef></SlideShows></SSSOptions>");
+		}
+
+		public void Dispose()
+		{
+			SetUserStore(m_oldUserStore);
+			File.Delete(Path.Combine(m_strAppDir, "Manifest.xml"));
+			File.Delete(Path.Combine(m_strAppDir, "Options.xml"));
+			Directory.Delete(m_strStore, true);
+		}
+
+		static object SetUserStore(object store)
+		{
+			FieldInfo fi = m_tKeyHandler.GetField("user_store", Any);
+			object old = fi.GetValue(null);
+			lock (m_tKeyHandler)
+			{
+				fi.SetValue(null, store);
+				((Hashtable) m_tKeyHandler.GetField("key_to_handler", Any).GetValue(null)).Clear();
+				((Hashtable) m_tKeyHandler.GetField("dir_to_handler", Any).GetValue(null)).Clear();
+			}
+			return old;
+		}
+
+		void MakeJpeg(string strPath, Color clr, int w, int h)
+		{
+			string strFile = Path.Combine(m_strStore, strPath + ".jpg");
+			Directory.CreateDirectory(Path.GetDirectoryName(strFile));
+			using (Bitmap bmp = new Bitmap(w, h))
+			{
+				using (Graphics g = Graphics.FromImage(bmp))
+				{
+					g.Clear(clr);
+				}
+				bmp.Save(strFile, ImageFormat.Jpeg);
+			}
+		}
+
+		static object Get(object o, string strName)
+		{
+			return o.GetType().GetField(strName, Any).GetValue(o);
+		}
+
+		static object Call(object o, string strName, params object[] args)
+		{
+			return o.GetType().GetMethod(strName, Any).Invoke(o, args);
+		}
+
+		static void Key(ViewerForm form, Keys key)
+		{
+			// The form's own key handling, as a key press reaches it
+			Call(form, "ProcessCmdKey", new Message(), key);
+		}
+
+		static bool WaitFor(Func<bool> cond, int nMs)
+		{
+			DateTime dtEnd = DateTime.Now.AddMilliseconds(nMs);
+			while (!cond() && DateTime.Now < dtEnd)
+			{
+				Application.DoEvents();
+				Thread.Sleep(10);
+			}
+			return cond();
+		}
+
+		/// <summary>
+		/// Starts the Viewer on its own UI thread as Program.Main does (the Evaluation dialog is
+		/// cancelled from a timer), runs body, then closes it and frees its single-instance mutex.
+		/// </summary>
+		static void RunViewer(Action<ViewerForm, ViewImage> body)
+		{
+			Exception exFailed = null;
+			Thread t = new Thread(() =>
+			{
+				ViewerForm form = null;
+				System.Windows.Forms.Timer timerEval = new System.Windows.Forms.Timer();
+				try
+				{
+					timerEval.Interval = 200;
+					timerEval.Tick += (s, e) =>
+					{
+						foreach (Form f in Application.OpenForms)
+						{
+							// Cancel goes on as an evaluation
+							if (f is Evaluation) { f.DialogResult = DialogResult.Cancel; timerEval.Stop(); return; }
+						}
+					};
+					timerEval.Start();
+					form = new ViewerForm();
+					form.Show();
+					WaitFor(() => false, 300);
+					body(form, (ViewImage) Get(form, "viewImage1"));
+				}
+				catch (Exception ex)
+				{
+					exFailed = ex;
+				}
+				finally
+				{
+					timerEval.Dispose();
+					if (form != null && !form.IsDisposed)
+					{
+						form.Close();
+						form.Dispose();
+					}
+					FieldInfo fiMutex = typeof(ViewerForm).GetField("_mutex", Any);
+					Mutex m = (Mutex) fiMutex.GetValue(null);
+					if (m != null)
+					{
+						try { while (true) m.ReleaseMutex(); } catch { }
+						m.Dispose();
+						fiMutex.SetValue(null, null);
+					}
+				}
+			});
+			t.SetApartmentState(ApartmentState.STA);
+			t.Start();
+			Assert.True(t.Join(90000), "the Viewer hung");
+			if (exFailed != null)
+			{
+				throw new Exception("Viewer thread failed", exFailed);
+			}
+		}
+
+		static Color CentrePixel(ViewImage vi)
+		{
+			Call(vi, "EnsureCurrentRendered");
+			Bitmap bmp = (Bitmap) Get(vi, "m_bmpCurrent");
+			return bmp.GetPixel(bmp.Width / 2, bmp.Height / 2);
+		}
+
+		static void Press(ViewImage vi, params Keys[] keys)
+		{
+			foreach (Keys k in keys)
+			{
+				Call(vi, "ViewImage_KeyDown", vi, new KeyEventArgs(k));
+			}
+		}
+
+		static void ClickNavButton(ViewImage vi, int nButton)
+		{
+			// The mouse comes over the button in the top area, then clicks
+			Rectangle rc = (Rectangle) Call(vi, "GetNavButtonRect", nButton);
+			Point pt = new Point(rc.Left + rc.Width / 2, rc.Top + rc.Height / 2);
+			Call(vi, "ViewImage_MouseMove", vi, new MouseEventArgs(MouseButtons.None, 0, pt.X, pt.Y, 0));
+			Call(vi, "ViewImage_MouseDown", vi, new MouseEventArgs(MouseButtons.Left, 1, pt.X, pt.Y, 0));
+		}
+
+		[Fact]
+		public void StillImages_ArrowsAndNavBarButtonsStepThroughTheSelectedFolder()
+		{
+			RunViewer((form, vi) =>
+			{
+				Assert.Equal(UIMode.ViewImage, form.CurrentUIMode);
+				// The Work show is not viewed, so only Family's four images
+				Assert.Equal(4, vi.ImageFiles.Count);
+				Assert.Equal(0, vi.CurrentImageIndex);
+				Color c = CentrePixel(vi);
+				Assert.True(c.R > 200 && c.G < 60, "beach is red: " + c);
+
+				Press(vi, Keys.Right, Keys.Right, Keys.Left);
+				Assert.Equal(1, vi.CurrentImageIndex);
+				Press(vi, Keys.Left, Keys.Left);
+				Assert.Equal(0, vi.CurrentImageIndex);
+
+				ClickNavButton(vi, 6);
+				ClickNavButton(vi, 6);
+				Assert.Equal(2, vi.CurrentImageIndex);
+				// The portrait ski image is fitted to the height, black at the sides
+				Assert.True(CentrePixel(vi).B > 200);
+				Bitmap bmp = (Bitmap) Get(vi, "m_bmpCurrent");
+				Assert.Equal(Color.Black.ToArgb(), bmp.GetPixel(3, bmp.Height / 2).ToArgb());
+				foreach (int nButton in new int[] { 5, 6, 6, 6 })
+				{
+					ClickNavButton(vi, nButton);
+				}
+				Assert.Equal(3, vi.CurrentImageIndex);
+
+				ClickNavButton(vi, 3);
+				Assert.Equal(UIMode.Thumbnails, form.CurrentUIMode);
+			});
+		}
+
+		[Fact]
+		public void NavBar_OffersButtonsOnlyInTheTopAreaOfStillImages()
+		{
+			RunViewer((form, vi) =>
+			{
+				Rectangle rc = (Rectangle) Call(vi, "GetNavButtonRect", 6);
+				Assert.True(vi.NavBarRect.Contains(rc));
+				// Low on the picture there is no bar, so a press there is no click on Next
+				Call(vi, "ViewImage_MouseMove", vi, new MouseEventArgs(MouseButtons.None, 0, rc.Left + 5, vi.Height - 20, 0));
+				Assert.False((bool) Get(vi, "m_bNavBarVisible"));
+				Call(vi, "ViewImage_MouseMove", vi, new MouseEventArgs(MouseButtons.None, 0, rc.Left + 5, rc.Top + 5, 0));
+				Assert.True((bool) Get(vi, "m_bNavBarVisible"));
+				// In a slide show the bar stays away
+				Key(form, Keys.Up);
+				Call(vi, "ViewImage_MouseMove", vi, new MouseEventArgs(MouseButtons.None, 0, rc.Left + 5, rc.Top + 5, 0));
+				Call(vi, "ViewImage_MouseDown", vi, new MouseEventArgs(MouseButtons.Left, 1, rc.Left + 5, rc.Top + 5, 0));
+				Assert.False((bool) Get(vi, "m_bNavBarVisible"));
+				Assert.Equal(0, vi.CurrentImageIndex);
+			});
+		}
+
+		[Fact]
+		public void SlideShow_UpGoesFullScreenAndSlidesOn_DownAndEscapeLeave()
+		{
+			RunViewer((form, vi) =>
+			{
+				Key(form, Keys.Up);
+				Assert.Equal(UIMode.SlideShow, form.CurrentUIMode);
+				Assert.True(vi.AutoTransition);
+				Assert.Equal(TransitionMode.Slide, vi.SlideShowTransitionMode);
+				Assert.Equal(Screen.AllScreens[0].Bounds, vi.Bounds);
+
+				// A shorter wait between images than the five seconds of a show
+				((System.Windows.Forms.Timer) Get(vi, "timerAutoTransition")).Interval = 300;
+				Assert.True(WaitFor(() => Get(vi, "m_bmpNext") != null, 5000), "the next image starts to slide in");
+				Assert.Equal(0, vi.CurrentImageIndex);
+				Assert.True(WaitFor(() => vi.CurrentImageIndex == 1 && Get(vi, "m_bmpNext") == null, 5000), "the next image has arrived");
+				Assert.True(WaitFor(() => vi.CurrentImageIndex == 2, 5000));
+
+				Key(form, Keys.Down);
+				Assert.Equal(UIMode.ViewImage, form.CurrentUIMode);
+				Assert.False(vi.AutoTransition);
+				int n = vi.CurrentImageIndex;
+				WaitFor(() => false, 800);
+				Assert.Equal(n, vi.CurrentImageIndex);
+
+				Key(form, Keys.Up);
+				Key(form, Keys.Escape);
+				Assert.Equal(UIMode.ViewImage, form.CurrentUIMode);
+				Assert.False(form.Visible);
+			});
+		}
+
+		[Fact]
+		public void AutoTransition_NoneIsInstant_AndTheShowStartsOverAfterTheLast()
+		{
+			using (ViewImage vi = new ViewImage())
+			{
+				vi.Size = new Size(200, 100);
+				ArrayList al = new ArrayList();
+				al.Add(new SimpleImageInfo());
+				al.Add(new SimpleImageInfo());
+				vi.ImageFiles = al;
+				vi.SkipVal = 30;
+				vi.SlideShowTransitionMode = TransitionMode.None;
+				Call(vi, "timerAutoTransition_Tick", null, EventArgs.Empty);
+				Assert.Equal(1, vi.CurrentImageIndex);
+				Assert.Null(Get(vi, "m_bmpNext"));
+
+				// Slide: SkipVal pixels a step, arriving once the whole width is covered; 1 -> 0
+				vi.SlideShowTransitionMode = TransitionMode.Slide;
+				Call(vi, "timerAutoTransition_Tick", null, EventArgs.Empty);
+				for (int i = 0; i < 6; i++)
+				{
+					Call(vi, "timerTransitionStep_Tick", null, EventArgs.Empty);
+				}
+				Assert.Equal(180, (int) Get(vi, "m_nSlideOffset"));
+				Assert.Equal(1, vi.CurrentImageIndex);
+				Call(vi, "timerTransitionStep_Tick", null, EventArgs.Empty);
+				Assert.Equal(0, vi.CurrentImageIndex);
+				Assert.Null(Get(vi, "m_bmpNext"));
+			}
+		}
+
+		[Fact]
+		public void Thumbnails_FillWhileLoadingShows_DoubleClickOpensThatImage()
+		{
+			RunViewer((form, vi) =>
+			{
+				Call(form, "menuItemViewThumbnails_Click", null, EventArgs.Empty);
+				Assert.Equal(UIMode.Thumbnails, form.CurrentUIMode);
+				ThumbnailView tv = (ThumbnailView) Get(form, "thumbnailView1");
+				Form dlgWait = (Form) Get(tv, "dlgWait");
+				Assert.True(dlgWait.Visible);
+				Assert.True(WaitFor(() => !dlgWait.Visible, 10000), "loading ends");
+
+				ListView lv = (ListView) Get(tv, "listViewImages");
+				Assert.Equal(4, lv.Items.Count);
+				Assert.Equal("beach", lv.Items[0].Text);
+				Assert.True(lv.Items[0].Selected);
+
+				lv.Items[2].Selected = true;
+				Call(tv, "listViewImages_MouseDoubleClick", lv, new MouseEventArgs(MouseButtons.Left, 2, 10, 10, 0));
+				Assert.Equal(UIMode.ViewImage, form.CurrentUIMode);
+				Assert.Equal(2, vi.CurrentImageIndex);
+				Assert.True(CentrePixel(vi).B > 200, "ski is blue");
+			});
+		}
+
+		[Fact]
+		public void Folders_TreeMarksShowsNotViewed_ReturnOpensTheSelectedFolder()
+		{
+			RunViewer((form, vi) =>
+			{
+				Call(form, "menuItemViewImageFolders_Click", null, EventArgs.Empty);
+				Assert.Equal(UIMode.Folders, form.CurrentUIMode);
+				ImageFolderTree tree = (ImageFolderTree) Get(form, "imageFolderTree1");
+				Assert.True(tree.Visible);
+				TreeNode nodeFamily = tree.FindNodeByFullPath("Slide shows\\Family", tree.Nodes);
+				TreeNode nodeWork = tree.FindNodeByFullPath("Slide shows\\Work", tree.Nodes);
+				Assert.False(((TreeNodeTag) nodeWork.Tag).Displayed);
+
+				// Drawn by the tree itself: Family bright, Work and its folder greyed
+				int nFamily = Brightest(tree, nodeFamily), nWork = Brightest(tree, nodeWork), nOffice = Brightest(tree, nodeWork.Nodes[0]);
+				Assert.True(nFamily > 200 && nWork > 90 && nWork < 150 && nOffice > 90 && nOffice < 150);
+
+				tree.SelectedNode = tree.FindNodeByFullPath("Slide shows\\Family\\Winter", tree.Nodes);
+				Key(form, Keys.Return);
+				Assert.Equal(UIMode.Thumbnails, form.CurrentUIMode);
+				ThumbnailView tv = (ThumbnailView) Get(form, "thumbnailView1");
+				Assert.Equal(2, tv.ImageFiles.Count);
+				Form dlgWait = (Form) Get(tv, "dlgWait");
+				Assert.True(WaitFor(() => !dlgWait.Visible, 10000));
+				Key(form, Keys.Return);
+				Assert.Equal(UIMode.ViewImage, form.CurrentUIMode);
+				Assert.Equal("\\Family\\Winter\\ski", ((SimpleImageInfo) vi.ImageFiles[vi.CurrentImageIndex]).FilePath);
+			});
+		}
+
+		static int Brightest(ImageFolderTree tree, TreeNode node)
+		{
+			using (Bitmap bmp = new Bitmap(tree.Width, tree.Height))
+			{
+				using (Graphics g = Graphics.FromImage(bmp))
+				{
+					Rectangle rc = node.Bounds;
+					Call(tree, "OnDrawNode", new DrawTreeNodeEventArgs(g, node, rc, TreeNodeStates.Default));
+					int nMax = 0;
+					// From the label on (the expand glyph stays grey)
+					for (int x = rc.Left; x < bmp.Width; x++)
+					{
+						for (int y = rc.Top; y < rc.Top + tree.ItemHeight && y < bmp.Height; y++)
+						{
+							Color c = bmp.GetPixel(x, y);
+							nMax = Math.Max(nMax, Math.Min(c.R, Math.Min(c.G, c.B)));
+						}
+					}
+					return nMax;
+				}
+			}
+		}
+
+		[Fact]
+		public void Tray_HideOpenAndExitSavesOptions()
+		{
+			string strOptions = Path.Combine(m_strAppDir, "Options.xml");
+			RunViewer((form, vi) =>
+			{
+				// The nav bar's last button hides to the tray
+				ClickNavButton(vi, 7);
+				Assert.False(form.Visible);
+				Call(form, "openSimpleSlideShowToolStripMenuItem_Click", null, EventArgs.Empty);
+				Assert.True(form.Visible);
+				Assert.Equal(FormWindowState.Normal, form.WindowState);
+
+				File.Delete(strOptions);
+				Call(form, "exitSimpleSlideShowToolStripMenuItem_Click", null, EventArgs.Empty);
+				WaitFor(() => false, 300);
+				Assert.False(form.Visible);
+			});
+			Assert.Contains("<DisplayFolderPath>Slide shows</DisplayFolderPath>", File.ReadAllText(strOptions));
+		}
+	}
+}
