@@ -39,6 +39,8 @@ namespace SimpleSlideShow.Tests
 			tl.Stop();
 			m_procHttp = Process.Start(new ProcessStartInfo(File.Exists("/usr/bin/python3") ? "/usr/bin/python3" : "python3",
 				"-m http.server --bind 127.0.0.1 --directory \"" + m_strService + "\" " + nPort) { UseShellExecute = false, RedirectStandardError = true, RedirectStandardOutput = true });
+			m_procHttp.BeginErrorReadLine();
+			m_procHttp.BeginOutputReadLine();
 			for (int i = 0; i < 100; i++)
 			{
 				try
@@ -138,6 +140,9 @@ namespace SimpleSlideShow.Tests
 			}
 		}
 
+		/// <summary>
+		/// alice's show comes down: the manifest built from the set, the images in the store.
+		/// </summary>
 		[Fact]
 		public void FlickrSubscriptionSynchronizesTheShow()
 		{
@@ -162,16 +167,20 @@ namespace SimpleSlideShow.Tests
 			Assert.Equal(3, mfSaved.GetImagesByFolder("Slide shows\\Holiday", true, 0).Count);
 		}
 
+		/// <summary>
+		/// An unknown user fails at the user search. bob has no "SimpleSlideShow" set, so the
+		/// Viewer asks to sign in (browser, then the prompt answered OK) and finds no set then.
+		/// </summary>
 		[Fact]
 		public void UserWithoutTheSetAndUnknownUserAreReported()
 		{
 			int nNew;
-			string strStatus = RunDialog(Subscribe("Holiday", "bob"), new ManifestFile(), out nNew);
-			Assert.Contains("No SimpleSlideShow photoset was found for the specified user.", strStatus);
-
-			strStatus = RunDialog(Subscribe("Holiday", "carol"), new ManifestFile(), out nNew);
+			string strStatus = RunDialog(Subscribe("Holiday", "carol"), new ManifestFile(), out nNew);
 			Assert.Contains("Communication with Flickr failed:\nUser not found", strStatus);
 			Assert.Equal(0, nNew);
+
+			strStatus = RunDialog(Subscribe("Holiday", "bob"), new ManifestFile(), out nNew);
+			Assert.Contains("No SimpleSlideShow photoset was found for the specified user.", strStatus);
 		}
 	}
 }
