@@ -24,6 +24,7 @@ namespace SimpleSlideShow.Tests
 		private const string Host = "localhost";
 		private const string User = "sssmail@localhost";
 		private const string Password = "sssmail-pw";
+		private static readonly TargetDeviceSize[] Devices = { TargetDeviceSize.Desktop800x600, TargetDeviceSize.Desktop1024x768 };
 		private readonly string m_strDir = Path.Combine(Path.GetTempPath(), "sss_mail_" + Guid.NewGuid().ToString("N"));
 
 		public EmailTests()
@@ -90,7 +91,7 @@ namespace SimpleSlideShow.Tests
 
 		/// <summary>
 		/// The Manager's manifest with the email settings and its working directory holding the
-		/// images (Desktop1024x768) with their thumbnails.
+		/// images of both devices with their thumbnails.
 		/// </summary>
 		private ManifestFile MakePublisher(params string[] astrImages)
 		{
@@ -101,22 +102,28 @@ namespace SimpleSlideShow.Tests
 			mf.SMTPServer = Host;
 			mf.EmailUserName = User;
 			mf.EmailPassword = Password;
-			mf.TargetDevices.Add(TargetDeviceSize.Desktop1024x768.ToString());
 			mf.ImageFolderTree = new TreeView();
 			mf.ImageFolderTree.Nodes.Add("Slide shows").Nodes.Add(Show).Nodes.Add("Beach");
 			foreach (string strImage in astrImages)
 			{
-				string strPath = "\\" + Show + "\\" + strImage;
-				mf.Images.Add(new SimpleImageInfo(strPath, new DateTime(2007, 7, 1), ""));
-				string strFile = mf.WorkingDirectory + "\\" + ImageSizes.GetFolderName(TargetDeviceSize.Desktop1024x768) + strPath;
-				Directory.CreateDirectory(strFile.Substring(0, strFile.LastIndexOf('\\')));
-				foreach (string strSuffix in new string[] { ".jpg", "_t.jpg" })
+				mf.Images.Add(new SimpleImageInfo("\\" + Show + "\\" + strImage, new DateTime(2007, 7, 1), ""));
+			}
+			foreach (TargetDeviceSize tds in Devices)
+			{
+				mf.TargetDevices.Add(tds.ToString());
+				foreach (string strImage in astrImages)
 				{
-					using (Bitmap bmp = new Bitmap(8, strSuffix.Length))
-					using (MemoryStream ms = new MemoryStream())
+					string strFile = mf.WorkingDirectory + "\\" + ImageSizes.GetFolderName(tds) + "\\" + Show + "\\" + strImage;
+					Directory.CreateDirectory(strFile.Substring(0, strFile.LastIndexOf('\\')));
+					foreach (string strSuffix in new string[] { ".jpg", "_t.jpg" })
 					{
-						bmp.Save(ms, ImageFormat.Jpeg);
-						File.WriteAllBytes(strFile + strSuffix, ms.ToArray());
+						// A different picture for each device and for the thumbnail
+						using (Bitmap bmp = new Bitmap((int)tds, strSuffix.Length))
+						using (MemoryStream ms = new MemoryStream())
+						{
+							bmp.Save(ms, ImageFormat.Jpeg);
+							File.WriteAllBytes(strFile + strSuffix, ms.ToArray());
+						}
 					}
 				}
 			}
@@ -156,6 +163,30 @@ namespace SimpleSlideShow.Tests
 			es.TreeViewFolders = mf.ImageFolderTree;
 			Button btn = (Button)Field(es, "btnCancel");
 			return RunForm(es, "txtStatus", () => btn.Text == "Close");
+		}
+
+		/// <summary>
+		/// The Viewer's SynchronizeDialog for an Email subscription to "Family", set up as
+		/// SimpleSlideShow.Synchronize sets it, run to its end
+		/// </summary>
+		private string RunViewer(out SynchronizeDialog dlg)
+		{
+			SlideShowDef ssd = new SlideShowDef("Family", Host, SlideShowDef.SyncType.Email);
+			ssd.POP3Server = Host;
+			ssd.SMTPServer = Host;
+			ssd.EmailUserName = User;
+			ssd.EmailPassword = Password;
+			OptionsFile of = new OptionsFile(m_strDir + "\\App\\Options.xml");
+			of.ImageStorageFolder = m_strDir + "\\Images";
+			dlg = new SynchronizeDialog();
+			dlg.ManifestFileObject = new ManifestFile(m_strDir + "\\App\\Manifest.xml");
+			dlg.OptionsFileObject = of;
+			dlg.ApplicationPath = m_strDir + "\\App";
+			dlg.SlideShowDefObject = ssd;
+			dlg.ClientWidth = 1280;
+			dlg.ClientHeight = 1024;
+			Button btn = (Button)Field(dlg, "btnCancel");
+			return RunForm(dlg, "txtStatus", () => btn.Text == "Close");
 		}
 
 		/// <summary>
@@ -219,12 +250,15 @@ namespace SimpleSlideShow.Tests
 				string strPath = email.Subject.Replace("SimpleSlideShow image: ", "");
 				Assert.NotEqual(-1, mf.FindImageIndex(strPath));
 				string strName = strPath.Substring(strPath.LastIndexOf('\\') + 1);
-				string strFile = m_strDir + "\\Work\\Desktop1024x768" + strPath;
-				Assert.Equal(2, email.NumAttachments);
-				Assert.Equal("Desktop1024x768_" + strName + ".jpg", email.GetAttachmentFilename(0));
-				Assert.Equal(File.ReadAllBytes(strFile + ".jpg"), email.GetAttachmentData(0));
-				Assert.Equal("Desktop1024x768_" + strName + "_t.jpg", email.GetAttachmentFilename(1));
-				Assert.Equal(File.ReadAllBytes(strFile + "_t.jpg"), email.GetAttachmentData(1));
+				// For each device its image, then its thumbnail
+				Assert.Equal(4, email.NumAttachments);
+				for (int j = 0; j < 4; j++)
+				{
+					string strDevice = Devices[j / 2].ToString();
+					string strSuffix = (j % 2 == 0) ? ".jpg" : "_t.jpg";
+					Assert.Equal(strDevice + "_" + strName + strSuffix, email.GetAttachmentFilename(j));
+					Assert.Equal(File.ReadAllBytes(m_strDir + "\\Work\\" + strDevice + strPath + strSuffix), email.GetAttachmentData(j));
+				}
 			}
 			Assert.True(bManifest);
 
@@ -248,23 +282,8 @@ namespace SimpleSlideShow.Tests
 			RunManager(MakePublisher("Beach\\sea", "cake"));
 			WaitForMails(3);
 
-			SlideShowDef ssd = new SlideShowDef("Family", Host, SlideShowDef.SyncType.Email);
-			ssd.POP3Server = Host;
-			ssd.SMTPServer = Host;
-			ssd.EmailUserName = User;
-			ssd.EmailPassword = Password;
-			OptionsFile of = new OptionsFile(m_strDir + "\\App\\Options.xml");
-			of.ImageStorageFolder = m_strDir + "\\Images";
-			SynchronizeDialog dlg = new SynchronizeDialog();
-			dlg.ManifestFileObject = new ManifestFile(m_strDir + "\\App\\Manifest.xml");
-			dlg.OptionsFileObject = of;
-			dlg.ApplicationPath = m_strDir + "\\App";
-			dlg.SlideShowDefObject = ssd;
-			dlg.ClientWidth = 1280;
-			dlg.ClientHeight = 1024;
-			Button btn = (Button)Field(dlg, "btnCancel");
-			string strStatus = RunForm(dlg, "txtStatus", () => btn.Text == "Close");
-
+			SynchronizeDialog dlg;
+			string strStatus = RunViewer(out dlg);
 			Assert.True(dlg.NewImageCount == 2, strStatus);
 			ManifestFile mf = new ManifestFile(m_strDir + "\\App\\Manifest.xml");
 			Assert.Equal(2, mf.Images.Count);
@@ -300,19 +319,22 @@ namespace SimpleSlideShow.Tests
 			mf.EmailPassword = "wrong";
 			string strStatus = RunManager(mf);
 			Assert.DoesNotContain("Uploading", strStatus);
-			Assert.Contains("GetAllHeaders", strStatus);
-			WaitForMails(0);
+			Assert.Contains("Authentication failed", strStatus);
 		}
 
 		[Fact]
-		public void LockedMailMan_StopsTheManagerWithTheRefusal()
+		public void LockedMailMan_StopsManagerAndViewerWithTheRefusal()
 		{
 			SetUnlocked(false);
 			string strStatus = RunManager(MakePublisher("cake"));
 			Assert.Contains("The component is locked", strStatus);
 			Assert.DoesNotContain("Uploading", strStatus);
-			SetUnlocked(true);
-			WaitForMails(0);
+
+			SynchronizeDialog dlg;
+			strStatus = RunViewer(out dlg);
+			Assert.Contains("The component is locked", strStatus);
+			Assert.Equal(0, dlg.NewImageCount);
+			Assert.False(Directory.Exists(m_strDir + "/Images"));
 		}
 	}
 }

@@ -13,9 +13,7 @@ using ViewerForm = SimpleSlideShowViewer.SimpleSlideShow;
 namespace SimpleSlideShow.Tests
 {
 	/// <summary>
-	/// The Viewer's jobs 2 to 6 (still images, slide show, thumbnails, image folders, tray), each
-	/// through the real SimpleSlideShow form started as the program starts it: Options.xml and
-	/// Manifest.xml in the program folder, the evaluation dialog closed with Cancel.
+	/// Viewer jobs 2-6 through the real form, started as the program starts it.
 	/// </summary>
 	public class ViewerTests : IDisposable
 	{
@@ -79,11 +77,9 @@ namespace SimpleSlideShow.Tests
 			string strFile = Path.Combine(m_strStore, strPath + ".jpg");
 			Directory.CreateDirectory(Path.GetDirectoryName(strFile));
 			using (Bitmap bmp = new Bitmap(w, h))
+			using (Graphics g = Graphics.FromImage(bmp))
 			{
-				using (Graphics g = Graphics.FromImage(bmp))
-				{
-					g.Clear(clr);
-				}
+				g.Clear(clr);
 				bmp.Save(strFile, ImageFormat.Jpeg);
 			}
 		}
@@ -261,7 +257,7 @@ namespace SimpleSlideShow.Tests
 			{
 				Key(form, Keys.Up);
 				Assert.Equal(UIMode.SlideShow, form.CurrentUIMode);
-				Assert.True(vi.AutoTransition);
+				Assert.True(vi.AutoTransition && vi.CursorHidden);
 				Assert.Equal(TransitionMode.Slide, vi.SlideShowTransitionMode);
 				Assert.Equal(Screen.AllScreens[0].Bounds, vi.Bounds);
 
@@ -274,7 +270,7 @@ namespace SimpleSlideShow.Tests
 
 				Key(form, Keys.Down);
 				Assert.Equal(UIMode.ViewImage, form.CurrentUIMode);
-				Assert.False(vi.AutoTransition);
+				Assert.False(vi.AutoTransition || vi.CursorHidden);
 				int n = vi.CurrentImageIndex;
 				WaitFor(() => false, 800);
 				Assert.Equal(n, vi.CurrentImageIndex);
@@ -375,23 +371,21 @@ namespace SimpleSlideShow.Tests
 		static int Brightest(ImageFolderTree tree, TreeNode node)
 		{
 			using (Bitmap bmp = new Bitmap(tree.Width, tree.Height))
+			using (Graphics g = Graphics.FromImage(bmp))
 			{
-				using (Graphics g = Graphics.FromImage(bmp))
+				Rectangle rc = node.Bounds;
+				Call(tree, "OnDrawNode", new DrawTreeNodeEventArgs(g, node, rc, TreeNodeStates.Default));
+				int nMax = 0;
+				// From the label on (the expand glyph stays grey)
+				for (int x = rc.Left; x < bmp.Width; x++)
 				{
-					Rectangle rc = node.Bounds;
-					Call(tree, "OnDrawNode", new DrawTreeNodeEventArgs(g, node, rc, TreeNodeStates.Default));
-					int nMax = 0;
-					// From the label on (the expand glyph stays grey)
-					for (int x = rc.Left; x < bmp.Width; x++)
+					for (int y = rc.Top; y < rc.Top + tree.ItemHeight && y < bmp.Height; y++)
 					{
-						for (int y = rc.Top; y < rc.Top + tree.ItemHeight && y < bmp.Height; y++)
-						{
-							Color c = bmp.GetPixel(x, y);
-							nMax = Math.Max(nMax, Math.Min(c.R, Math.Min(c.G, c.B)));
-						}
+						Color c = bmp.GetPixel(x, y);
+						nMax = Math.Max(nMax, Math.Min(c.R, Math.Min(c.G, c.B)));
 					}
-					return nMax;
 				}
+				return nMax;
 			}
 		}
 

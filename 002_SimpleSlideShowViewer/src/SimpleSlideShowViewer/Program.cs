@@ -13,7 +13,20 @@ namespace SimpleSlideShowViewer
 		{
 			Application.EnableVisualStyles();
 			Application.SetCompatibleTextRenderingDefault(false);
-			Application.Run(new SimpleSlideShow());
+			SimpleSlideShow frmMain = new SimpleSlideShow();
+			try
+			{
+				Application.Run(frmMain);
+			}
+			catch (ObjectDisposedException)
+			{
+				// Under Mono, Application.Exit during Load (ExitSimpleSlideShow) disposes the form
+				// before Run shows it: the program has then ended as asked.
+				if (!frmMain.IsDisposed)
+				{
+					throw;
+				}
+			}
 		}
 	}
 }

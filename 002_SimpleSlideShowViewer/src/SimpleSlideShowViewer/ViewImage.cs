@@ -204,7 +204,8 @@ namespace SimpleSlideShowViewer
 		}
 
 		/// <summary>
-		/// When set, the images advance by themselves (slide show) and the cursor is hidden.
+		/// When set, the images advance by themselves (slide show) and the cursor is hidden until
+		/// the mouse moves; clearing it shows the cursor again.
 		/// </summary>
 		public bool AutoTransition
 		{
@@ -222,6 +223,7 @@ namespace SimpleSlideShowViewer
 				else
 				{
 					StopTransition();
+					CursorHidden = false;
 				}
 				Invalidate();
 			}
@@ -367,7 +369,7 @@ namespace SimpleSlideShowViewer
 		/// <summary>
 		/// Steps to the previous image; at the first image nothing changes.
 		/// </summary>
-		public void ShowPreviousImage()
+		private void ShowPreviousImage()
 		{
 			if (m_alImageFiles != null && m_nCurrentImageIndex > 0)
 			{
@@ -378,7 +380,7 @@ namespace SimpleSlideShowViewer
 		/// <summary>
 		/// Steps to the next image; at the last image nothing changes.
 		/// </summary>
-		public void ShowNextImage()
+		private void ShowNextImage()
 		{
 			if (m_alImageFiles != null && m_nCurrentImageIndex < m_alImageFiles.Count - 1)
 			{
