@@ -409,5 +409,79 @@ namespace SimpleSlideShow.Tests
 			});
 			Assert.Contains("<DisplayFolderPath>Slide shows</DisplayFolderPath>", File.ReadAllText(strOptions));
 		}
+	
+		// Issue 8: the desktop stand-in (stubs/Desktop) records what the Viewer hands it under $HOME.
+
+		[Fact]
+		public void Wallpaper_CurrentImageIsSavedBesideTheProgramAndHandedToTheDesktop()
+		{
+			string strHome = Environment.GetEnvironmentVariable("HOME");
+			string strBmp = Application.StartupPath + "\\Wallpaper.bmp";
+			Environment.SetEnvironmentVariable("HOME", m_strStore);
+			try
+			{
+				RunViewer((form, vi) =>
+				{
+					// Control Panel\Desktop exists, as on Windows (start.sh makes sure of it)
+					Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Control Panel\\Desktop").Close();
+					Press(vi, Keys.Right);
+					Call(form, "setAsDesktopBackgroundToolStripMenuItem_Click", null, EventArgs.Empty);
+					Assert.Equal("0", Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Control Panel\\Desktop").GetValue("WallpaperStyle"));
+				});
+				Assert.Equal(strBmp, File.ReadAllText(Path.Combine(m_strStore, ".sss-desktop/wallpaper")).Trim());
+				using (Bitmap bmp = new Bitmap(new MemoryStream(File.ReadAllBytes(strBmp))))
+				{
+					// The second image of the folder, sunset (green)
+					Color c = bmp.GetPixel(bmp.Width / 2, bmp.Height / 2);
+					Assert.True(c.G > 200 && c.R < 60 && c.B < 60, c.ToString());
+				}
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("HOME", strHome);
+				File.Delete(strBmp);
+			}
+		}
+
+		[Fact]
+		public void ScreenSaverPreview_DrawsIntoTheHostWindowAndEndsWhenItCloses()
+		{
+			// The screen saver is a copy named *.scr, run once before as the Viewer (ApplicationPath)
+			string strScr = Path.Combine(Path.GetDirectoryName(typeof(ViewerForm).Assembly.Location), "SimpleSlideShow.scr");
+			File.Copy(typeof(ViewerForm).Assembly.Location, strScr, true);
+			string strKey = Path.Combine(m_strStore, ".mono/registry/CurrentUser/software/zenvotec family industry/simpleslideshow viewer");
+			Directory.CreateDirectory(strKey);
+			File.WriteAllText(Path.Combine(strKey, "values.xml"), "<values><value name=\"ApplicationPath\" type=\"string\">" + m_strAppDir + "</value></values>");
+
+			using (Form host = new Form())
+			{
+				host.BackColor = Color.Red;
+				host.Bounds = new Rectangle(100, 100, 152, 112);
+				host.Show();
+				WaitFor(() => false, 500);
+				System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo("mono", "\"" + strScr + "\" /p " + host.Handle.ToInt64());
+				psi.UseShellExecute = false;
+				psi.EnvironmentVariables["HOME"] = m_strStore;
+				using (System.Diagnostics.Process p = System.Diagnostics.Process.Start(psi))
+				{
+					// Each second the preview clears the window to black and draws into it
+					Assert.True(WaitFor(() =>
+					{
+						using (Bitmap bmp = new Bitmap(152, 112))
+						{
+							using (Graphics g = Graphics.FromImage(bmp))
+							{
+								g.CopyFromScreen(host.PointToScreen(Point.Empty), Point.Empty, bmp.Size);
+							}
+							return bmp.GetPixel(140, 100).ToArgb() == Color.Black.ToArgb();
+						}
+					}, 15000), "the preview drew nothing");
+					host.Hide();
+					WaitFor(() => false, 200);
+					Assert.True(p.WaitForExit(10000), "the preview went on after its window closed");
+				}
+			}
+			File.Delete(strScr);
+		}
 	}
 }

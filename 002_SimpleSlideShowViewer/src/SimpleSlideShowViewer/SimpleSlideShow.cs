@@ -2291,7 +2291,7 @@ namespace SimpleSlideShowViewer
 				Bitmap bmDesktop = new Bitmap(new MemoryStream(File.ReadAllBytes(strFilePath)));
 				// The image is re-saved as a BMP next to the executable and passed to
 				// SystemParametersInfo as the wallpaper file.
-				bmDesktop.Save(Application.StartupPath + "\\Wallpaper.bmp", ImageFormat.Bmp);
+				using (FileStream fsWallpaper = File.Create(Application.StartupPath + "\\Wallpaper.bmp")) bmDesktop.Save(fsWallpaper, ImageFormat.Bmp);
 
 				// Set wallpaper style registry keys to point to new file
 				SetWallpaperStyle();
