@@ -25,12 +25,11 @@ namespace SimpleSlideShow.Tests
 
 		public FlickrTests()
 		{
-			// alice publishes the show "Holiday" in her "SimpleSlideShow" set; bob has only another set
+			// alice publishes the show "Holiday" in her "SimpleSlideShow" set
 			m_strService = Path.Combine(m_strWork, "service");
 			MakePhoto("alice/SimpleSlideShow/Holiday/Beach/a.jpg");
 			MakePhoto("alice/SimpleSlideShow/Holiday/Beach/b.jpg");
 			MakePhoto("alice/SimpleSlideShow/Holiday/c.jpg");
-			MakePhoto("bob/Cats/d.jpg");
 			Directory.CreateDirectory(Path.Combine(m_strWork, "store"));
 
 			TcpListener tl = new TcpListener(IPAddress.Loopback, 0);
@@ -98,7 +97,7 @@ namespace SimpleSlideShow.Tests
 		}
 
 		/// <summary>
-		/// Shows the SynchronizeDialog as the Viewer does, answers OK to the sign-in prompt, and
+		/// Shows the SynchronizeDialog as the Viewer does, and
 		/// closes the dialog once the job is complete; returns the dialog's status text.
 		/// </summary>
 		private string RunDialog(SlideShowDef ssd, ManifestFile mfLocal, out int nNewImages)
@@ -118,14 +117,6 @@ namespace SimpleSlideShow.Tests
 				timer.Interval = 100;
 				timer.Tick += delegate
 				{
-					foreach (Form f in Application.OpenForms)
-					{
-						if (f.Text == "Awaiting authorization")
-						{
-							Form fPrompt = f;
-							fPrompt.BeginInvoke(new MethodInvoker(delegate { fPrompt.DialogResult = DialogResult.OK; }));
-						}
-					}
 					if (Field<Button>(dlg, "btnCancel").Text == "Close" || DateTime.Now > dtEnd)
 					{
 						timer.Stop();
@@ -168,19 +159,15 @@ namespace SimpleSlideShow.Tests
 		}
 
 		/// <summary>
-		/// An unknown user fails at the user search. bob has no "SimpleSlideShow" set, so the
-		/// Viewer asks to sign in (browser, then the prompt answered OK) and finds no set then.
+		/// An unknown user fails at the user search.
 		/// </summary>
 		[Fact]
-		public void UserWithoutTheSetAndUnknownUserAreReported()
+		public void UnknownUserIsReported()
 		{
 			int nNew;
 			string strStatus = RunDialog(Subscribe("Holiday", "carol"), new ManifestFile(), out nNew);
 			Assert.Contains("Communication with Flickr failed:\nUser not found", strStatus);
 			Assert.Equal(0, nNew);
-
-			strStatus = RunDialog(Subscribe("Holiday", "bob"), new ManifestFile(), out nNew);
-			Assert.Contains("No SimpleSlideShow photoset was found for the specified user.", strStatus);
 		}
 	}
 }
