@@ -84,6 +84,22 @@ namespace SimpleSlideShowViewer
 		[DllImport("wininet.dll")]
 		protected static extern bool InternetGetConnectedState(ref int lpdwFlags, int dwReserved);
 
+		/// <summary>
+		/// Checks for an internet connection as FlickrSynchronizer does, telling the user when
+		/// there is none.
+		/// </summary>
+		protected bool IsInternetConnected()
+		{
+			int nFlags = 0;
+			if (!InternetGetConnectedState(ref nFlags, 0))
+			{
+				MessageBox.Show("SimpleSlideShow does not detect an internet connection. Please connect to the internet and try again.", "No internet connection",
+						MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				return false;
+			}
+			return true;
+		}
+
 		public Synchronizer()
 		{
 		}

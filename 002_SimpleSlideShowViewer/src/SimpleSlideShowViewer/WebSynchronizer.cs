@@ -1,6 +1,5 @@
 using System;
 using System.Net;
-using System.Windows.Forms;
 
 namespace SimpleSlideShowViewer
 {
@@ -12,16 +11,10 @@ namespace SimpleSlideShowViewer
 	{
 		public override void Synchronize()
 		{
-			// Check for internet connection
-			int nFlags = 0;
-			if (!InternetGetConnectedState(ref nFlags, 0))
+			if (IsInternetConnected())
 			{
-				MessageBox.Show("SimpleSlideShow does not detect an internet connection. Please connect to the internet and try again.", "No internet connection",
-						MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-				return;
+				base.Synchronize();
 			}
-
-			base.Synchronize();
 		}
 
 		/// <summary>
