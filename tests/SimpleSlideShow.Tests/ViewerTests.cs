@@ -410,6 +410,37 @@ namespace SimpleSlideShow.Tests
 			Assert.Contains("<DisplayFolderPath>Slide shows</DisplayFolderPath>", File.ReadAllText(strOptions));
 		}
 	
+		[Fact]
+		public void Clipboard_ShowDefBecomesASubscriptionOnActivation_TheFirstOpensGettingStarted()
+		{
+			RunViewer((form, vi) =>
+			{
+				OptionsFile of = (OptionsFile) Get(form, "m_OptionsFile");
+				of.SlideShows.Clear();
+				string strShown = null;
+				System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+				timer.Interval = 100;
+				timer.Tick += (s, e) =>
+				{
+					foreach (Form f in Application.OpenForms)
+					{
+						if (f is GetStarted) { strShown = ((GetStarted) f).ShowName; f.DialogResult = DialogResult.Cancel; timer.Stop(); return; }
+					}
+				};
+				timer.Start();
+				// As pasted into a mail: the tags come escaped, with text around them
+				Clipboard.SetText("Join my show: &lt;ShowDef&gt;<Name>Garden</Name><Address>http://127.0.0.1:9/g</Address><Type>Web</Type>&lt;/ShowDef&gt; thanks");
+				Call(form, "SimpleSlideShow_Activated", form, EventArgs.Empty);
+				timer.Dispose();
+				Assert.Equal("Garden", strShown);
+				Assert.Single(of.SlideShows);
+				SlideShowDef ssd = (SlideShowDef) of.SlideShows[0];
+				Assert.Equal("http://127.0.0.1:9/g", ssd.Address);
+				Assert.Equal(SlideShowDef.SyncType.Web, ssd.ShowSyncType);
+				Assert.False(Clipboard.ContainsText());
+			});
+		}
+
 		// Issue 8: the desktop stand-in (stubs/Desktop) records what the Viewer hands it under $HOME.
 
 		[Fact]
@@ -443,26 +474,66 @@ namespace SimpleSlideShow.Tests
 			}
 		}
 
-		[Fact]
-		public void ScreenSaverPreview_DrawsIntoTheHostWindowAndEndsWhenItCloses()
+		/// <summary>
+		/// Runs the Viewer as the screen saver: a copy named *.scr, run once before as the Viewer
+		/// (ApplicationPath in the registry), with this fixture's program folder.
+		/// </summary>
+		System.Diagnostics.Process StartScreenSaver(string strArgs)
 		{
-			// The screen saver is a copy named *.scr, run once before as the Viewer (ApplicationPath)
 			string strScr = Path.Combine(Path.GetDirectoryName(typeof(ViewerForm).Assembly.Location), "SimpleSlideShow.scr");
 			File.Copy(typeof(ViewerForm).Assembly.Location, strScr, true);
 			string strKey = Path.Combine(m_strStore, ".mono/registry/CurrentUser/software/zenvotec family industry/simpleslideshow viewer");
 			Directory.CreateDirectory(strKey);
 			File.WriteAllText(Path.Combine(strKey, "values.xml"), "<values><value name=\"ApplicationPath\" type=\"string\">" + m_strAppDir + "</value></values>");
+			System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo("mono", "\"" + strScr + "\" " + strArgs);
+			psi.UseShellExecute = false;
+			psi.EnvironmentVariables["HOME"] = m_strStore;
+			return System.Diagnostics.Process.Start(psi);
+		}
 
+		static void XdoTool(string strArgs)
+		{
+			System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo("xdotool", strArgs);
+			psi.UseShellExecute = false;
+			using (System.Diagnostics.Process p = System.Diagnostics.Process.Start(psi))
+			{
+				p.WaitForExit(30000);
+			}
+		}
+
+		[Fact]
+		public void ScreenSaver_RunsTheShowFullScreen_AKeyEndsItWhenSet_TheMouseEndsIt()
+		{
+			foreach (bool bByKey in new bool[] { true, false })
+			{
+				using (System.Diagnostics.Process p = StartScreenSaver("/s"))
+				{
+					XdoTool("search --sync --onlyvisible --name \"^SimpleSlideShow Viewer\"");
+					WaitFor(() => false, 2000);
+					Assert.False(p.HasExited, "the screen saver did not run");
+					if (bByKey)
+					{
+						XdoTool("key space");
+					}
+					else
+					{
+						XdoTool("mousemove 200 200 sleep 0.5 mousemove 400 400");
+					}
+					Assert.True(p.WaitForExit(15000), bByKey ? "a key did not end it" : "the mouse did not end it");
+				}
+			}
+		}
+
+		[Fact]
+		public void ScreenSaverPreview_DrawsIntoTheHostWindowAndEndsWhenItCloses()
+		{
 			using (Form host = new Form())
 			{
 				host.BackColor = Color.Red;
 				host.Bounds = new Rectangle(100, 100, 152, 112);
 				host.Show();
 				WaitFor(() => false, 500);
-				System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo("mono", "\"" + strScr + "\" /p " + host.Handle.ToInt64());
-				psi.UseShellExecute = false;
-				psi.EnvironmentVariables["HOME"] = m_strStore;
-				using (System.Diagnostics.Process p = System.Diagnostics.Process.Start(psi))
+				using (System.Diagnostics.Process p = StartScreenSaver("/p " + host.Handle.ToInt64()))
 				{
 					// Each second the preview clears the window to black and draws into it
 					Assert.True(WaitFor(() =>
@@ -481,7 +552,6 @@ namespace SimpleSlideShow.Tests
 					Assert.True(p.WaitForExit(10000), "the preview went on after its window closed");
 				}
 			}
-			File.Delete(strScr);
 		}
 	}
 }
