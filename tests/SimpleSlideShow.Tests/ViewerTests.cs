@@ -502,6 +502,19 @@ namespace SimpleSlideShow.Tests
 		}
 
 		[Fact]
+		public void ScreenSaver_ConfigureShowsSettingsThenEnds()
+		{
+			using (System.Diagnostics.Process p = StartScreenSaver("/c"))
+			{
+				XdoTool("search --sync --onlyvisible --name \"^SimpleSlideShow settings$\"");
+				Assert.False(p.HasExited, "Settings did not show");
+				XdoTool("key Escape");
+				Assert.True(p.WaitForExit(15000), "the screen saver went on after its settings");
+				Assert.Equal(0, p.ExitCode);
+			}
+		}
+
+		[Fact]
 		public void ScreenSaver_RunsTheShowFullScreen_AKeyEndsItWhenSet_TheMouseEndsIt()
 		{
 			foreach (bool bByKey in new bool[] { true, false })
