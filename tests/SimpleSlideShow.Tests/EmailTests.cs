@@ -158,6 +158,8 @@ namespace SimpleSlideShow.Tests
 		/// </summary>
 		private static string RunManager(ManifestFile mf)
 		{
+			// The dialog's BackgroundWorker reports to the UI thread, as in the program (not to xunit's context)
+			System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
 			EmailSynchronize es = new EmailSynchronize();
 			es.ManifestFileObject = mf;
 			es.TreeViewFolders = mf.ImageFolderTree;

@@ -201,6 +201,8 @@ namespace SimpleSlideShow.Tests
 		public void Synchronize_OpensEmailSynchronizeWithManifestAndTree()
 		{
 			MakeManifest(true, "Desktop800x600").SaveManifestFile(m_strManifest);
+			// The dialog's BackgroundWorker reports to the UI thread, as in the program (not to xunit's context)
+			System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
 			using (MainForm form = new MainForm())
 			{
 				form.Show();
