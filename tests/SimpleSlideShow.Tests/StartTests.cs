@@ -17,7 +17,6 @@ namespace SimpleSlideShow.Tests
 	public class StartTests : IDisposable
 	{
 		private readonly string m_strHome = Path.Combine(Path.GetTempPath(), "sss_start_" + Guid.NewGuid().ToString("N"));
-		private readonly Type m_tKeyHandler = typeof(RegistryKey).Assembly.GetType("Microsoft.Win32.KeyHandler");
 		private readonly object m_oldUserStore;
 		private Exception m_exInTimer;
 
@@ -28,26 +27,13 @@ namespace SimpleSlideShow.Tests
 		public StartTests()
 		{
 			Directory.CreateDirectory(m_strHome);
-			m_oldUserStore = SetUserStore(Path.Combine(m_strHome, ".mono/registry"));
+			m_oldUserStore = MonoRegistry.SetUserStore(Path.Combine(m_strHome, ".mono/registry"));
 		}
 
 		public void Dispose()
 		{
-			SetUserStore(m_oldUserStore);
+			MonoRegistry.SetUserStore(m_oldUserStore);
 			Directory.Delete(m_strHome, true);
-		}
-
-		private object SetUserStore(object store)
-		{
-			FieldInfo fi = m_tKeyHandler.GetField("user_store", BindingFlags.Static | BindingFlags.NonPublic);
-			object old = fi.GetValue(null);
-			lock (m_tKeyHandler)
-			{
-				fi.SetValue(null, store);
-				((Hashtable)m_tKeyHandler.GetField("key_to_handler", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
-				((Hashtable)m_tKeyHandler.GetField("dir_to_handler", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
-			}
-			return old;
 		}
 
 		private static T Field<T>(object o, string strName)

@@ -21,14 +21,13 @@ namespace SimpleSlideShow.Tests
 		readonly string m_strAppDir = Application.StartupPath;
 		readonly string m_strStore = Path.Combine(Path.GetTempPath(), "sss-viewer-" + Guid.NewGuid().ToString("N"));
 
-		static readonly Type m_tKeyHandler = typeof(Microsoft.Win32.RegistryKey).Assembly.GetType("Microsoft.Win32.KeyHandler");
 		readonly object m_oldUserStore;
 
 		// A fresh Mono registry in the store folder. Family (viewed): Summer\beach red, Summer\sunset
 		// green, Winter\ski blue portrait, Winter\snow yellow. Work (not viewed): Office\desk.
 		public ViewerTests()
 		{
-			m_oldUserStore = SetUserStore(Path.Combine(m_strStore, ".mono/registry"));
+			m_oldUserStore = MonoRegistry.SetUserStore(Path.Combine(m_strStore, ".mono/registry"));
 			MakeJpeg("Family/Summer/beach", Color.Red, 400, 300);
 			MakeJpeg("Family/Summer/sunset", Color.Lime, 400, 300);
 			MakeJpeg("Family/Winter/ski", Color.Blue, 200, 400);
@@ -53,23 +52,10 @@ namespace SimpleSlideShow.Tests
 
 		public void Dispose()
 		{
-			SetUserStore(m_oldUserStore);
+			MonoRegistry.SetUserStore(m_oldUserStore);
 			File.Delete(Path.Combine(m_strAppDir, "Manifest.xml"));
 			File.Delete(Path.Combine(m_strAppDir, "Options.xml"));
 			Directory.Delete(m_strStore, true);
-		}
-
-		static object SetUserStore(object store)
-		{
-			FieldInfo fi = m_tKeyHandler.GetField("user_store", Any);
-			object old = fi.GetValue(null);
-			lock (m_tKeyHandler)
-			{
-				fi.SetValue(null, store);
-				((Hashtable) m_tKeyHandler.GetField("key_to_handler", Any).GetValue(null)).Clear();
-				((Hashtable) m_tKeyHandler.GetField("dir_to_handler", Any).GetValue(null)).Clear();
-			}
-			return old;
 		}
 
 		void MakeJpeg(string strPath, Color clr, int w, int h)
