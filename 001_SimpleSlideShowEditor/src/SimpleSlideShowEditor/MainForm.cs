@@ -3,7 +3,6 @@ using System.Collections;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using SimpleSlideShowViewer;
@@ -249,9 +248,9 @@ namespace SimpleSlideShowEditor
 			foreach (string strTargetDevice in mf.TargetDevices)
 			{
 				TargetDeviceSize tds = (TargetDeviceSize)Enum.Parse(typeof(TargetDeviceSize), strTargetDevice);
-				Size sz = GetDeviceDimensions(tds);
+				Size sz = ImageSizes.GetImageSize(tds);
 				if (tdsSource == TargetDeviceSize.Unknown
-					|| sz.Width * sz.Height > GetDeviceDimensions(tdsSource).Width * GetDeviceDimensions(tdsSource).Height)
+					|| sz.Width * sz.Height > ImageSizes.GetImageSize(tdsSource).Width * ImageSizes.GetImageSize(tdsSource).Height)
 				{
 					tdsSource = tds;
 				}
@@ -271,22 +270,9 @@ namespace SimpleSlideShowEditor
 			m_ManifestFile.SaveManifestFile(m_strApplicationPath + "\\Manifest.xml");
 		}
 
-		/// <summary>
-		/// The device's screen size, read from its name ("Desktop1024x768" gives 1024 x 768).
-		/// </summary>
-		private static Size GetDeviceDimensions(TargetDeviceSize tds)
-		{
-			Match m = Regex.Match(tds.ToString(), "(\\d+)x(\\d+)$");
-			if (!m.Success)
-			{
-				return Size.Empty;
-			}
-			return new Size(int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value));
-		}
-
 		private void MakeTargetDeviceImages(ManifestFile mf, TargetDeviceSize tdsSource, TargetDeviceSize tdsNew)
 		{
-			Size szDevice = GetDeviceDimensions(tdsNew);
+			Size szDevice = ImageSizes.GetImageSize(tdsNew);
 			string strSourceFolder = mf.WorkingDirectory + "\\" + ImageSizes.GetFolderName(tdsSource);
 			string strNewFolder = mf.WorkingDirectory + "\\" + ImageSizes.GetFolderName(tdsNew);
 
