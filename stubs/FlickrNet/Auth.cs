@@ -8,9 +8,6 @@ namespace FlickrNet
 	/// </summary>
 	public enum AuthLevel
 	{
-		None,
-		Read,
-		Write,
 		Delete
 	}
 

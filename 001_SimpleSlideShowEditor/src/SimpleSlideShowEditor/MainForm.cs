@@ -209,10 +209,7 @@ namespace SimpleSlideShowEditor
 		{
 			ProgramSettings ps = new ProgramSettings();
 			ps.ManifestFileObject = m_ManifestFile;
-			if (m_ManifestFile.TargetDevices != null && m_ManifestFile.TargetDevices.Count > 0)
-			{
-				ps.TargetDeviceSizes = m_ManifestFile.TargetDevices;
-			}
+			ps.TargetDeviceSizes = m_ManifestFile.TargetDevices;
 			if (ps.ShowDialog(this) == DialogResult.OK)
 			{
 				ApplySettings(ps);
@@ -243,18 +240,9 @@ namespace SimpleSlideShowEditor
 				}
 			}
 
-			// The images of the new targets are made from the largest target already present.
-			TargetDeviceSize tdsSource = TargetDeviceSize.Unknown;
-			foreach (string strTargetDevice in mf.TargetDevices)
-			{
-				TargetDeviceSize tds = (TargetDeviceSize)Enum.Parse(typeof(TargetDeviceSize), strTargetDevice);
-				Size sz = ImageSizes.GetImageSize(tds);
-				if (tdsSource == TargetDeviceSize.Unknown
-					|| sz.Width * sz.Height > ImageSizes.GetImageSize(tdsSource).Width * ImageSizes.GetImageSize(tdsSource).Height)
-				{
-					tdsSource = tds;
-				}
-			}
+			// The images of the new targets are made from the largest target already present
+			// (every device fits inside the largest one, 1600x1200).
+			TargetDeviceSize tdsSource = mf.GetBestMatchingTargetDevice(TargetDeviceSize.Desktop1600x1200);
 
 			foreach (TargetDeviceSize tds in ps.TDSToAdd)
 			{

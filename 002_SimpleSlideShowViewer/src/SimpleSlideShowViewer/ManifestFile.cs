@@ -262,7 +262,6 @@ namespace SimpleSlideShowViewer
 		public ArrayList Images
 		{
 			get { return m_alImages; }
-			set { m_alImages = value; }
 		}
 
 		/// <summary>
@@ -271,7 +270,6 @@ namespace SimpleSlideShowViewer
 		public ArrayList TargetDevices
 		{
 			get { return m_alTargetDevices; }
-			set { m_alTargetDevices = value; }
 		}
 
 		/// <summary>
@@ -395,10 +393,9 @@ namespace SimpleSlideShowViewer
 		}
 
 		/// <summary>
-		/// The manifest as XML text. bForDisplay leaves out the publisher settings (only the
-		/// image folders are written). bForSubscribers leaves out the publisher's passwords, for
-		/// the copy that subscribers receive. GetXml(false, false) is a full copy that
-		/// LoadManifestXml reads back.
+		/// The manifest as XML text (no caller asks for bForDisplay). bForSubscribers leaves out
+		/// the publisher's passwords, for the copy that subscribers receive. GetXml(false, false)
+		/// is a full copy that LoadManifestXml reads back.
 		/// </summary>
 		public string GetXml(bool bForDisplay, bool bForSubscribers)
 		{
@@ -406,48 +403,45 @@ namespace SimpleSlideShowViewer
 			XmlElement elRoot = xmlDoc.CreateElement("SSSManifest");
 			xmlDoc.AppendChild(elRoot);
 
-			if (!bForDisplay)
+			AddElement(elRoot, "WorkingDirectory", m_strWorkingDirectory);
+			AddElement(elRoot, "JpegCompression", m_nJpegCompression.ToString());
+			AddElement(elRoot, "SyncViaActiveSync", m_bSyncViaActiveSync.ToString());
+			AddElement(elRoot, "SyncViaFTP", m_bSyncViaFTP.ToString());
+			AddElement(elRoot, "SyncViaWeb", m_bSyncViaWeb.ToString());
+			AddElement(elRoot, "SyncViaFlickr", m_bSyncViaFlickr.ToString());
+			AddElement(elRoot, "SyncViaEmail", m_bSyncViaEmail.ToString());
+			AddElement(elRoot, "FTPServer", m_strFTPServer);
+			AddElement(elRoot, "FTPUserName", m_strFTPUserName);
+			if (!bForSubscribers)
 			{
-				AddElement(elRoot, "WorkingDirectory", m_strWorkingDirectory);
-				AddElement(elRoot, "JpegCompression", m_nJpegCompression.ToString());
-				AddElement(elRoot, "SyncViaActiveSync", m_bSyncViaActiveSync.ToString());
-				AddElement(elRoot, "SyncViaFTP", m_bSyncViaFTP.ToString());
-				AddElement(elRoot, "SyncViaWeb", m_bSyncViaWeb.ToString());
-				AddElement(elRoot, "SyncViaFlickr", m_bSyncViaFlickr.ToString());
-				AddElement(elRoot, "SyncViaEmail", m_bSyncViaEmail.ToString());
-				AddElement(elRoot, "FTPServer", m_strFTPServer);
-				AddElement(elRoot, "FTPUserName", m_strFTPUserName);
-				if (!bForSubscribers)
-				{
-					AddElement(elRoot, "FTPPassword", WordSync.PutWord(m_strFTPPassword));
-				}
-				AddElement(elRoot, "FTPRemotePath", m_strFTPRemotePath);
-				AddElement(elRoot, "FTPAnonymous", m_bFTPAnonymous.ToString());
-				AddElement(elRoot, "WebAddress", m_strWebAddress);
-				AddElement(elRoot, "FlickrUserName", m_strFlickrUserName);
-				AddElement(elRoot, "PublicFlickrImages", m_bPublicFlickrImages.ToString());
-				AddElement(elRoot, "POP3Server", m_strPOP3Server);
-				AddElement(elRoot, "SMTPServer", m_strSMTPServer);
-				AddElement(elRoot, "EmailUserName", m_strEmailUserName);
-				if (!bForSubscribers)
-				{
-					AddElement(elRoot, "EmailPassword", WordSync.PutWord(m_strEmailPassword));
-				}
-				AddElement(elRoot, "UsePOP3SPA", m_bUsePOP3SPA.ToString());
-				AddElement(elRoot, "POP3Port", m_nPOP3Port.ToString());
-				AddElement(elRoot, "UsePOP3SSL", m_bUsePOP3SSL.ToString());
-				AddElement(elRoot, "SMTPPort", m_nSMTPPort.ToString());
-				AddElement(elRoot, "UseSMTPSSL", m_bUseSMTPSSL.ToString());
-				AddElement(elRoot, "SMTPAuth", m_bSMTPAuth.ToString());
-				AddElement(elRoot, "UsePOP3Credentials", m_bUsePOP3Credentials.ToString());
-				AddElement(elRoot, "SMTPUserName", m_strSMTPUserName);
-				if (!bForSubscribers)
-				{
-					AddElement(elRoot, "SMTPPassword", WordSync.PutWord(m_strSMTPPassword));
-				}
-				AddElement(elRoot, "SendSTARTTLS", m_bSendSTARTTLS.ToString());
-				AddElement(elRoot, "ServerTimeouts", m_nServerTimeouts.ToString());
+				AddElement(elRoot, "FTPPassword", WordSync.PutWord(m_strFTPPassword));
 			}
+			AddElement(elRoot, "FTPRemotePath", m_strFTPRemotePath);
+			AddElement(elRoot, "FTPAnonymous", m_bFTPAnonymous.ToString());
+			AddElement(elRoot, "WebAddress", m_strWebAddress);
+			AddElement(elRoot, "FlickrUserName", m_strFlickrUserName);
+			AddElement(elRoot, "PublicFlickrImages", m_bPublicFlickrImages.ToString());
+			AddElement(elRoot, "POP3Server", m_strPOP3Server);
+			AddElement(elRoot, "SMTPServer", m_strSMTPServer);
+			AddElement(elRoot, "EmailUserName", m_strEmailUserName);
+			if (!bForSubscribers)
+			{
+				AddElement(elRoot, "EmailPassword", WordSync.PutWord(m_strEmailPassword));
+			}
+			AddElement(elRoot, "UsePOP3SPA", m_bUsePOP3SPA.ToString());
+			AddElement(elRoot, "POP3Port", m_nPOP3Port.ToString());
+			AddElement(elRoot, "UsePOP3SSL", m_bUsePOP3SSL.ToString());
+			AddElement(elRoot, "SMTPPort", m_nSMTPPort.ToString());
+			AddElement(elRoot, "UseSMTPSSL", m_bUseSMTPSSL.ToString());
+			AddElement(elRoot, "SMTPAuth", m_bSMTPAuth.ToString());
+			AddElement(elRoot, "UsePOP3Credentials", m_bUsePOP3Credentials.ToString());
+			AddElement(elRoot, "SMTPUserName", m_strSMTPUserName);
+			if (!bForSubscribers)
+			{
+				AddElement(elRoot, "SMTPPassword", WordSync.PutWord(m_strSMTPPassword));
+			}
+			AddElement(elRoot, "SendSTARTTLS", m_bSendSTARTTLS.ToString());
+			AddElement(elRoot, "ServerTimeouts", m_nServerTimeouts.ToString());
 
 			XmlElement elFolders = xmlDoc.CreateElement("ImageFolders");
 			elRoot.AppendChild(elFolders);

@@ -396,7 +396,7 @@ namespace SimpleSlideShowViewer
 			if (tvLocal.Nodes.Count == 0)
 			{
 				TreeNode tnNewRoot = new TreeNode("Slide shows");
-				tnNewRoot.Tag = NewNodeTag("");
+				tnNewRoot.Tag = new TreeNodeTag(true, "");
 				tvLocal.Nodes.Add(tnNewRoot);
 			}
 			TreeNode tnRoot = tvLocal.Nodes[0];
@@ -416,22 +416,15 @@ namespace SimpleSlideShowViewer
 
 			// Drop the images that are gone from the remote
 			ReportProgress("Removing images no longer in the slide show", 1);
-			if (msLocal.Images != null)
+			for (int i = msLocal.Images.Count - 1; i >= 0; i--)
 			{
-				for (int i = msLocal.Images.Count - 1; i >= 0; i--)
+				SimpleImageInfo sii = (SimpleImageInfo)msLocal.Images[i];
+				if (IsImageInShows(sii, alOldShows) && msRemote.FindImageIndex(sii.FilePath) == -1)
 				{
-					SimpleImageInfo sii = (SimpleImageInfo)msLocal.Images[i];
-					if (IsImageInShows(sii, alOldShows) && msRemote.FindImageIndex(sii.FilePath) == -1)
-					{
-						DeleteLocalFile(m_strImageStorageFolder + sii.FilePath + ".jpg");
-						DeleteLocalFile(m_strImageStorageFolder + sii.FilePath + "_t.jpg");
-						msLocal.Images.RemoveAt(i);
-					}
+					DeleteLocalFile(m_strImageStorageFolder + sii.FilePath + ".jpg");
+					DeleteLocalFile(m_strImageStorageFolder + sii.FilePath + "_t.jpg");
+					msLocal.Images.RemoveAt(i);
 				}
-			}
-			else
-			{
-				msLocal.Images = new ArrayList();
 			}
 
 			// Replace the show nodes by the remote ones, tagged with the subscription's address
@@ -595,17 +588,9 @@ namespace SimpleSlideShowViewer
 			return null;
 		}
 
-		private static TreeNodeTag NewNodeTag(string strAddress)
-		{
-			TreeNodeTag tnt = new TreeNodeTag();
-			tnt.Displayed = true;
-			tnt.SlideShowAddress = strAddress;
-			return tnt;
-		}
-
 		private static void TagNodes(TreeNode node, string strAddress)
 		{
-			node.Tag = NewNodeTag(strAddress);
+			node.Tag = new TreeNodeTag(true, strAddress);
 			foreach (TreeNode child in node.Nodes)
 			{
 				TagNodes(child, strAddress);
