@@ -583,23 +583,7 @@ namespace SimpleSlideShowViewer
 
 		private void DrawNavBar(Graphics g)
 		{
-			g.SmoothingMode = SmoothingMode.AntiAlias;
-
-			using (GraphicsPath path = NavBarRenderer.RoundedRect(m_rectNavBar, 10))
-			{
-				using (SolidBrush brsBar = new SolidBrush(Color.FromArgb(200, 40, 40, 40)))
-				{
-					g.FillPath(brsBar, path);
-				}
-				if (m_imgNavBackground != null)
-				{
-					g.DrawImage(m_imgNavBackground, m_rectNavBar.Location);
-				}
-				using (Pen penBar = new Pen(Color.FromArgb(160, 160, 160)))
-				{
-					g.DrawPath(penBar, path);
-				}
-			}
+			NavBarRenderer.DrawBar(g, m_rectNavBar, m_imgNavBackground, 200);
 
 			for (int i=0; i<m_anNavMargins.Length; i++)
 			{
