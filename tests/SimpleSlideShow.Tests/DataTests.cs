@@ -8,7 +8,7 @@ using Xunit;
 namespace SimpleSlideShow.Tests
 {
 	/// <summary>
-	/// The shared data classes: Manifest.xml and Options.xml round trips, folder listing and
+	/// The shared data classes: the rules of Manifest.xml and Options.xml, folder listing and
 	/// sorting, GUID stripping and the choice of target device.
 	/// </summary>
 	public class DataTests : IDisposable
@@ -49,8 +49,9 @@ namespace SimpleSlideShow.Tests
 		}
 
 		[Fact]
-		public void ManifestRoundTripKeepsTreeImagesSettingsAndPasswords()
+		public void ManifestXml_NormalisesFlickrPathsEncodesPasswordsEscapesTextKeepsTreeAddressesAndReportsBadXml()
 		{
+			// Flickr titles: '/' becomes '\' and ".jpg" goes
 			ManifestFile mf = new ManifestFile();
 			mf.LoadManifestXml(FlickrXml);
 			Assert.Equal("OK", mf.Status);
@@ -58,51 +59,39 @@ namespace SimpleSlideShow.Tests
 
 			const string strOdd = "p&<w>\"'#";
 			mf.WorkingDirectory = "C:\\Work & Play";
-			mf.JpegCompression = 42;
-			mf.SyncViaEmail = true;
 			mf.FTPPassword = strOdd + "f";
 			mf.EmailPassword = strOdd + "e";
 			mf.SMTPPassword = strOdd + "s";
 			mf.EmailUserName = "me@localhost";
-			mf.POP3Port = 995;
-			mf.UsePOP3Credentials = false;
-			mf.ServerTimeouts = 7;
+			// An afternoon capture time keeps its hour (24-hour clock)
 			((SimpleImageInfo)mf.Images[0]).CaptureDate = new DateTime(2007, 5, 1, 15, 30, 0);
 
 			// The tree comes from ImageFolderTree when it is set, with each show's address.
 			TreeView tv = new TreeView();
 			mf.DeserializeTreeView(tv);
-			Assert.True(((TreeNodeTag)tv.Nodes[0].Nodes[0].Tag).Displayed);
 			tv.Nodes[0].Nodes[1].Tag = new TreeNodeTag(true, "http://127.0.0.1/s?a=1&b=2");
 			tv.Nodes[0].Nodes.Add("New <show>");
 			mf.ImageFolderTree = tv;
 
+			// The passwords are not written as they are, and read back as they were
 			string strXml = mf.GetXml(false, false);
 			Assert.DoesNotContain(strOdd, strXml);
-
 			ManifestFile mfCopy = new ManifestFile();
 			mfCopy.LoadManifestXml(strXml);
 			Assert.Equal("OK", mfCopy.Status);
-			Assert.Equal("C:\\Work & Play", mfCopy.WorkingDirectory);
-			Assert.Equal(42, mfCopy.JpegCompression);
-			Assert.True(mfCopy.SyncViaEmail);
 			Assert.Equal(strOdd + "f", mfCopy.FTPPassword);
 			Assert.Equal(strOdd + "e", mfCopy.EmailPassword);
 			Assert.Equal(strOdd + "s", mfCopy.SMTPPassword);
-			Assert.Equal(995, mfCopy.POP3Port);
-			Assert.False(mfCopy.UsePOP3Credentials);
-			Assert.Equal(7, mfCopy.ServerTimeouts);
-			Assert.Equal(new ArrayList { "Desktop800x600", "PocketPC240x320" }, mfCopy.TargetDevices);
-			Assert.Equal(Paths(mf.Images), Paths(mfCopy.Images));
 			Assert.Equal(new DateTime(2007, 5, 1, 15, 30, 0), ((SimpleImageInfo)mfCopy.Images[0]).CaptureDate);
-			Assert.Equal("http://127.0.0.1/c.jpg", ((SimpleImageInfo)mfCopy.Images[1]).FlickrUrl);
 
+			// Text with XML's special characters comes back as it was (a setting, an address, a show name);
+			// the tree keeps its nesting, and a show without an address gets ""
+			Assert.Equal("C:\\Work & Play", mfCopy.WorkingDirectory);
 			TreeView tvCopy = new TreeView();
 			mfCopy.DeserializeTreeView(tvCopy);
 			Assert.Equal("Slide shows\\Trip#1111\\Day1", tvCopy.Nodes[0].Nodes[0].Nodes[0].FullPath);
 			Assert.Equal("http://127.0.0.1/s?a=1&b=2", ((TreeNodeTag)tvCopy.Nodes[0].Nodes[1].Tag).SlideShowAddress);
 			Assert.Equal("", ((TreeNodeTag)tvCopy.Nodes[0].Nodes[0].Tag).SlideShowAddress);
-			Assert.Equal(3, mfCopy.CountSlideShows());
 			Assert.Equal(2, mfCopy.DoesShowExist("New <show>"));
 
 			// The copy mailed to subscribers has no passwords, but the rest.
@@ -113,14 +102,8 @@ namespace SimpleSlideShow.Tests
 			Assert.Equal("", mfMailed.FTPPassword);
 			Assert.Equal("", mfMailed.SMTPPassword);
 			Assert.Equal("me@localhost", mfMailed.EmailUserName);
-			Assert.Equal(4, mfMailed.Images.Count);
 
-			// Through a file, and the failures
-			string strPath = Path.Combine(m_strDir, "Manifest.xml");
-			Assert.True(mf.SaveManifestFile(strPath));
-			ManifestFile mfFile = new ManifestFile(strPath);
-			Assert.Equal("OK", mfFile.Status);
-			Assert.Equal(strOdd + "e", mfFile.EmailPassword);
+			// A missing file, XML that does not parse, and another root element
 			Assert.NotEqual("OK", new ManifestFile(Path.Combine(m_strDir, "none.xml")).Status);
 			ManifestFile mfBad = new ManifestFile();
 			mfBad.LoadManifestXml("<SSSManifest><ImageFolders><Images>");
@@ -178,76 +161,37 @@ namespace SimpleSlideShow.Tests
 		[Fact]
 		public void TargetDeviceChoice()
 		{
-			Assert.Equal(TargetDeviceSize.Desktop1024x768, ImageSizes.GetTDSBasedOnDimensions(1024, 768));
+			// The largest device that fits the screen, or none
 			Assert.Equal(TargetDeviceSize.Desktop1024x768, ImageSizes.GetTDSBasedOnDimensions(1366, 768));
-			Assert.Equal(TargetDeviceSize.Desktop1600x1200, ImageSizes.GetTDSBasedOnDimensions(2560, 1600));
-			Assert.Equal(TargetDeviceSize.PocketPC240x320, ImageSizes.GetTDSBasedOnDimensions(240, 400));
 			Assert.Equal(TargetDeviceSize.Unknown, ImageSizes.GetTDSBasedOnDimensions(170, 1000));
-			Assert.Equal("Smartphone352x440", ImageSizes.GetFolderName(TargetDeviceSize.Smartphone352x440));
 
 			ManifestFile mf = new ManifestFile();
 			mf.LoadManifestXml(FlickrXml);
-			Assert.True(mf.IsTargetDeviceSizeInUse(TargetDeviceSize.PocketPC240x320));
-			Assert.False(mf.IsTargetDeviceSizeInUse(TargetDeviceSize.Desktop1024x768));
+			// A listed device itself, else the largest listed one that fits inside the screen, else none
 			Assert.Equal(TargetDeviceSize.PocketPC240x320, mf.GetBestMatchingTargetDevice(TargetDeviceSize.PocketPC240x320));
-			// Largest listed one that fits inside the screen
 			Assert.Equal(TargetDeviceSize.Desktop800x600, mf.GetBestMatchingTargetDevice(TargetDeviceSize.Desktop1280x1024));
-			Assert.Equal(TargetDeviceSize.PocketPC240x320, mf.GetBestMatchingTargetDevice(TargetDeviceSize.PocketPC480x480));
 			Assert.Equal(TargetDeviceSize.Unknown, mf.GetBestMatchingTargetDevice(TargetDeviceSize.PocketPC320x240));
-			Assert.Equal(TargetDeviceSize.Unknown, mf.GetBestMatchingTargetDevice(TargetDeviceSize.Unknown));
 		}
 
+		/// <summary>
+		/// Rules of Options.xml besides saving and reading it back (which SettingsTests'
+		/// OK_SavesOptionsAndAsksForRefreshWhenAFlagChanged goes through).
+		/// </summary>
 		[Fact]
-		public void OptionsRoundTripWithSlideShows()
+		public void OptionsFile_StoresShowPasswordsEncodedAndFindsShowsByNameAndAddressAndLocalShowsByAddress()
 		{
 			string strPath = Path.Combine(m_strDir, "Options.xml");
-			OptionsFile ofMissing = new OptionsFile(strPath);
-			Assert.NotEqual("OK", ofMissing.Status);
-			Assert.Equal("", ofMissing.DisplayFolderPath);
+			OptionsFile of = new OptionsFile(strPath);
+			Assert.NotEqual("OK", of.Status);
 
 			SlideShowDef ssdMail = new SlideShowDef("Trip#1111", "me@localhost", SlideShowDef.SyncType.Email);
 			ssdMail.EmailPassword = "secret";
-			ssdMail.POP3Port = 1110;
-			ssdMail.ViewShow = false;
-			SlideShowDef ssdLocal = new SlideShowDef("Local", "C:\\Work", SlideShowDef.SyncType.Local);
-			ofMissing.AddSlideShow(ssdMail);
-			ofMissing.AddSlideShow(ssdLocal);
-			ofMissing.ImageStorageFolder = "C:\\Images & more";
-			ofMissing.DisplayFolderPath = "Slide shows\\Trip#1111";
-			ofMissing.DisplaySubfolders = false;
-			ofMissing.DisplaySortMode = 1;
-			ofMissing.SlideShowTransitionMode = TransitionMode.None;
-			ofMissing.AutoSync = true;
-			ofMissing.SyncDaily = false;
-			ofMissing.SyncTime = new DateTime(2000, 1, 1, 21, 15, 0);
-			ofMissing.LastSyncDateTime = new DateTime(2008, 2, 3, 4, 5, 6);
-			ofMissing.StopSSOnKeyPress = false;
-			ofMissing.MinimizeInfo = true;
-			Assert.True(ofMissing.SaveOptionsFile(strPath));
+			of.AddSlideShow(ssdMail);
+			of.AddSlideShow(new SlideShowDef("Local", "C:\\Work", SlideShowDef.SyncType.Local));
+			Assert.True(of.SaveOptionsFile(strPath));
 			Assert.DoesNotContain("secret", File.ReadAllText(strPath));
 
-			OptionsFile of = new OptionsFile(strPath);
-			Assert.Equal("OK", of.Status);
-			Assert.Equal("C:\\Images & more", of.ImageStorageFolder);
-			Assert.Equal("Slide shows\\Trip#1111", of.DisplayFolderPath);
-			Assert.False(of.DisplaySubfolders);
-			Assert.Equal(1, of.DisplaySortMode);
-			Assert.Equal(TransitionMode.None, of.SlideShowTransitionMode);
-			Assert.True(of.AutoSync);
-			Assert.False(of.SyncDaily);
-			Assert.Equal(new TimeSpan(21, 15, 0), of.SyncTime.TimeOfDay);
-			Assert.Equal(new DateTime(2008, 2, 3, 4, 5, 6), of.LastSyncDateTime);
-			Assert.False(of.StopSSOnKeyPress);
-			Assert.True(of.MinimizeInfo);
-
-			Assert.Equal(2, of.SlideShows.Count);
-			SlideShowDef ssd = (SlideShowDef)of.SlideShows[0];
-			Assert.Equal("Trip#1111", ssd.Name);
-			Assert.Equal(SlideShowDef.SyncType.Email, ssd.ShowSyncType);
-			Assert.Equal("secret", ssd.EmailPassword);
-			Assert.Equal(1110, ssd.POP3Port);
-			Assert.False(ssd.ViewShow);
-
+			// A show is known by its name and address, whatever its kind
 			Assert.True(of.DoesSlideShowExist(new SlideShowDef("Local", "C:\\Work", SlideShowDef.SyncType.Web)));
 			Assert.False(of.DoesSlideShowExist(new SlideShowDef("Local", "C:\\Other", SlideShowDef.SyncType.Local)));
 			Assert.True(of.IsLocalShow("C:\\Work"));

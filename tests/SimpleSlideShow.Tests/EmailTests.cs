@@ -1,14 +1,13 @@
 using System;
-using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using SimpleSlideShowEditor;
 using SimpleSlideShowViewer;
 using Xunit;
+using static SimpleSlideShow.Tests.TestSupport;
 
 namespace SimpleSlideShow.Tests
 {
@@ -45,14 +44,6 @@ namespace SimpleSlideShow.Tests
 		{
 			SetUnlocked(false);
 			Directory.Delete(m_strDir, true);
-		}
-
-		private static void StartServers([CallerFilePath] string strSource = "")
-		{
-			string strScript = Path.GetDirectoryName(Path.GetDirectoryName(strSource)) + "/servers.sh";
-			Process p = Process.Start(new ProcessStartInfo("/bin/sh", "\"" + strScript + "\" start") { UseShellExecute = false });
-			p.WaitForExit();
-			Assert.Equal(0, p.ExitCode);
 		}
 
 		/// <summary>
@@ -130,11 +121,6 @@ namespace SimpleSlideShow.Tests
 			return mf;
 		}
 
-		private static object Field(object o, string strName)
-		{
-			return o.GetType().GetField(strName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
-		}
-
 		/// <summary>
 		/// Shows the form and pumps messages until bDone; returns the text of its text box.
 		/// </summary>
@@ -147,14 +133,15 @@ namespace SimpleSlideShow.Tests
 				Application.DoEvents();
 				System.Threading.Thread.Sleep(20);
 			}
-			string strText = ((TextBox)Field(form, strTextBox)).Text;
+			string strText = Field<TextBox>(form, strTextBox).Text;
 			Assert.True(bDone(), "the job did not complete: " + strText);
 			form.Close();
 			return strText;
 		}
 
 		/// <summary>
-		/// The Manager's Synchronize… dialog as MainForm opens it, run to its end
+		/// The Manager's Synchronize… dialog (EmailSynchronize) given the manifest and its folder
+		/// tree, shown without MainForm (no owner), run to its end
 		/// </summary>
 		private static string RunManager(ManifestFile mf)
 		{
@@ -163,7 +150,7 @@ namespace SimpleSlideShow.Tests
 			EmailSynchronize es = new EmailSynchronize();
 			es.ManifestFileObject = mf;
 			es.TreeViewFolders = mf.ImageFolderTree;
-			Button btn = (Button)Field(es, "btnCancel");
+			Button btn = Field<Button>(es, "btnCancel");
 			return RunForm(es, "txtStatus", () => btn.Text == "Close");
 		}
 
@@ -187,7 +174,7 @@ namespace SimpleSlideShow.Tests
 			dlg.SlideShowDefObject = ssd;
 			dlg.ClientWidth = 1280;
 			dlg.ClientHeight = 1024;
-			Button btn = (Button)Field(dlg, "btnCancel");
+			Button btn = Field<Button>(dlg, "btnCancel");
 			return RunForm(dlg, "txtStatus", () => btn.Text == "Close");
 		}
 
@@ -198,31 +185,22 @@ namespace SimpleSlideShow.Tests
 		{
 			ProgramSettings ps = new ProgramSettings();
 			ps.ManifestFileObject = new ManifestFile();
-			((TextBox)Field(ps, "txtPOP3Server")).Text = Host;
-			((TextBox)Field(ps, "txtSMTPServer")).Text = Host;
-			((TextBox)Field(ps, "txtEmailUserName")).Text = User;
-			((TextBox)Field(ps, "txtEmailPassword")).Text = strPassword;
+			Field<TextBox>(ps, "txtPOP3Server").Text = Host;
+			Field<TextBox>(ps, "txtSMTPServer").Text = Host;
+			Field<TextBox>(ps, "txtEmailUserName").Text = User;
+			Field<TextBox>(ps, "txtEmailPassword").Text = strPassword;
 			string strResult = null;
+			Exception exInTimer = null;
 			// btnTestEmailSettings_Click shows TestEmailSettings modally: read and close it from a timer
-			Timer timer = new Timer();
-			timer.Interval = 100;
-			timer.Tick += delegate
+			Timer timer = WhenShown(f => f is TestEmailSettings && Field<Button>(f, "btnClose").Enabled, f =>
 			{
-				foreach (Form f in Application.OpenForms)
-				{
-					if (f is TestEmailSettings && ((Button)Field(f, "btnClose")).Enabled)
-					{
-						strResult = ((TextBox)Field(f, "txtResults")).Text;
-						f.Close();
-						break;
-					}
-				}
-			};
-			timer.Start();
-			typeof(ProgramSettings).GetMethod("btnTestEmailSettings_Click", BindingFlags.Instance | BindingFlags.NonPublic)
-				.Invoke(ps, new object[] { null, EventArgs.Empty });
+				strResult = Field<TextBox>(f, "txtResults").Text;
+				f.Close();
+			}, ex => exInTimer = ex);
+			CallHandler(ps, "btnTestEmailSettings_Click");
 			timer.Dispose();
 			ps.Dispose();
+			Assert.Null(exInTimer);
 			return strResult;
 		}
 
@@ -324,16 +302,16 @@ namespace SimpleSlideShow.Tests
 			Assert.Contains("Authentication failed", strStatus);
 		}
 
+		/// <summary>
+		/// The locked stand-in stops the Viewer's email subscription at once. (The Manager's dialog
+		/// stopping at it is ManagerTests.Synchronize_OpensEmailSynchronizeWithManifestAndTree.)
+		/// </summary>
 		[Fact]
-		public void LockedMailMan_StopsManagerAndViewerWithTheRefusal()
+		public void LockedMailMan_StopsTheViewersEmailSubscriptionWithTheRefusal()
 		{
 			SetUnlocked(false);
-			string strStatus = RunManager(MakePublisher("cake"));
-			Assert.Contains("The component is locked", strStatus);
-			Assert.DoesNotContain("Uploading", strStatus);
-
 			SynchronizeDialog dlg;
-			strStatus = RunViewer(out dlg);
+			string strStatus = RunViewer(out dlg);
 			Assert.Contains("The component is locked", strStatus);
 			Assert.Equal(0, dlg.NewImageCount);
 			Assert.False(Directory.Exists(m_strDir + "/Images"));

@@ -3,13 +3,12 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
-using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using SimpleSlideShowViewer;
 using Xunit;
+using static SimpleSlideShow.Tests.TestSupport;
 
 namespace SimpleSlideShow.Tests
 {
@@ -32,10 +31,7 @@ namespace SimpleSlideShow.Tests
 			MakePhoto("alice/SimpleSlideShow/Holiday/c.jpg");
 			Directory.CreateDirectory(Path.Combine(m_strWork, "store"));
 
-			TcpListener tl = new TcpListener(IPAddress.Loopback, 0);
-			tl.Start();
-			int nPort = ((IPEndPoint)tl.LocalEndpoint).Port;
-			tl.Stop();
+			int nPort = FreeLoopbackPort();
 			m_procHttp = Process.Start(new ProcessStartInfo(File.Exists("/usr/bin/python3") ? "/usr/bin/python3" : "python3",
 				"-m http.server --bind 127.0.0.1 --directory \"" + m_strService + "\" " + nPort) { UseShellExecute = false, RedirectStandardError = true, RedirectStandardOutput = true });
 			m_procHttp.BeginErrorReadLine();
@@ -75,11 +71,6 @@ namespace SimpleSlideShow.Tests
 					g.Clear(Color.SeaGreen);
 				bmp.Save(strFile, ImageFormat.Jpeg);
 			}
-		}
-
-		private static T Field<T>(object o, string strName)
-		{
-			return (T)o.GetType().GetField(strName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
 		}
 
 		/// <summary>

@@ -3,12 +3,12 @@ using System.Collections;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using SimpleSlideShowEditor;
 using SimpleSlideShowViewer;
 using Xunit;
+using static SimpleSlideShow.Tests.TestSupport;
 
 namespace SimpleSlideShow.Tests
 {
@@ -20,10 +20,16 @@ namespace SimpleSlideShow.Tests
 	{
 		private readonly string m_strWork = Path.Combine(Path.GetTempPath(), "sss_mgr_" + Guid.NewGuid().ToString("N"));
 		private readonly string m_strManifest = Path.Combine(Application.StartupPath, "Manifest.xml");
+		private readonly object m_oldUserStore;
 		private Exception m_exInTimer;
 
+		/// <summary>
+		/// Mono's registry is pointed at the test's folder (and back in Dispose), so the Manager's
+		/// ApplicationPath does not go to the user's own registry.
+		/// </summary>
 		public ManagerTests()
 		{
+			m_oldUserStore = MonoRegistry.SetUserStore(Path.Combine(m_strWork, ".mono/registry"));
 			// Two devices hold the image \Show\Trip\a (800x600 picture).
 			foreach (string strDevice in new string[] { "Desktop800x600", "Desktop1024x768" })
 			{
@@ -43,6 +49,7 @@ namespace SimpleSlideShow.Tests
 
 		public void Dispose()
 		{
+			MonoRegistry.SetUserStore(m_oldUserStore);
 			File.Delete(m_strManifest);
 			Directory.Delete(m_strWork, true);
 		}
@@ -73,52 +80,6 @@ namespace SimpleSlideShow.Tests
 			return mf;
 		}
 
-		private static T Field<T>(object o, string strName)
-		{
-			return (T)o.GetType().GetField(strName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
-		}
-
-		private static void Call(object o, string strName)
-		{
-			o.GetType().GetMethod(strName, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, new object[] { null, EventArgs.Empty });
-		}
-
-		/// <summary>
-		/// Runs act on the first open form that bMatch accepts, from a timer, so that modal
-		/// dialogs can be driven. A failure is kept for the test and closes the form.
-		/// </summary>
-		private void WhenShown(Func<Form, bool> bMatch, Action<Form> act)
-		{
-			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-			timer.Interval = 100;
-			timer.Tick += delegate
-			{
-				Form fFound = null;
-				foreach (Form f in Application.OpenForms)
-				{
-					if (f.Visible && bMatch(f))
-					{
-						fFound = f;
-					}
-				}
-				if (fFound == null)
-				{
-					return;
-				}
-				timer.Stop();
-				try
-				{
-					act(fFound);
-				}
-				catch (Exception ex)
-				{
-					m_exInTimer = ex;
-					fFound.Close();
-				}
-			};
-			timer.Start();
-		}
-
 		/// <summary>
 		/// Answers the next message box with the button named strButton and keeps its caption.
 		/// </summary>
@@ -136,7 +97,7 @@ namespace SimpleSlideShow.Tests
 					}
 				}
 				f.Close();
-			});
+			}, ex => m_exInTimer = ex);
 		}
 
 		[Fact]
@@ -172,8 +133,8 @@ namespace SimpleSlideShow.Tests
 					clb.SelectedIndex = 4;
 					clb.SetItemChecked(4, true);
 					Field<Button>(f, "btnOK").PerformClick();
-				});
-				Call(form, "menuItemSettings_Click");
+				}, ex => m_exInTimer = ex);
+				CallHandler(form, "menuItemSettings_Click");
 				form.Close();
 			}
 			Assert.Null(m_exInTimer);
@@ -214,8 +175,8 @@ namespace SimpleSlideShow.Tests
 					es = (EmailSynchronize)f;
 					strStatus = Field<TextBox>(f, "txtStatus").Text;
 					f.Close();
-				});
-				Call(form, "menuItemSynchronize_Click");
+				}, ex => m_exInTimer = ex);
+				CallHandler(form, "menuItemSynchronize_Click");
 
 				Assert.Null(m_exInTimer);
 				Assert.Same(Field<ManifestFile>(form, "m_ManifestFile"), es.ManifestFileObject);
@@ -255,7 +216,7 @@ namespace SimpleSlideShow.Tests
 			{
 				step();
 				AnswerMessageBox("OK", alCaptions);
-				Call(ps, "btnOK_Click");
+				CallHandler(ps, "btnOK_Click");
 				Assert.Equal(DialogResult.None, ps.DialogResult);
 			}
 			Assert.Null(m_exInTimer);
@@ -265,7 +226,7 @@ namespace SimpleSlideShow.Tests
 				"Flickr(TM) user name needed" }, alCaptions.ToArray());
 
 			Field<TextBox>(ps, "txtFlickrUserName").Text = "me";
-			Call(ps, "btnOK_Click");
+			CallHandler(ps, "btnOK_Click");
 			Assert.Equal(DialogResult.OK, ps.DialogResult);
 			Assert.True(ps.ManifestFileObject.SyncViaFlickr);
 			Assert.Equal(m_strWork, ps.ManifestFileObject.WorkingDirectory);
@@ -282,7 +243,7 @@ namespace SimpleSlideShow.Tests
 			clb.SetItemChecked(4, true);
 			ArrayList alCaptions = new ArrayList();
 			AnswerMessageBox("OK", alCaptions);
-			Call(ps, "btnOK_Click");
+			CallHandler(ps, "btnOK_Click");
 			Assert.Equal(new object[] { "POP3 server address needed" }, alCaptions.ToArray());
 
 			// The user drops the new target again, fills the email fields and presses OK.
@@ -292,7 +253,7 @@ namespace SimpleSlideShow.Tests
 			Field<TextBox>(ps, "txtSMTPServer").Text = "localhost";
 			Field<TextBox>(ps, "txtEmailUserName").Text = "publisher@localhost";
 			Field<TextBox>(ps, "txtEmailPassword").Text = "secret";
-			Call(ps, "btnOK_Click");
+			CallHandler(ps, "btnOK_Click");
 			Assert.Equal(DialogResult.OK, ps.DialogResult);
 			Assert.Empty(ps.TDSToAdd);
 			ps.Dispose();

@@ -2,12 +2,12 @@ using System;
 using System.Collections;
 using System.Diagnostics;
 using System.IO;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using SimpleSlideShowViewer;
 using Xunit;
+using static SimpleSlideShow.Tests.TestSupport;
 
 namespace SimpleSlideShow.Tests
 {
@@ -18,15 +18,22 @@ namespace SimpleSlideShow.Tests
 	public class SettingsTests : IDisposable
 	{
 		private readonly string m_strDir = Path.Combine(Path.GetTempPath(), "sss_set_" + Guid.NewGuid().ToString("N"));
+		private readonly object m_oldUserStore;
 		private Exception m_exInTimer;
 
+		/// <summary>
+		/// Mono's registry is pointed at the test's folder (and back in Dispose), so the screen
+		/// saver settings do not go to the user's own registry.
+		/// </summary>
 		public SettingsTests()
 		{
 			Directory.CreateDirectory(m_strDir);
+			m_oldUserStore = MonoRegistry.SetUserStore(Path.Combine(m_strDir, ".mono/registry"));
 		}
 
 		public void Dispose()
 		{
+			MonoRegistry.SetUserStore(m_oldUserStore);
 			Directory.Delete(m_strDir, true);
 		}
 
@@ -58,47 +65,6 @@ namespace SimpleSlideShow.Tests
 			return sets;
 		}
 
-		private static T Field<T>(object o, string strName)
-		{
-			return (T)o.GetType().GetField(strName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
-		}
-
-		private static void Call(object o, string strName)
-		{
-			o.GetType().GetMethod(strName, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, new object[] { null, EventArgs.Empty });
-		}
-
-		/// <summary>
-		/// Runs act on the first visible open form that bMatch accepts, from a timer, so that
-		/// modal dialogs can be driven. A failure is kept for the test and closes the form.
-		/// </summary>
-		private void WhenShown(Func<Form, bool> bMatch, Action<Form> act)
-		{
-			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-			timer.Interval = 100;
-			timer.Tick += delegate
-			{
-				foreach (Form f in Application.OpenForms)
-				{
-					if (f.Visible && bMatch(f))
-					{
-						timer.Stop();
-						try
-						{
-							act(f);
-						}
-						catch (Exception ex)
-						{
-							m_exInTimer = ex;
-							f.Close();
-						}
-						return;
-					}
-				}
-			};
-			timer.Start();
-		}
-
 		[Fact]
 		public void OK_SavesOptionsAndAsksForRefreshWhenAFlagChanged()
 		{
@@ -113,7 +79,7 @@ namespace SimpleSlideShow.Tests
 			Field<RadioButton>(sets, "rbSyncDaily").Checked = true;
 			Field<DateTimePicker>(sets, "dtpSyncTime").Value = DateTime.Today.AddHours(18.5);
 			Field<CheckBox>(sets, "chkStopSSOnKeyPress").Checked = false;
-			Call(sets, "btnOK_Click");
+			CallHandler(sets, "btnOK_Click");
 
 			Assert.Equal(DialogResult.OK, sets.DialogResult);
 			Assert.True(sets.RefreshNeeded);
@@ -139,7 +105,7 @@ namespace SimpleSlideShow.Tests
 			Settings sets = MakeSettings(of);
 			Field<ListView>(sets, "listViewShows").Items[1].Selected = true;
 			Field<CheckBox>(sets, "chkSyncShow").Checked = true;
-			Call(sets, "btnRemoveShow_Click");
+			CallHandler(sets, "btnRemoveShow_Click");
 			Field<ComboBox>(sets, "cboSortMode").SelectedIndex = 1;
 			Field<Button>(sets, "btnCancel").PerformClick();
 			sets.Close();
@@ -150,7 +116,7 @@ namespace SimpleSlideShow.Tests
 
 			sets = MakeSettings(of);
 			Field<ComboBox>(sets, "cboSortMode").SelectedIndex = 1;
-			Call(sets, "btnOK_Click");
+			CallHandler(sets, "btnOK_Click");
 			Assert.False(sets.RefreshNeeded);
 			Assert.Equal(1, new OptionsFile(m_strDir + "\\Options.xml").DisplaySortMode);
 			sets.Close();
@@ -166,9 +132,9 @@ namespace SimpleSlideShow.Tests
 			{
 				Field<TextBox>(f, "txtShowName").Text = "Friends";
 				Field<TextBox>(f, "txtWebAddress").Text = "localhost/friends";
-				Call(f, "btnOK_Click");
-			});
-			Call(sets, "btnAddShow_Click");
+				CallHandler(f, "btnOK_Click");
+			}, ex => m_exInTimer = ex);
+			CallHandler(sets, "btnAddShow_Click");
 
 			// Editing the email show keeps its flags and advanced settings
 			lv.Items[1].Selected = true;
@@ -176,13 +142,13 @@ namespace SimpleSlideShow.Tests
 			{
 				Assert.Equal("Edit slide show subscription", f.Text);
 				Field<TextBox>(f, "txtEmailPassword").Text = "new";
-				Call(f, "btnOK_Click");
-			});
-			Call(sets, "btnEditShow_Click");
+				CallHandler(f, "btnOK_Click");
+			}, ex => m_exInTimer = ex);
+			CallHandler(sets, "btnEditShow_Click");
 
 			lv.Items[0].Selected = true;
-			Call(sets, "btnRemoveShow_Click");
-			Call(sets, "btnOK_Click");
+			CallHandler(sets, "btnRemoveShow_Click");
+			CallHandler(sets, "btnOK_Click");
 			sets.Close();
 			Assert.Null(m_exInTimer);
 
@@ -216,8 +182,8 @@ namespace SimpleSlideShow.Tests
 			foreach (Action step in aSteps)
 			{
 				step();
-				WhenShown(f => f.GetType().Name == "MessageBoxForm", f => { alCaptions.Add(f.Text); f.Close(); });
-				Call(ns, "btnOK_Click");
+				WhenShown(f => f.GetType().Name == "MessageBoxForm", f => { alCaptions.Add(f.Text); f.Close(); }, ex => m_exInTimer = ex);
+				CallHandler(ns, "btnOK_Click");
 				Application.DoEvents();
 				Assert.NotEqual(DialogResult.OK, ns.DialogResult);
 				Assert.True(ns.Visible);
@@ -243,8 +209,8 @@ namespace SimpleSlideShow.Tests
 				Field<TextBox>(f, "txtSMTPUserName").Text = "smtpuser";
 				Field<NumericUpDown>(f, "nudServerTimeouts").Value = 45;
 				Field<Button>(f, "btnOK").PerformClick();
-			});
-			Call(ns, "btnAdvancedEmailSettings_Click");
+			}, ex => m_exInTimer = ex);
+			CallHandler(ns, "btnAdvancedEmailSettings_Click");
 			SlideShowDef ssd = ns.ShowDefinition;
 			Assert.Equal(587, ssd.SMTPPort);
 			Assert.True(ssd.SendSTARTTLS && ssd.SMTPAuth && !ssd.UsePOP3Credentials);
@@ -261,7 +227,7 @@ namespace SimpleSlideShow.Tests
 			Assert.True(Field<CheckBox>(aes, "chkUsePOP3SSL").Checked);
 			Field<NumericUpDown>(aes, "nudPOP3Port").Value = 110;
 			Field<CheckBox>(aes, "chkUsePOP3SPA").Checked = true;
-			WhenShown(f => f is AdvancedEmailSettings, f => Field<Button>(f, "btnCancel").PerformClick());
+			WhenShown(f => f is AdvancedEmailSettings, f => Field<Button>(f, "btnCancel").PerformClick(), ex => m_exInTimer = ex);
 			Assert.Equal(DialogResult.Cancel, aes.ShowDialog());
 			Assert.Equal(995, mf.POP3Port);
 			Assert.False(mf.UsePOP3SPA);
@@ -274,8 +240,7 @@ namespace SimpleSlideShow.Tests
 			// written through another.
 			using (RegistryKey key = Registry.CurrentUser.CreateSubKey("Control Panel\\Desktop"))
 			{
-				if (bSet && oSet != null) key.SetValue(strName, oSet);
-				else if (bSet) key.DeleteValue(strName, false);
+				if (bSet) key.SetValue(strName, oSet);
 				return key.GetValue(strName);
 			}
 		}
@@ -285,7 +250,6 @@ namespace SimpleSlideShow.Tests
 		{
 			string strViewer = typeof(Settings).Assembly.Location;
 			string strScr = Path.Combine(Path.GetDirectoryName(strViewer), "SimpleSlideShow.scr");
-			object oldValue = DesktopValue("SCRNSAVE.EXE", null, false);
 			try
 			{
 				DesktopValue("SCRNSAVE.EXE", "C:\\Windows\\system32\\Bubbles.scr", true);
@@ -298,21 +262,15 @@ namespace SimpleSlideShow.Tests
 				// Unchecking it in Settings turns the screen saver off
 				Settings sets = MakeSettings(MakeOptions());
 				Field<CheckBox>(sets, "chkScreenSaver").Checked = false;
-				Call(sets, "btnOK_Click");
+				CallHandler(sets, "btnOK_Click");
 				sets.Close();
 				Assert.False(Settings.IsSSSTheScreenSaver());
 			}
 			finally
 			{
-				DesktopValue("SCRNSAVE.EXE", oldValue, true);
 				File.Delete(strScr);
 				File.Delete(strScr + ".config");
 			}
-		}
-
-		private static void SetField(object o, string strName, object oValue)
-		{
-			o.GetType().GetField(strName, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(o, oValue);
 		}
 
 		[Fact]
@@ -364,14 +322,14 @@ namespace SimpleSlideShow.Tests
 				SetField(sss, "m_strManagerPath", strMgr);
 
 				// Daily at 23:59:59: not due yet
-				Call(sss, "timerAutoSync_Tick");
+				CallHandler(sss, "timerAutoSync_Tick");
 				Assert.False(File.Exists(strImage));
 				Assert.True(of.LastSyncDateTime.Date < DateTime.Today);
 
 				// Hourly: due, the last sync was in an earlier hour
 				of.SyncDaily = false;
 				timerWatch.Start();
-				Call(sss, "timerAutoSync_Tick");
+				CallHandler(sss, "timerAutoSync_Tick");
 				timerWatch.Stop();
 			}
 			Assert.False(bClosedByTest);

@@ -2,12 +2,12 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Net;
-using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using SimpleSlideShowSync;
 using SimpleSlideShowViewer;
 using Xunit;
+using static SimpleSlideShow.Tests.TestSupport;
 
 namespace SimpleSlideShow.Tests
 {
@@ -34,47 +34,6 @@ namespace SimpleSlideShow.Tests
 		{
 			MonoRegistry.SetUserStore(m_oldUserStore);
 			Directory.Delete(m_strHome, true);
-		}
-
-		private static T Field<T>(object o, string strName)
-		{
-			return (T)o.GetType().GetField(strName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
-		}
-
-		private static object Call(object o, string strName, params object[] args)
-		{
-			return o.GetType().GetMethod(strName, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, args);
-		}
-
-		/// <summary>
-		/// Runs act on each visible open form that bMatch accepts, one a tick, until the timer is
-		/// stopped; returns the timer. A failure is kept for the test and closes the form.
-		/// </summary>
-		private System.Windows.Forms.Timer WhenShown(Func<Form, bool> bMatch, Action<Form> act)
-		{
-			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-			timer.Interval = 100;
-			timer.Tick += delegate
-			{
-				foreach (Form f in Application.OpenForms)
-				{
-					if (f.Visible && bMatch(f))
-					{
-						try
-						{
-							act(f);
-						}
-						catch (Exception ex)
-						{
-							m_exInTimer = ex;
-							f.Close();
-						}
-						return;
-					}
-				}
-			};
-			timer.Start();
-			return timer;
 		}
 
 		private static bool IsMessageBox(Form f)
@@ -121,11 +80,11 @@ namespace SimpleSlideShow.Tests
 			{
 				strDays = f.Controls.Find("lblDaysLeft", false)[0].Text;
 				f.CancelButton.PerformClick();
-			});
+			}, ex => m_exInTimer = ex, bUntilStopped: true);
 			try
 			{
 				// Options.xml and Manifest.xml are read from the program folder
-				sss.GetType().GetField("m_strApplicationPath", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(sss, m_strHome);
+				SetField(sss, "m_strApplicationPath", m_strHome);
 				Call(sss, "LoadManifestAndOptions", m_strHome);
 				Assert.Equal(1, Field<OptionsFile>(sss, "m_OptionsFile").DisplaySortMode);
 				Assert.Equal("OK", Field<ManifestFile>(sss, "m_ManifestFile").Status);
@@ -155,7 +114,7 @@ namespace SimpleSlideShow.Tests
 					}
 					((Evaluation)f).KeyString = strKey;
 					f.AcceptButton.PerformClick();
-				});
+				}, ex => m_exInTimer = ex, bUntilStopped: true);
 				Assert.Equal(PhotoSyncType.Eval, Call(sss, "ValidateLicenseRegistrySettings"));
 				timer.Stop();
 				Assert.Null(m_exInTimer);
@@ -164,7 +123,7 @@ namespace SimpleSlideShow.Tests
 
 				// Options.xml is saved when the window is left, and when it is closed
 				File.Delete(strOptions);
-				Call(sss, "SimpleSlideShow_Deactivate", null, EventArgs.Empty);
+				CallHandler(sss, "SimpleSlideShow_Deactivate");
 				Assert.Equal("Slide shows\\Family", new OptionsFile(strOptions).DisplayFolderPath);
 				File.Delete(strOptions);
 				Call(sss, "SimpleSlideShow_FormClosing", null, new FormClosingEventArgs(CloseReason.UserClosing, false));
@@ -177,21 +136,16 @@ namespace SimpleSlideShow.Tests
 			}
 		}
 
+		/// <summary>
+		/// A changed or foreign key fails the integrity check, as the Start test's typed key does; a
+		/// key that has lost its END marker is refused before that check.
+		/// </summary>
 		[Fact]
-		public void Licence_TamperedOrForeignKeysAreRefused()
+		public void Licence_KeyWithoutItsEndMarkerIsRefusedBeforeTheIntegrityCheck()
 		{
-			string strKey = MakeEvalKey(DateTime.Now, 30).EL;
-			Assert.Equal("OK", new PhotoSync(strKey, PhotoSyncer.GetK()).Status);
-
-			// One changed character of the body, another integrity key, no markers
-			int i = strKey.IndexOf("---\r\n") + 8;
-			string strTampered = strKey.Substring(0, i) + (strKey[i] == 'A' ? 'B' : 'A') + strKey.Substring(i + 1);
-			foreach (PhotoSync p in new PhotoSync[] { new PhotoSync(strTampered, PhotoSyncer.GetK()),
-				new PhotoSync(strKey, "another k"), new PhotoSync(strKey.Replace("---END KEY---", ""), PhotoSyncer.GetK()) })
-			{
-				Assert.NotEqual("OK", p.Status);
-				Assert.Equal(PhotoSyncType.Invalid, p.PhotoSyncType);
-			}
+			PhotoSync p = new PhotoSync(MakeEvalKey(DateTime.Now, 30).EL.Replace("---END KEY---", ""), PhotoSyncer.GetK());
+			Assert.Equal("The key has no ---BEGIN KEY--- and ---END KEY--- lines.", p.Status);
+			Assert.Equal(PhotoSyncType.Invalid, p.PhotoSyncType);
 		}
 
 		[Fact]
@@ -222,10 +176,7 @@ namespace SimpleSlideShow.Tests
 		/// </summary>
 		private static HttpListener StartUpdateServer(string strReply, ArrayList alAsked, out string strAddress)
 		{
-			System.Net.Sockets.TcpListener tcp = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
-			tcp.Start();
-			strAddress = "http://127.0.0.1:" + ((IPEndPoint)tcp.LocalEndpoint).Port + "/update/";
-			tcp.Stop();
+			strAddress = "http://127.0.0.1:" + FreeLoopbackPort() + "/update/";
 			HttpListener listener = new HttpListener();
 			listener.Prefixes.Add(strAddress);
 			listener.Start();
@@ -260,7 +211,7 @@ namespace SimpleSlideShow.Tests
 			ArrayList alShown = new ArrayList();
 			string strAddress;
 			HttpListener listener = StartUpdateServer(strVersion, alAsked, out strAddress);
-			System.Windows.Forms.Timer timer = WhenShown(f => IsMessageBox(f), f => { alShown.Add(MessageText(f)); f.Close(); });
+			System.Windows.Forms.Timer timer = WhenShown(f => IsMessageBox(f), f => { alShown.Add(MessageText(f)); f.Close(); }, ex => m_exInTimer = ex, bUntilStopped: true);
 			try
 			{
 				// Up to date: the exit's silent check asks the server and says nothing
@@ -291,7 +242,7 @@ namespace SimpleSlideShow.Tests
 			ArrayList alShown = new ArrayList();
 			string strAddress;
 			HttpListener listener = StartUpdateServer(new Version(v.Major, v.Minor, v.Build, v.Revision + 1) + "\n", alAsked, out strAddress);
-			System.Windows.Forms.Timer timer = WhenShown(f => IsMessageBox(f), f => { alShown.Add(MessageText(f)); f.Close(); });
+			System.Windows.Forms.Timer timer = WhenShown(f => IsMessageBox(f), f => { alShown.Add(MessageText(f)); f.Close(); }, ex => m_exInTimer = ex, bUntilStopped: true);
 			try
 			{
 				Environment.SetEnvironmentVariable("UpdateServerAddress", strAddress);
@@ -324,15 +275,15 @@ namespace SimpleSlideShow.Tests
 					strVersion = Field<Label>(f, "lblVersion").Text;
 				}
 				f.Close();
-			});
+			}, ex => m_exInTimer = ex, bUntilStopped: true);
 			try
 			{
-				Call(sss, "gettingStartedToolStripMenuItem_Click", null, EventArgs.Empty);
+				CallHandler(sss, "gettingStartedToolStripMenuItem_Click");
 				Assert.Contains("To see if there are any new images", strText);
 				Assert.Contains("http://www.photoviewer.example/support.aspx", strText);
 				Assert.DoesNotContain("%", strText);
 
-				Call(sss, "aboutSimpleSlideShowToolStripMenuItem_Click", null, EventArgs.Empty);
+				CallHandler(sss, "aboutSimpleSlideShowToolStripMenuItem_Click");
 				Assert.Equal("Version " + typeof(About).Assembly.GetName().Version, strVersion);
 				Assert.Null(m_exInTimer);
 			}

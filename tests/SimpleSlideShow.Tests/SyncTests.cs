@@ -1,13 +1,11 @@
 using System;
-using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
-using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using SimpleSlideShowViewer;
 using Xunit;
+using static SimpleSlideShow.Tests.TestSupport;
 
 namespace SimpleSlideShow.Tests
 {
@@ -39,18 +37,6 @@ namespace SimpleSlideShow.Tests
 					Directory.Delete(m_strServerRoot + "/" + strServer + "/" + m_strName, true);
 				}
 			}
-		}
-
-		/// <summary>
-		/// Runs tests/servers.sh start (found from this source file's place), which leaves
-		/// servers that already answer as they are.
-		/// </summary>
-		private static void StartServers([CallerFilePath] string strSource = "")
-		{
-			string strScript = Path.GetDirectoryName(Path.GetDirectoryName(strSource)) + "/servers.sh";
-			Process p = Process.Start(new ProcessStartInfo("/bin/sh", "\"" + strScript + "\" start") { UseShellExecute = false });
-			p.WaitForExit();
-			Assert.Equal(0, p.ExitCode);
 		}
 
 		/// <summary>
@@ -102,8 +88,8 @@ namespace SimpleSlideShow.Tests
 			dlg.ClientHeight = 800;
 			dlg.Show();
 
-			Button btn = (Button)typeof(SynchronizeDialog).GetField("btnCancel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dlg);
-			TextBox txt = (TextBox)typeof(SynchronizeDialog).GetField("txtStatus", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dlg);
+			Button btn = Field<Button>(dlg, "btnCancel");
+			TextBox txt = Field<TextBox>(dlg, "txtStatus");
 			DateTime dtEnd = DateTime.Now.AddSeconds(30);
 			while (btn.Text != "Close" && DateTime.Now < dtEnd)
 			{
@@ -212,14 +198,13 @@ namespace SimpleSlideShow.Tests
 			Assert.True(of.SaveOptionsFile(m_strDir + "\\App\\Options.xml"));
 
 			SimpleSlideShowViewer.SimpleSlideShow sss = new SimpleSlideShowViewer.SimpleSlideShow();
-			BindingFlags bf = BindingFlags.Instance | BindingFlags.NonPublic;
-			typeof(SimpleSlideShowViewer.SimpleSlideShow).GetField("m_strApplicationPath", bf).SetValue(sss, m_strDir + "\\App");
-			typeof(SimpleSlideShowViewer.SimpleSlideShow).GetMethod("LoadManifestAndOptions", bf).Invoke(sss, new object[] { m_strDir + "\\App" });
+			SetField(sss, "m_strApplicationPath", m_strDir + "\\App");
+			Call(sss, "LoadManifestAndOptions", m_strDir + "\\App");
 			// The window is hidden, so the dialog closes by itself when the job is done
 			sss.Synchronize();
 
-			ViewImage vi = (ViewImage)typeof(SimpleSlideShowViewer.SimpleSlideShow).GetField("viewImage1", bf).GetValue(sss);
-			System.Collections.ArrayList al = (System.Collections.ArrayList)typeof(SimpleSlideShowViewer.SimpleSlideShow).GetField("m_alImageFiles", bf).GetValue(sss);
+			ViewImage vi = Field<ViewImage>(sss, "viewImage1");
+			System.Collections.ArrayList al = Field<System.Collections.ArrayList>(sss, "m_alImageFiles");
 			Assert.Equal(2, al.Count);
 			Assert.Equal("\\" + Show + "\\harbour", ((SimpleImageInfo)al[vi.CurrentImageIndex]).FilePath);
 			sss.Dispose();
@@ -240,8 +225,8 @@ namespace SimpleSlideShow.Tests
 			dlg.Show();
 
 			// The job has started and not yet reported its end when the user clicks Cancel
-			typeof(SynchronizeDialog).GetMethod("btnCancel_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dlg, new object[] { null, EventArgs.Empty });
-			TextBox txt = (TextBox)typeof(SynchronizeDialog).GetField("txtStatus", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dlg);
+			CallHandler(dlg, "btnCancel_Click");
+			TextBox txt = Field<TextBox>(dlg, "txtStatus");
 			Assert.Contains("Synchronization job cancelled", txt.Text);
 			Assert.Equal(DialogResult.Cancel, dlg.DialogResult);
 			dlg.Close();

@@ -8,6 +8,7 @@ using System.Threading;
 using System.Windows.Forms;
 using SimpleSlideShowViewer;
 using Xunit;
+using static SimpleSlideShow.Tests.TestSupport;
 using ViewerForm = SimpleSlideShowViewer.SimpleSlideShow;
 
 namespace SimpleSlideShow.Tests
@@ -70,16 +71,6 @@ namespace SimpleSlideShow.Tests
 			}
 		}
 
-		static object Get(object o, string strName)
-		{
-			return o.GetType().GetField(strName, Any).GetValue(o);
-		}
-
-		static object Call(object o, string strName, params object[] args)
-		{
-			return o.GetType().GetMethod(strName, Any).Invoke(o, args);
-		}
-
 		static void Key(ViewerForm form, Keys key)
 		{
 			// The form's own key handling, as a key press reaches it
@@ -123,7 +114,7 @@ namespace SimpleSlideShow.Tests
 					form = new ViewerForm();
 					form.Show();
 					WaitFor(() => false, 300);
-					body(form, (ViewImage) Get(form, "viewImage1"));
+					body(form, Field<ViewImage>(form, "viewImage1"));
 				}
 				catch (Exception ex)
 				{
@@ -159,7 +150,7 @@ namespace SimpleSlideShow.Tests
 		static Color CentrePixel(ViewImage vi)
 		{
 			Call(vi, "EnsureCurrentRendered");
-			Bitmap bmp = (Bitmap) Get(vi, "m_bmpCurrent");
+			Bitmap bmp = Field<Bitmap>(vi, "m_bmpCurrent");
 			return bmp.GetPixel(bmp.Width / 2, bmp.Height / 2);
 		}
 
@@ -202,7 +193,7 @@ namespace SimpleSlideShow.Tests
 				Assert.Equal(2, vi.CurrentImageIndex);
 				// The portrait ski image is fitted to the height, black at the sides
 				Assert.True(CentrePixel(vi).B > 200);
-				Bitmap bmp = (Bitmap) Get(vi, "m_bmpCurrent");
+				Bitmap bmp = Field<Bitmap>(vi, "m_bmpCurrent");
 				Assert.Equal(Color.Black.ToArgb(), bmp.GetPixel(3, bmp.Height / 2).ToArgb());
 				foreach (int nButton in new int[] { 5, 6, 6, 6 })
 				{
@@ -224,14 +215,14 @@ namespace SimpleSlideShow.Tests
 				Assert.True(vi.NavBarRect.Contains(rc));
 				// Low on the picture there is no bar, so a press there is no click on Next
 				Call(vi, "ViewImage_MouseMove", vi, new MouseEventArgs(MouseButtons.None, 0, rc.Left + 5, vi.Height - 20, 0));
-				Assert.False((bool) Get(vi, "m_bNavBarVisible"));
+				Assert.False(Field<bool>(vi, "m_bNavBarVisible"));
 				Call(vi, "ViewImage_MouseMove", vi, new MouseEventArgs(MouseButtons.None, 0, rc.Left + 5, rc.Top + 5, 0));
-				Assert.True((bool) Get(vi, "m_bNavBarVisible"));
+				Assert.True(Field<bool>(vi, "m_bNavBarVisible"));
 				// In a slide show the bar stays away
 				Key(form, Keys.Up);
 				Call(vi, "ViewImage_MouseMove", vi, new MouseEventArgs(MouseButtons.None, 0, rc.Left + 5, rc.Top + 5, 0));
 				Call(vi, "ViewImage_MouseDown", vi, new MouseEventArgs(MouseButtons.Left, 1, rc.Left + 5, rc.Top + 5, 0));
-				Assert.False((bool) Get(vi, "m_bNavBarVisible"));
+				Assert.False(Field<bool>(vi, "m_bNavBarVisible"));
 				Assert.Equal(0, vi.CurrentImageIndex);
 			});
 		}
@@ -248,10 +239,10 @@ namespace SimpleSlideShow.Tests
 				Assert.Equal(Screen.AllScreens[0].Bounds, vi.Bounds);
 
 				// A shorter wait between images than the five seconds of a show
-				((System.Windows.Forms.Timer) Get(vi, "timerAutoTransition")).Interval = 300;
-				Assert.True(WaitFor(() => Get(vi, "m_bmpNext") != null, 5000), "the next image starts to slide in");
+				Field<System.Windows.Forms.Timer>(vi, "timerAutoTransition").Interval = 300;
+				Assert.True(WaitFor(() => Field<object>(vi, "m_bmpNext") != null, 5000), "the next image starts to slide in");
 				Assert.Equal(0, vi.CurrentImageIndex);
-				Assert.True(WaitFor(() => vi.CurrentImageIndex == 1 && Get(vi, "m_bmpNext") == null, 5000), "the next image has arrived");
+				Assert.True(WaitFor(() => vi.CurrentImageIndex == 1 && Field<object>(vi, "m_bmpNext") == null, 5000), "the next image has arrived");
 				Assert.True(WaitFor(() => vi.CurrentImageIndex == 2, 5000));
 
 				Key(form, Keys.Down);
@@ -280,22 +271,22 @@ namespace SimpleSlideShow.Tests
 				vi.ImageFiles = al;
 				vi.SkipVal = 30;
 				vi.SlideShowTransitionMode = TransitionMode.None;
-				Call(vi, "timerAutoTransition_Tick", null, EventArgs.Empty);
+				CallHandler(vi, "timerAutoTransition_Tick");
 				Assert.Equal(1, vi.CurrentImageIndex);
-				Assert.Null(Get(vi, "m_bmpNext"));
+				Assert.Null(Field<object>(vi, "m_bmpNext"));
 
 				// Slide: SkipVal pixels a step, arriving once the whole width is covered; 1 -> 0
 				vi.SlideShowTransitionMode = TransitionMode.Slide;
-				Call(vi, "timerAutoTransition_Tick", null, EventArgs.Empty);
+				CallHandler(vi, "timerAutoTransition_Tick");
 				for (int i = 0; i < 6; i++)
 				{
-					Call(vi, "timerTransitionStep_Tick", null, EventArgs.Empty);
+					CallHandler(vi, "timerTransitionStep_Tick");
 				}
-				Assert.Equal(180, (int) Get(vi, "m_nSlideOffset"));
+				Assert.Equal(180, Field<int>(vi, "m_nSlideOffset"));
 				Assert.Equal(1, vi.CurrentImageIndex);
-				Call(vi, "timerTransitionStep_Tick", null, EventArgs.Empty);
+				CallHandler(vi, "timerTransitionStep_Tick");
 				Assert.Equal(0, vi.CurrentImageIndex);
-				Assert.Null(Get(vi, "m_bmpNext"));
+				Assert.Null(Field<object>(vi, "m_bmpNext"));
 			}
 		}
 
@@ -304,14 +295,14 @@ namespace SimpleSlideShow.Tests
 		{
 			RunViewer((form, vi) =>
 			{
-				Call(form, "menuItemViewThumbnails_Click", null, EventArgs.Empty);
+				CallHandler(form, "menuItemViewThumbnails_Click");
 				Assert.Equal(UIMode.Thumbnails, form.CurrentUIMode);
-				ThumbnailView tv = (ThumbnailView) Get(form, "thumbnailView1");
-				Form dlgWait = (Form) Get(tv, "dlgWait");
+				ThumbnailView tv = Field<ThumbnailView>(form, "thumbnailView1");
+				Form dlgWait = Field<Form>(tv, "dlgWait");
 				Assert.True(dlgWait.Visible);
 				Assert.True(WaitFor(() => !dlgWait.Visible, 10000), "loading ends");
 
-				ListView lv = (ListView) Get(tv, "listViewImages");
+				ListView lv = Field<ListView>(tv, "listViewImages");
 				Assert.Equal(4, lv.Items.Count);
 				Assert.Equal("beach", lv.Items[0].Text);
 				Assert.True(lv.Items[0].Selected);
@@ -329,9 +320,9 @@ namespace SimpleSlideShow.Tests
 		{
 			RunViewer((form, vi) =>
 			{
-				Call(form, "menuItemViewImageFolders_Click", null, EventArgs.Empty);
+				CallHandler(form, "menuItemViewImageFolders_Click");
 				Assert.Equal(UIMode.Folders, form.CurrentUIMode);
-				ImageFolderTree tree = (ImageFolderTree) Get(form, "imageFolderTree1");
+				ImageFolderTree tree = Field<ImageFolderTree>(form, "imageFolderTree1");
 				Assert.True(tree.Visible);
 				TreeNode nodeFamily = tree.FindNodeByFullPath("Slide shows\\Family", tree.Nodes);
 				TreeNode nodeWork = tree.FindNodeByFullPath("Slide shows\\Work", tree.Nodes);
@@ -344,9 +335,9 @@ namespace SimpleSlideShow.Tests
 				tree.SelectedNode = tree.FindNodeByFullPath("Slide shows\\Family\\Winter", tree.Nodes);
 				Key(form, Keys.Return);
 				Assert.Equal(UIMode.Thumbnails, form.CurrentUIMode);
-				ThumbnailView tv = (ThumbnailView) Get(form, "thumbnailView1");
+				ThumbnailView tv = Field<ThumbnailView>(form, "thumbnailView1");
 				Assert.Equal(2, tv.ImageFiles.Count);
-				Form dlgWait = (Form) Get(tv, "dlgWait");
+				Form dlgWait = Field<Form>(tv, "dlgWait");
 				Assert.True(WaitFor(() => !dlgWait.Visible, 10000));
 				Key(form, Keys.Return);
 				Assert.Equal(UIMode.ViewImage, form.CurrentUIMode);
@@ -384,12 +375,12 @@ namespace SimpleSlideShow.Tests
 				// The nav bar's last button hides to the tray
 				ClickNavButton(vi, 7);
 				Assert.False(form.Visible);
-				Call(form, "openSimpleSlideShowToolStripMenuItem_Click", null, EventArgs.Empty);
+				CallHandler(form, "openSimpleSlideShowToolStripMenuItem_Click");
 				Assert.True(form.Visible);
 				Assert.Equal(FormWindowState.Normal, form.WindowState);
 
 				File.Delete(strOptions);
-				Call(form, "exitSimpleSlideShowToolStripMenuItem_Click", null, EventArgs.Empty);
+				CallHandler(form, "exitSimpleSlideShowToolStripMenuItem_Click");
 				WaitFor(() => false, 300);
 				Assert.False(form.Visible);
 			});
@@ -401,7 +392,7 @@ namespace SimpleSlideShow.Tests
 		{
 			RunViewer((form, vi) =>
 			{
-				OptionsFile of = (OptionsFile) Get(form, "m_OptionsFile");
+				OptionsFile of = Field<OptionsFile>(form, "m_OptionsFile");
 				of.SlideShows.Clear();
 				string strShown = null;
 				System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
@@ -442,7 +433,7 @@ namespace SimpleSlideShow.Tests
 					// Control Panel\Desktop exists, as on Windows (start.sh makes sure of it)
 					Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Control Panel\\Desktop").Close();
 					Press(vi, Keys.Right);
-					Call(form, "setAsDesktopBackgroundToolStripMenuItem_Click", null, EventArgs.Empty);
+					CallHandler(form, "setAsDesktopBackgroundToolStripMenuItem_Click");
 					Assert.Equal("0", Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Control Panel\\Desktop").GetValue("WallpaperStyle"));
 				});
 				Assert.Equal(strBmp, File.ReadAllText(Path.Combine(m_strStore, ".sss-desktop/wallpaper")).Trim());
