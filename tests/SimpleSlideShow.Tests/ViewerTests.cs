@@ -95,6 +95,10 @@ namespace SimpleSlideShow.Tests
 		static void RunViewer(Action<ViewerForm, ViewImage> body)
 		{
 			Exception exFailed = null;
+			// Mono's WindowsFormsSynchronizationContext posts through one control, made on the thread
+			// that first uses the type. It is made here on the test thread, which later tests' dialogs
+			// pump, and not on this Viewer thread, which ends.
+			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(WindowsFormsSynchronizationContext).TypeHandle);
 			Thread t = new Thread(() =>
 			{
 				ViewerForm form = null;
@@ -370,8 +374,11 @@ namespace SimpleSlideShow.Tests
 		public void Tray_HideOpenAndExitSavesOptions()
 		{
 			string strOptions = Path.Combine(m_strAppDir, "Options.xml");
+			bool bIconDisposed = false;
 			RunViewer((form, vi) =>
 			{
+				// The form's Dispose removes the tray icon, so no finalizer does it at shutdown
+				Field<NotifyIcon>(form, "notifyIconSSSViewer").Disposed += delegate { bIconDisposed = true; };
 				// The nav bar's last button hides to the tray
 				ClickNavButton(vi, 7);
 				Assert.False(form.Visible);
@@ -385,6 +392,54 @@ namespace SimpleSlideShow.Tests
 				Assert.False(form.Visible);
 			});
 			Assert.Contains("<DisplayFolderPath>Slide shows</DisplayFolderPath>", File.ReadAllText(strOptions));
+			Assert.True(bIconDisposed);
+		}
+
+		/// <summary>
+		/// Family comes from the test web server, whose copy has one image more (Summer\shell); the
+		/// Viewer starts with Family's Summer folder selected. Synchronize refreshes the tree and reads
+		/// the selection again, as the exit does.
+		/// </summary>
+		[Fact]
+		public void Synchronize_WithAFolderBelowTheShowSelectedStoresTheNewImage_ExitSavesOptions()
+		{
+			StartServers();
+			string strWeb = (Environment.GetEnvironmentVariable("SSS_SERVER_ROOT") ?? "/tmp/sss-servers") + "/web/" + Guid.NewGuid().ToString("N");
+			string strAddress = "http://127.0.0.1:18080/" + Path.GetFileName(strWeb);
+			string strManifest = Path.Combine(m_strAppDir, "Manifest.xml"), strOptions = Path.Combine(m_strAppDir, "Options.xml");
+			File.WriteAllText(strManifest, File.ReadAllText(strManifest).Replace("http://127.0.0.1:9/f", strAddress));
+			File.WriteAllText(strOptions, File.ReadAllText(strOptions).Replace(">Slide shows<", ">Slide shows\\Family\\Summer<").Replace("<SlideShows>",
+				"<SlideShows><ShowDef><Name>Family</Name><Address>" + strAddress + "</Address><Type>Web</Type><SyncShow>True</SyncShow><ViewShow>True</ViewShow></ShowDef>"));
+			Directory.CreateDirectory(strWeb + "/Desktop1280x1024/Family/Summer");
+			File.WriteAllText(strWeb + "/Manifest.xml", File.ReadAllText(strManifest).Replace("</Images>",
+				"<Image CaptureDate=\"2020:01:01 10:00:00\" FlickrUrl=\"\">\\Family\\Summer\\shell</Image></Images>"));
+			File.Copy(m_strStore + "/Family/Summer/beach.jpg", strWeb + "/Desktop1280x1024/Family/Summer/shell.jpg");
+			File.Copy(m_strStore + "/Family/Summer/beach.jpg", strWeb + "/Desktop1280x1024/Family/Summer/shell_t.jpg");
+			try
+			{
+				RunViewer((form, vi) =>
+				{
+					Assert.Equal("Slide shows\\Family\\Summer", Field<ImageFolderTree>(form, "imageFolderTree1").SelectedNode.FullPath);
+					// The dialog of the last show waits for Close
+					Exception exInTimer = null;
+					System.Windows.Forms.Timer timer = WhenShown(f => f is SynchronizeDialog, f =>
+					{
+						Button btn = Field<Button>(f, "btnCancel");
+						if (btn.Text == "Close") btn.PerformClick();
+					}, ex => exInTimer = ex, bUntilStopped: true);
+					form.Synchronize();
+					timer.Dispose();
+					Assert.Null(exInTimer);
+					File.Delete(strOptions);
+					CallHandler(form, "exitSimpleSlideShowToolStripMenuItem_Click");
+				});
+			}
+			finally
+			{
+				Directory.Delete(strWeb, true);
+			}
+			Assert.True(File.Exists(m_strStore + "/Family/Summer/shell.jpg"));
+			Assert.True(File.Exists(strOptions));
 		}
 	
 		[Fact]

@@ -252,7 +252,8 @@ namespace SimpleSlideShowEditor
 						// Only headers are fetched here (0 body lines), which is why
 						// GetManifestMail must fetch the full mail by Uidl to read its body.
 						this.m_HeaderBundle = m_MailMan.GetAllHeaders(0);
-						// Mended: a failed logon (null bundle) was taken for an empty account and every image was mailed again.
+						// A failed logon gives no bundle: the job ends with the error, since an empty
+						// account would have every image mailed again.
 						if (this.m_HeaderBundle == null)
 						{
 							ReportProgress(m_MailMan.LastErrorText, 0, true);

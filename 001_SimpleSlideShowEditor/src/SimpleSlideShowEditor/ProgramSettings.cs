@@ -1180,8 +1180,8 @@ namespace SimpleSlideShowEditor
 			this.m_ManifestCopy.WorkingDirectory = this.txtLocalWorkingDirectory.Text;
 			this.m_ManifestCopy.JpegCompression = this.m_nJpegCompression;
 
-			// Mended: a press of OK that failed a check below left its targets queued, so a
-			// target unchecked before the next OK was still made. The list is rebuilt each time.
+			// The list is rebuilt on each press of OK, so a target queued by a press that failed a
+			// check below and unchecked since is not made.
 			this.m_alTDSToAdd.Clear();
 			if (this.TargetDeviceSizes != null)
 			{

@@ -12,10 +12,9 @@ namespace SimpleSlideShowViewer
             get
             {
                 // Each source stores its main identifier in Address: the web URL, the Flickr user
-                // name, the POP3 server or the FTP host. Fields of the sources not chosen stay at
-                // their defaults.
-                // Mended: a fresh definition dropped the sync/view flags and what the Advanced
-                // dialog set into m_ssd; the definition being edited is now filled in instead.
+                // name, the POP3 server or the FTP host. The definition being edited is filled in,
+                // so its sync/view flags, what the Advanced dialog set and the fields of the sources
+                // not chosen are kept; a new definition has the defaults.
                 SlideShowDef ssd = ( m_ssd != null ) ? m_ssd : new SlideShowDef();
                 if ( rbWeb.Checked )
                 {
@@ -314,10 +313,10 @@ namespace SimpleSlideShowViewer
         private void btnAdvancedEmailSettings_Click( object sender, EventArgs e )
         {
             AdvancedEmailSettings aes = new AdvancedEmailSettings();
-            // Mended: a new subscription has no definition yet, so Advanced had nothing to edit.
+            // A new subscription has no definition yet, so one is made for Advanced to edit.
             if ( m_ssd == null ) m_ssd = new SlideShowDef();
-            // This hands over m_ssd, the definition last assigned or read through ShowDefinition,
-            // not the values now typed in the boxes.
+            // This hands over m_ssd, the definition last assigned or read through ShowDefinition
+            // or made just above, not the values now typed in the boxes.
             aes.ShowDefinition = m_ssd;
             aes.ShowDialog();
         }

@@ -167,6 +167,12 @@ namespace SimpleSlideShowViewer
 			{
 				components.Dispose();
 			}
+			// Mono's NotifyIcon does not join the container it is made with, so the tray icon is
+			// removed here, while the window system is still up, and not by its finalizer.
+			if (disposing && notifyIconSSSViewer != null)
+			{
+				notifyIconSSSViewer.Dispose();
+			}
 			base.Dispose(disposing);
 		}
 
@@ -944,7 +950,9 @@ namespace SimpleSlideShowViewer
 			// Hide from UI
 			imageFolderTree1.Visible = false;
 
-			// Clear and reload tree view
+			// Clear and reload tree view. The selection is cleared first: Mono keeps a removed
+			// node as SelectedNode, whose FullPath then throws.
+			imageFolderTree1.SelectedNode = null;
 			imageFolderTree1.Nodes.Clear();
 			m_ManifestFile.DeserializeTreeView(imageFolderTree1);
 			imageFolderTree1.ExpandAll();
@@ -1669,12 +1677,12 @@ namespace SimpleSlideShowViewer
 						}
 
 						// Jump to new image
-						// Mended: FindImageIndex is the place in the manifest's Images, not in the
-						// list on screen, so another image was shown; the on-screen place is used.
+						// FindImageIndex gives the place in the manifest's Images; the image's place
+						// in the list on screen is taken from it.
 						int nNewImage = m_ManifestFile.FindImageIndex(strFirstNewImagePath);
 						thumbnailView1.CurrentImageIndex = viewImage1.CurrentImageIndex = (nNewImage == -1) ? -1 : m_alImageFiles.IndexOf(m_ManifestFile.Images[nNewImage]);
-						// FindImageIndex gives -1 when the path is not in the current list, so
-						// both views fall back to the first image.
+						// -1 means the path is not in the current list, so both views fall back
+						// to the first image.
 						if (viewImage1.CurrentImageIndex == -1)
 						{
 							thumbnailView1.CurrentImageIndex = viewImage1.CurrentImageIndex = 0;
@@ -2191,8 +2199,7 @@ namespace SimpleSlideShowViewer
 					bSyncOkay = true;
 				}
 			
-				// After midnight (hourly only: mended, in daily mode this synced at midnight
-				// whatever SyncTime was set)
+				// After midnight, in hourly mode only: daily mode waits for SyncTime.
 				if (!m_OptionsFile.SyncDaily && m_OptionsFile.LastSyncDateTime.Date < DateTime.Now.Date)
 				{
 					bSyncOkay = true;

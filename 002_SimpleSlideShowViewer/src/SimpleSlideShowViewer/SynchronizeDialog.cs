@@ -308,7 +308,7 @@ namespace SimpleSlideShowViewer
 			// The title stays "Synchronize" and the button stays "Cancel".
 			if ( ( m_SlideShowDef != null ) && ( m_OptionsFile != null ) )
 			{
-				// Mended: m_bProcessing was never set, so Cancel never stopped a running job.
+				// Set here so that Cancel stops the running job.
 				m_bProcessing = true;
 				// A sync type without a case here starts no job.
 				switch ( m_SlideShowDef.ShowSyncType )

@@ -333,14 +333,14 @@ namespace SimpleSlideShowViewer
 				// Files that fail to load are skipped. List positions then line up with
 				// m_alImageFiles only when every file loads.
 				if ( (pic != null) &&  (pic.Index != -1) )
-					// FilePath has no extension, so GetImageFileName kept the whole path as the caption: give it the file name.
+					// FilePath has no extension: with one added, GetImageFileName gives the file name as the caption.
 					listViewImages.Items.Add(GetImageFileName(Obj.FilePath+".jpg"),pic.Index);
 			}
 
 			ComputeNumThumbs();
 
-			// The index was set before the items existed, so nothing was highlighted: select it now
-			// and give the list the keys (Select() alone does not focus it under Mono).
+			// The index is set again now that the items exist, so that the current image is
+			// highlighted, and the list gets the keys (Select() alone does not focus it under Mono).
 			CurrentImageIndex = m_nCurrentImageIndex;
 			listViewImages.Focus();
 
