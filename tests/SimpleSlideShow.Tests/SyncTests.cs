@@ -19,7 +19,7 @@ namespace SimpleSlideShow.Tests
 	{
 		private const string Show = "Family#1b4e28ba-2fa1-11d2-883f-0016d3cca427";
 		private readonly string m_strDir = Path.Combine(Path.GetTempPath(), "sss_sync_" + Guid.NewGuid().ToString("N"));
-		private readonly string m_strServerRoot = Environment.GetEnvironmentVariable("SSS_SERVER_ROOT") ?? "/tmp/sss-servers";
+		private readonly string m_strServerRoot = ServerRoot;
 		private readonly string m_strName = Guid.NewGuid().ToString("N");
 
 		public SyncTests()

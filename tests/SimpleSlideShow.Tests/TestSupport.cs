@@ -84,6 +84,11 @@ namespace SimpleSlideShow.Tests
 		}
 
 		/// <summary>
+		/// The folder below which tests/servers.sh serves the publishers' folders (web/, ftp/).
+		/// </summary>
+		public static readonly string ServerRoot = Environment.GetEnvironmentVariable("SSS_SERVER_ROOT") ?? "/tmp/sss-servers";
+
+		/// <summary>
 		/// Runs tests/servers.sh start (found from this source file's place), which leaves
 		/// servers that already answer as they are.
 		/// </summary>

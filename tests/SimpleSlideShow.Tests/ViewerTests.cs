@@ -404,7 +404,7 @@ namespace SimpleSlideShow.Tests
 		public void Synchronize_WithAFolderBelowTheShowSelectedStoresTheNewImage_ExitSavesOptions()
 		{
 			StartServers();
-			string strWeb = (Environment.GetEnvironmentVariable("SSS_SERVER_ROOT") ?? "/tmp/sss-servers") + "/web/" + Guid.NewGuid().ToString("N");
+			string strWeb = ServerRoot + "/web/" + Guid.NewGuid().ToString("N");
 			string strAddress = "http://127.0.0.1:18080/" + Path.GetFileName(strWeb);
 			string strManifest = Path.Combine(m_strAppDir, "Manifest.xml"), strOptions = Path.Combine(m_strAppDir, "Options.xml");
 			File.WriteAllText(strManifest, File.ReadAllText(strManifest).Replace("http://127.0.0.1:9/f", strAddress));
