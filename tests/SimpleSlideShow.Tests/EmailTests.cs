@@ -141,9 +141,10 @@ namespace SimpleSlideShow.Tests
 
 		/// <summary>
 		/// The Manager's Synchronize… dialog (EmailSynchronize) given the manifest and its folder
-		/// tree, shown without MainForm (no owner), run to its end
+		/// tree, shown without MainForm (no owner), run to its end. With bCancel the user presses
+		/// Cancel when the job reports its first step.
 		/// </summary>
-		private static string RunManager(ManifestFile mf)
+		private static string RunManager(ManifestFile mf, bool bCancel = false)
 		{
 			// The dialog's BackgroundWorker reports to the UI thread, as in the program (not to xunit's context)
 			System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
@@ -151,6 +152,13 @@ namespace SimpleSlideShow.Tests
 			es.ManifestFileObject = mf;
 			es.TreeViewFolders = mf.ImageFolderTree;
 			Button btn = Field<Button>(es, "btnCancel");
+			if (bCancel)
+			{
+				System.ComponentModel.BackgroundWorker worker = Field<System.ComponentModel.BackgroundWorker>(es, "backgroundWorker1");
+				System.ComponentModel.ProgressChangedEventHandler cancel = null;
+				cancel = (s, e) => { worker.ProgressChanged -= cancel; btn.PerformClick(); };
+				worker.ProgressChanged += cancel;
+			}
 			return RunForm(es, "txtStatus", () => btn.Text == "Close");
 		}
 
@@ -254,6 +262,15 @@ namespace SimpleSlideShow.Tests
 			Assert.Contains("SimpleSlideShow image: \\" + Show + "\\boat|", strSubjects);
 			Assert.Contains("SimpleSlideShow manifest:|", strSubjects);
 			Assert.DoesNotContain("cake", strSubjects);
+		}
+
+		[Fact]
+		public void Manager_CancelStopsBeforeTheUploadsAndClaimsNoSynchronization()
+		{
+			string strStatus = RunManager(MakePublisher("Beach\\sea", "cake"), true);
+			Assert.Contains("Synchronization job cancelled", strStatus);
+			Assert.DoesNotContain("Complete!", strStatus);
+			Assert.DoesNotContain("All done!", strStatus);
 		}
 
 		[Fact]

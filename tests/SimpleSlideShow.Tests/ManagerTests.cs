@@ -83,9 +83,9 @@ namespace SimpleSlideShow.Tests
 		/// <summary>
 		/// Answers the next message box with the button named strButton and keeps its caption.
 		/// </summary>
-		private void AnswerMessageBox(string strButton, ArrayList alCaptions)
+		private Timer AnswerMessageBox(string strButton, ArrayList alCaptions)
 		{
-			WhenShown(f => f.GetType().Name == "MessageBoxForm", f =>
+			return WhenShown(f => f.GetType().Name == "MessageBoxForm", f =>
 			{
 				alCaptions.Add(f.Text);
 				foreach (Control c in f.Controls)
@@ -126,7 +126,12 @@ namespace SimpleSlideShow.Tests
 				WhenShown(f => f is ProgramSettings, f =>
 				{
 					CheckedListBox clb = Field<CheckedListBox>(f, "checkedListBox1");
-					// Unchecking the in-use Desktop1024x768 asks first; Yes queues its removal.
+					// Unchecking the in-use Desktop800x600 asks first; Yes queues its removal, and
+					// checking it again withdraws that.
+					AnswerMessageBox("Yes", alCaptions);
+					clb.SelectedIndex = 0;
+					clb.SetItemChecked(0, false);
+					clb.SetItemChecked(0, true);
 					AnswerMessageBox("Yes", alCaptions);
 					clb.SelectedIndex = 1;
 					clb.SetItemChecked(1, false);
@@ -138,7 +143,7 @@ namespace SimpleSlideShow.Tests
 				form.Close();
 			}
 			Assert.Null(m_exInTimer);
-			Assert.Single(alCaptions);
+			Assert.Equal(2, alCaptions.Count);
 
 			Assert.False(Directory.Exists(Path.Combine(m_strWork, "Desktop1024x768")));
 			Assert.True(File.Exists(Path.Combine(m_strWork, "Desktop800x600", "Show", "Trip", "a.jpg")));
@@ -230,6 +235,32 @@ namespace SimpleSlideShow.Tests
 			Assert.Equal(DialogResult.OK, ps.DialogResult);
 			Assert.True(ps.ManifestFileObject.SyncViaFlickr);
 			Assert.Equal(m_strWork, ps.ManifestFileObject.WorkingDirectory);
+			ps.Dispose();
+		}
+
+		[Fact]
+		public void SettingsOK_AnonymousFtpTurnsOffAndNeedsNoUserNameOrPassword()
+		{
+			ProgramSettings ps = new ProgramSettings();
+			ManifestFile mf = MakeManifest(false, "Desktop800x600");
+			mf.SyncViaEmail = false;
+			mf.SyncViaFTP = true;
+			mf.FTPServer = "localhost";
+			ps.ManifestFileObject = mf;
+			ps.TargetDeviceSizes = mf.TargetDevices;
+			Field<CheckBox>(ps, "chkAnonymous").Checked = true;
+			Assert.False(Field<TextBox>(ps, "txtUserName").Enabled);
+			Assert.False(Field<TextBox>(ps, "txtPassword").Enabled);
+			ArrayList alCaptions = new ArrayList();
+			Timer timer = AnswerMessageBox("OK", alCaptions);
+			CallHandler(ps, "btnOK_Click");
+			timer.Dispose();
+			Assert.Empty(alCaptions);
+			Assert.Equal(DialogResult.OK, ps.DialogResult);
+			Assert.True(ps.ManifestFileObject.FTPAnonymous);
+
+			Field<CheckBox>(ps, "chkAnonymous").Checked = false;
+			Assert.True(Field<TextBox>(ps, "txtUserName").Enabled);
 			ps.Dispose();
 		}
 

@@ -296,6 +296,12 @@ namespace SimpleSlideShowEditor
 							}
 						}
 
+						// A cancelled job ends here, without claiming the show is synchronized.
+						if (this.backgroundWorker1.CancellationPending)
+						{
+							e.Cancel = true;
+							return;
+						}
 						// This step counts even when synchronization reported a failure above.
 						ReportProgress("All done!", 1, true);
 						ReportProgress("Your slide show at \"" + mfLocal.POP3Server + "\" has been synchronized.", 0, false);
@@ -415,6 +421,10 @@ namespace SimpleSlideShowEditor
 				{
 					for (int i=0;i<m_HeaderBundle.MessageCount;i++)
 					{
+						if (this.backgroundWorker1.CancellationPending)
+						{
+							return false;
+						}
 						Chilkat.Email email = m_HeaderBundle.GetEmail(i);
 						if (email.Subject.Contains("SimpleSlideShow image:"))
 						{
@@ -434,6 +444,12 @@ namespace SimpleSlideShowEditor
 
 			foreach (SimpleImageInfo sii in mfLocal.Images)
 			{
+				// A cancelled job stops before the next upload and sends no manifest, so the
+				// next run still finds the images that were not sent.
+				if (this.backgroundWorker1.CancellationPending)
+				{
+					return false;
+				}
 				// A null remote manifest means a first synchronization, so every image is
 				// uploaded.
 				if (mfRemote == null || mfRemote.FindImageIndex(sii.FilePath) == -1)

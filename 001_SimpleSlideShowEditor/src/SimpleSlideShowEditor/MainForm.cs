@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -223,15 +222,9 @@ namespace SimpleSlideShowEditor
 		private void ApplySettings(ProgramSettings ps)
 		{
 			ManifestFile mf = ps.ManifestFileObject;
-			ArrayList alChecked = ps.TargetDeviceSizes;
 
 			foreach (TargetDeviceSize tds in ps.TDSToRemove)
 			{
-				// A target unchecked with Yes and then checked again stays.
-				if (alChecked != null && alChecked.Contains(tds))
-				{
-					continue;
-				}
 				mf.TargetDevices.Remove(tds.ToString());
 				string strFolder = mf.WorkingDirectory + "\\" + ImageSizes.GetFolderName(tds);
 				if (Directory.Exists(strFolder))

@@ -23,6 +23,10 @@ namespace SimpleSlideShowEditor
 				{
 					components.Dispose();
 				}
+				m_lgb.Dispose();
+				m_fnt.Dispose();
+				m_br.Dispose();
+				m_format.Dispose();
 			}
 			base.Dispose( disposing );
 		}
@@ -48,7 +52,7 @@ namespace SimpleSlideShowEditor
 		public String Title
 		{
 			get { return m_strTitle; }
-			set { m_strTitle = value; }
+			set { m_strTitle = value; this.Invalidate(); }
 		}
 
 		public PaneHeader()
@@ -61,8 +65,8 @@ namespace SimpleSlideShowEditor
 
 		private void CreateGDIObjects()
 		{
-			// Built once, so the gradient runs from Menu at the top to HotTrack over the height
-			// the control had at construction.
+			// The gradient runs from Menu at the top to HotTrack at the bottom. OnResize builds it
+			// again for each new size.
 			m_lgb = new System.Drawing.Drawing2D.LinearGradientBrush(this.ClientRectangle, 
 				System.Drawing.SystemColors.Menu, System.Drawing.SystemColors.HotTrack, 
 				System.Drawing.Drawing2D.LinearGradientMode.Vertical);
@@ -73,6 +77,20 @@ namespace SimpleSlideShowEditor
 			m_format = new StringFormat();
 			m_format.Alignment = StringAlignment.Near;
 			m_format.LineAlignment = StringAlignment.Center;
+		}
+
+		protected override void OnResize(EventArgs e)
+		{
+			// A brush cannot span an empty rectangle, so the last one stays while the control
+			// has no area.
+			if (m_lgb != null && this.ClientRectangle.Width > 0 && this.ClientRectangle.Height > 0)
+			{
+				m_lgb.Dispose();
+				m_lgb = new System.Drawing.Drawing2D.LinearGradientBrush(this.ClientRectangle, 
+					System.Drawing.SystemColors.Menu, System.Drawing.SystemColors.HotTrack, 
+					System.Drawing.Drawing2D.LinearGradientMode.Vertical);
+			}
+			base.OnResize(e);
 		}
 
 		private void PaneHeader_Paint(object sender, System.Windows.Forms.PaintEventArgs e)

@@ -966,10 +966,10 @@ namespace SimpleSlideShowEditor
 		#region Event Handlers
 		private void chkAnonymous_CheckedChanged(object sender, System.EventArgs e)
 		{
-			this.txtUserName.Enabled = this.chkAnonymous.Checked;
-			this.txtPassword.Enabled = this.chkAnonymous.Checked;
-			this.lblFTPUserName.Enabled = this.chkAnonymous.Checked;
-			this.lblFTPPassword.Enabled = this.chkAnonymous.Checked;
+			this.txtUserName.Enabled = !this.chkAnonymous.Checked;
+			this.txtPassword.Enabled = !this.chkAnonymous.Checked;
+			this.lblFTPUserName.Enabled = !this.chkAnonymous.Checked;
+			this.lblFTPPassword.Enabled = !this.chkAnonymous.Checked;
 		}
 
 		private void brnBrowse_Click(object sender, System.EventArgs e)
@@ -1026,6 +1026,11 @@ namespace SimpleSlideShowEditor
 						}
 					}
 				}
+				else
+				{
+					// A target checked again is no longer to be removed.
+					this.m_alTDSToRemove.Remove((TargetDeviceSize)(e.Index + 1));
+				}
 			}
 		}
 
@@ -1063,7 +1068,8 @@ namespace SimpleSlideShowEditor
 
         /// <summary>
         /// This stops at the first empty required field for the selected method, shows one message,
-        /// and returns false. Web needs the FTP fields plus a URL. Flickr needs only a user name.
+        /// and returns false. FTP needs a user name and password unless Anonymous is checked. Web
+        /// needs the FTP fields plus a URL. Flickr needs only a user name.
         /// The mobile checkbox needs nothing.
         /// </summary>
         private bool ValidateSyncSettings()
@@ -1103,13 +1109,13 @@ namespace SimpleSlideShowEditor
                         MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return false;
                 }
-                if (this.txtUserName.Text.Length == 0)
+                if (!this.chkAnonymous.Checked && this.txtUserName.Text.Length == 0)
                 {
                     MessageBox.Show("Please enter your FTP account user name.", "FTP account user name needed",
                         MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return false;
                 }
-                if (this.txtPassword.Text.Length == 0)
+                if (!this.chkAnonymous.Checked && this.txtPassword.Text.Length == 0)
                 {
                     MessageBox.Show("Please enter your FTP account password.", "FTP account password needed",
                         MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -1124,13 +1130,13 @@ namespace SimpleSlideShowEditor
                         MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return false;
                 }
-                if (this.txtUserName.Text.Length == 0)
+                if (!this.chkAnonymous.Checked && this.txtUserName.Text.Length == 0)
                 {
                     MessageBox.Show("Please enter your FTP account user name.", "FTP account user name needed",
                         MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return false;
                 }
-                if (this.txtPassword.Text.Length == 0)
+                if (!this.chkAnonymous.Checked && this.txtPassword.Text.Length == 0)
                 {
                     MessageBox.Show("Please enter your FTP account password.", "FTP account password needed",
                         MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -1321,6 +1327,7 @@ namespace SimpleSlideShowEditor
 			// copy and are kept only if the caller uses it after OK.
 			aes.ManifestFileObject = this.ManifestFileObject;
 			aes.ShowDialog();
+			aes.Dispose();
 		}
 
 		private void btnTestEmailSettings_Click(object sender, System.EventArgs e)
