@@ -197,5 +197,36 @@ namespace SimpleSlideShow.Tests
 			Assert.True(of.IsLocalShow("C:\\Work"));
 			Assert.False(of.IsLocalShow("me@localhost"));
 		}
+
+		/// <summary>
+		/// Each show reads back its own settings, a web show its FTP settings beside its address,
+		/// and text with markup characters as it was.
+		/// </summary>
+		[Fact]
+		public void OptionsFile_EachShowReadsBackItsOwnSettingsAndText()
+		{
+			string strPath = Path.Combine(m_strDir, "Options.xml");
+			OptionsFile of = new OptionsFile(strPath);
+			SlideShowDef ssdFirst = new SlideShowDef("Trip", "localhost", SlideShowDef.SyncType.Email);
+			ssdFirst.POP3Server = "localhost";
+			of.AddSlideShow(ssdFirst);
+			SlideShowDef ssdSecond = new SlideShowDef("Fish & <Chips>", "pop.localhost", SlideShowDef.SyncType.Email);
+			ssdSecond.POP3Server = "pop.localhost";
+			ssdSecond.SMTPPort = 2525;
+			of.AddSlideShow(ssdSecond);
+			SlideShowDef ssdWeb = new SlideShowDef("Web", "http://localhost/show?a=1&b=2", SlideShowDef.SyncType.Web);
+			ssdWeb.FTPServer = "ftp.localhost";
+			of.AddSlideShow(ssdWeb);
+			Assert.True(of.SaveOptionsFile(strPath));
+
+			ArrayList alShows = new OptionsFile(strPath).SlideShows;
+			Assert.Equal("localhost", ((SlideShowDef)alShows[0]).POP3Server);
+			Assert.Equal(25, ((SlideShowDef)alShows[0]).SMTPPort);
+			Assert.Equal("Fish & <Chips>", ((SlideShowDef)alShows[1]).Name);
+			Assert.Equal("pop.localhost", ((SlideShowDef)alShows[1]).POP3Server);
+			Assert.Equal(2525, ((SlideShowDef)alShows[1]).SMTPPort);
+			Assert.Equal("http://localhost/show?a=1&b=2", ((SlideShowDef)alShows[2]).Address);
+			Assert.Equal("ftp.localhost", ((SlideShowDef)alShows[2]).FTPServer);
+		}
 	}
 }

@@ -24,11 +24,14 @@ namespace SimpleSlideShow.Tests
 
 		public FlickrTests()
 		{
-			// alice publishes the show "Holiday" in her "SimpleSlideShow" set
+			// alice publishes the show "Holiday" in her "SimpleSlideShow" set, with a second Beach
+			// folder below Town and a folder whose name holds markup characters
 			m_strService = Path.Combine(m_strWork, "service");
 			MakePhoto("alice/SimpleSlideShow/Holiday/Beach/a.jpg");
 			MakePhoto("alice/SimpleSlideShow/Holiday/Beach/b.jpg");
 			MakePhoto("alice/SimpleSlideShow/Holiday/c.jpg");
+			MakePhoto("alice/SimpleSlideShow/Holiday/Town/Beach/d.jpg");
+			MakePhoto("alice/SimpleSlideShow/Holiday/Fish & <Chips>/e.jpg");
 			Directory.CreateDirectory(Path.Combine(m_strWork, "store"));
 
 			int nPort = FreeLoopbackPort();
@@ -71,6 +74,8 @@ namespace SimpleSlideShow.Tests
 					g.Clear(Color.SeaGreen);
 				bmp.Save(strFile, ImageFormat.Jpeg);
 			}
+			// Taken in the afternoon
+			File.SetLastWriteTime(strFile, new DateTime(2020, 5, 1, 15, 30, 0));
 		}
 
 		/// <summary>
@@ -132,10 +137,10 @@ namespace SimpleSlideShow.Tests
 			int nNew;
 			string strStatus = RunDialog(Subscribe("Holiday", "Alice"), mfLocal, out nNew);
 
-			Assert.True(nNew == 3, strStatus);
-			Assert.Contains("3 new images to download", strStatus);
+			Assert.True(nNew == 5, strStatus);
+			Assert.Contains("5 new images to download", strStatus);
 			string strStore = Path.Combine(m_strWork, "store");
-			foreach (string strImage in new string[] { "Holiday/Beach/a.jpg", "Holiday/Beach/b.jpg", "Holiday/c.jpg" })
+			foreach (string strImage in new string[] { "Holiday/Beach/a.jpg", "Holiday/Beach/b.jpg", "Holiday/c.jpg", "Holiday/Fish & <Chips>/e.jpg" })
 			{
 				Assert.Equal(File.ReadAllBytes(Path.Combine(m_strService, "alice/SimpleSlideShow", strImage)),
 					File.ReadAllBytes(Path.Combine(strStore, strImage)));
@@ -146,7 +151,16 @@ namespace SimpleSlideShow.Tests
 			Assert.Equal("OK", mfSaved.Status);
 			Assert.Equal(0, mfSaved.DoesShowExist("Holiday"));
 			Assert.Equal(2, mfSaved.GetImagesByFolder("Slide shows\\Holiday\\Beach", false, 0).Count);
-			Assert.Equal(3, mfSaved.GetImagesByFolder("Slide shows\\Holiday", true, 0).Count);
+			Assert.Equal(5, mfSaved.GetImagesByFolder("Slide shows\\Holiday", true, 0).Count);
+			foreach (SimpleImageInfo sii in mfSaved.Images)
+			{
+				Assert.Equal(15, sii.CaptureDate.Hour);
+			}
+			// Each Beach folder sits below its own parent only
+			string strSaved = File.ReadAllText(Path.Combine(m_strWork, "Manifest.xml"));
+			Assert.Contains("fullpath=\"Slide shows\\Holiday\\Town\\Beach\"", strSaved);
+			Assert.DoesNotContain("Holiday\\Beach\\Beach", strSaved);
+			Assert.DoesNotContain("Holiday\\Town\\Beach\\Beach", strSaved);
 		}
 
 		/// <summary>

@@ -191,6 +191,17 @@ namespace SimpleSlideShow.Tests
 			Assert.Null(m_exInTimer);
 			Assert.Equal(new object[] { "Missing show name", "Missing web address (URL)", "Missing email user name",
 				"Missing FTP user name", "Missing Flickr(TM) user name" }, alCaptions.ToArray());
+
+			// An anonymous FTP log on needs only the host
+			Field<RadioButton>(ns, "rbFtp").Checked = true;
+			Field<CheckBox>(ns, "chkAnonymous").Checked = true;
+			Field<TextBox>(ns, "txtFtpHostName").Text = "localhost";
+			System.Windows.Forms.Timer timer = WhenShown(f => f.GetType().Name == "MessageBoxForm", f => { alCaptions.Add(f.Text); f.Close(); }, ex => m_exInTimer = ex);
+			CallHandler(ns, "btnOK_Click");
+			timer.Dispose();
+			Assert.Equal(5, alCaptions.Count);
+			Assert.Equal(DialogResult.OK, ns.DialogResult);
+			Assert.True(ns.ShowDefinition.FTPAnonymous);
 			ns.Close();
 		}
 

@@ -116,7 +116,14 @@ namespace SimpleSlideShow.Tests
 					};
 					timerEval.Start();
 					form = new ViewerForm();
-					form.Show();
+					try
+					{
+						form.Show();
+					}
+					// As in Program.Main: ExitSimpleSlideShow in Load disposes the form before it shows
+					catch (ObjectDisposedException) when (form.IsDisposed)
+					{
+					}
 					WaitFor(() => false, 300);
 					body(form, Field<ViewImage>(form, "viewImage1"));
 				}
@@ -393,6 +400,43 @@ namespace SimpleSlideShow.Tests
 			});
 			Assert.Contains("<DisplayFolderPath>Slide shows</DisplayFolderPath>", File.ReadAllText(strOptions));
 			Assert.True(bIconDisposed);
+		}
+
+		/// <summary>
+		/// While another Viewer holds the single-instance mutex, a second start ends in Load before
+		/// it reads the options or asks for the licence.
+		/// </summary>
+		[Fact]
+		public void SecondStart_WhileAViewerRunsEndsBeforeLoadingAnything()
+		{
+			using (ManualResetEvent evHeld = new ManualResetEvent(false))
+			using (ManualResetEvent evDone = new ManualResetEvent(false))
+			{
+				Thread tFirst = new Thread(() =>
+				{
+					using (Mutex m = new Mutex(true, "SimpleSlideShowViewer"))
+					{
+						evHeld.Set();
+						evDone.WaitOne();
+						m.ReleaseMutex();
+					}
+				});
+				tFirst.Start();
+				evHeld.WaitOne();
+				string strOptions = File.ReadAllText(Path.Combine(m_strAppDir, "Options.xml"));
+				OptionsFile of = null;
+				try
+				{
+					RunViewer((form, vi) => of = Field<OptionsFile>(form, "m_OptionsFile"));
+				}
+				finally
+				{
+					evDone.Set();
+					tFirst.Join();
+				}
+				Assert.Null(of);
+				Assert.Equal(strOptions, File.ReadAllText(Path.Combine(m_strAppDir, "Options.xml")));
+			}
 		}
 
 		/// <summary>

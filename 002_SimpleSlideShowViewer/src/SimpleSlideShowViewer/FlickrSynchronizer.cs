@@ -6,6 +6,8 @@ using FlickrNet;
 using System.IO;
 using System.Diagnostics;
 using System.Threading;
+using System.Globalization;
+using System.Security;
 
 namespace SimpleSlideShowViewer
 {
@@ -192,7 +194,10 @@ namespace SimpleSlideShowViewer
 			ArrayList alDirs = new ArrayList();
 			foreach (string strPath in m_alPaths)
 			{
-				if (strPath.Contains(strDirPath))
+				// The path belongs to the directory when its first nLevel segments, each led by a
+				// backslash as in BuildShowNodes, make the directory's path.
+				string[] arPath = strPath.Split('\\');
+				if (arPath.Length > nLevel && "\\" + String.Join("\\", arPath, 0, nLevel) == strDirPath)
 				{
 					string strNode = GetPathNode(nLevel, strPath);
 					if (strNode != null)
@@ -264,11 +269,11 @@ namespace SimpleSlideShowViewer
 			ArrayList alSubDirs;
 			foreach (string strDir in alDirs)
 			{
-				alSubDirs = GetSubDirs(strDir, nLevel + 1);
+				alSubDirs = GetSubDirs(strRootDir + "\\" + strDir, nLevel + 1);
 				if (alSubDirs.Count > 0)
 				{
 					if (strDir.Length > 0)
-						strXml += "\t\t\t<node text=\"" + strDir + "\" fullpath=\"Slide shows" + strRootDir + "\\" + strDir + "\">\n";
+						strXml += "\t\t\t<node text=\"" + SecurityElement.Escape(strDir) + "\" fullpath=\"Slide shows" + SecurityElement.Escape(strRootDir + "\\" + strDir) + "\">\n";
 					BuildShowNodes(ref strXml, alSubDirs, strRootDir + "\\" + strDir, nLevel + 1);
 					if (strDir.Length > 0)
 					{
@@ -278,7 +283,7 @@ namespace SimpleSlideShowViewer
 				}
 				else if(strDir.Length > 0)
 				{
-					strXml += "\t\t\t<node text=\"" + strDir + "\" fullpath=\"Slide shows" + strRootDir + "\\" + strDir + "\" />\n";
+					strXml += "\t\t\t<node text=\"" + SecurityElement.Escape(strDir) + "\" fullpath=\"Slide shows" + SecurityElement.Escape(strRootDir + "\\" + strDir) + "\" />\n";
 				}
 			}
 
@@ -387,8 +392,8 @@ namespace SimpleSlideShowViewer
 			{
 				if (!IsRelativeImageTitle(ph.Title))
 					continue;
-				strXml += "\t\t\t<Image CaptureDate=\"" + ph.DateTaken.ToString("yyyy:MM:dd hh:mm:ss") + 
-						"\" FlickrUrl=\"" + ph.OriginalUrl + "\">" + ph.Title + "</Image>\n";
+				strXml += "\t\t\t<Image CaptureDate=\"" + ph.DateTaken.ToString(SimpleImageInfo.CaptureDateFormat, CultureInfo.InvariantCulture) + 
+						"\" FlickrUrl=\"" + SecurityElement.Escape(ph.OriginalUrl) + "\">" + SecurityElement.Escape(ph.Title) + "</Image>\n";
 			}
 			strXml += "\t\t</Images>\n";
 			strXml += "\t</ImageFolders>\n";

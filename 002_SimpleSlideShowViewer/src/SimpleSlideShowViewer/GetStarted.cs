@@ -169,12 +169,17 @@ namespace SimpleSlideShowViewer
 		private void GetStarted_Load(object sender, System.EventArgs e)
 		{
 			string rtfBody = GetRTFContent();
+			// The show name is escaped for RTF: backslashes and braces get a backslash, and
+			// characters beyond ASCII become \uN? escapes.
+			string strShowName = "";
+			foreach (char c in m_strShowName)
+				strShowName += (c > 127) ? @"\u" + ((short)c).ToString() + "?" : ((c == '\\' || c == '{' || c == '}') ? @"\" + c : c.ToString());
 
 			// Both placeholders are replaced in each branch, so neither token ever shows in the
 			// dialog.
 			if (m_strShowName.Length != 0)
 			{
-				rtfBody = rtfBody.Replace(@"%AUTOCONFIG%", @"SimpleSlideShow has been automatically configured to receive images from the """ + m_strShowName + @""" slide show! Just click the blue Synchronize button to the left to start receiving your first photos!");
+				rtfBody = rtfBody.Replace(@"%AUTOCONFIG%", @"SimpleSlideShow has been automatically configured to receive images from the """ + strShowName + @""" slide show! Just click the blue Synchronize button to the left to start receiving your first photos!");
 				rtfBody = rtfBody.Replace(@"%NORMAL%", @"");
 			}
 			else
@@ -218,7 +223,8 @@ namespace SimpleSlideShowViewer
 				}
 			}
 
-			return "Getting started content document not found";
+			// The fallback is RTF too, since Load hands the text to the Rtf property.
+			return @"{\rtf1 Getting started content document not found}";
 		}
 		#endregion
 

@@ -268,11 +268,10 @@ namespace SimpleSlideShowViewer
             }
             else if ( rbFtp.Checked )
             {
-                // Check for missing FTP user name in provided account parameters
-                if ( txtFtpUserName.Text.Length == 0 )
+                // Check for missing FTP user name in provided account parameters. An anonymous log
+                // on needs no user name or password, and the remote path is never checked.
+                if ( !chkAnonymous.Checked && txtFtpUserName.Text.Length == 0 )
                 {
-                    // This is shown even when Anonymous is checked: an FTP user name and password
-                    // are always required, while the remote path is never checked.
                     MessageBox.Show(
                         "Please enter the FTP user name of the slide show synchronization server",
                         "Missing FTP user name",
@@ -282,7 +281,7 @@ namespace SimpleSlideShowViewer
                 }
 
                 // Check for missing password in provided FTP account parameters
-                if ( txtFtpPassword.Text.Length == 0 )
+                if ( !chkAnonymous.Checked && txtFtpPassword.Text.Length == 0 )
                 {
                     MessageBox.Show(
                         "Please enter the password for the slide show synchronization FTP server",

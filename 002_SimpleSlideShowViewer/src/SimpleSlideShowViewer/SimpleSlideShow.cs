@@ -716,6 +716,7 @@ namespace SimpleSlideShowViewer
 				if (!_mutex.WaitOne(0, false))
 				{
 					ExitSimpleSlideShow();
+					return;
 				}
 
 				m_strApplicationPath = Application.StartupPath;
@@ -1053,12 +1054,12 @@ namespace SimpleSlideShowViewer
 		private void SetMaximizedSize()
 		{
 			// The form and black cover span the union of all screens, but viewImage1 takes only
-			// the first entry of Screen.AllScreens.
+			// the primary screen.
 			Bounds = m_rcScreen;
 			panelBlackCover.Bounds = m_rcScreen;
 
 			// For slide show mode, only use primary monitor for display
-			viewImage1.Bounds = m_arrcScreens[0];
+			viewImage1.Bounds = Screen.PrimaryScreen.Bounds;
 			viewImage1.AllScreens = m_arrcScreens;
 
 			BringToFront();
@@ -1649,10 +1650,6 @@ namespace SimpleSlideShowViewer
 						}
 					}
 
-					// The flag is reset here, so only the run started by the timer closes every
-					// dialog automatically.
-					m_bAutoSyncing = false;
-
 					// Refresh screen
 					RefreshFolderTree();
 					LoadImageFileNames();
@@ -1690,6 +1687,10 @@ namespace SimpleSlideShowViewer
 					}
 				}
 			}
+
+			// The flag is reset here, also when there is no show to synchronize, so only the run
+			// started by the timer closes every dialog automatically.
+			m_bAutoSyncing = false;
 		}
 
 		private void synchronizeToolStripMenuItem_Click(object sender, System.EventArgs e)
@@ -2114,6 +2115,7 @@ namespace SimpleSlideShowViewer
 				{
 					// Image viewer is not visible, exit
 					ExitSimpleSlideShow();
+					return;
 				}
 
 				RECT rc;
@@ -2142,15 +2144,15 @@ namespace SimpleSlideShowViewer
 										// The icon is centred by subtracting half its size. A
 										// 152x112 preview puts a 48-pixel icon at 76-24 = 52,
 										// 56-24 = 32.
-										g.DrawImage((Bitmap) resources.GetObject("AppIcon2_48"), (rc.right-rc.left)/2-24, (rc.bottom-rc.top)/2-24);
+										using (Bitmap bmp = (Bitmap) resources.GetObject("AppIcon2_48")) g.DrawImage(bmp, (rc.right-rc.left)/2-24, (rc.bottom-rc.top)/2-24);
 										break;
 									case 1:
 										resources = new ComponentResourceManager(typeof(ViewImage));
-										g.DrawImage((Bitmap) resources.GetObject("SyncIcon64"), (rc.right-rc.left)/2-32, (rc.bottom-rc.top)/2-32);
+										using (Bitmap bmp = (Bitmap) resources.GetObject("SyncIcon64")) g.DrawImage(bmp, (rc.right-rc.left)/2-32, (rc.bottom-rc.top)/2-32);
 										break;
 									case 2:
 										resources = new ComponentResourceManager(typeof(ViewImage));
-										g.DrawImage((Bitmap) resources.GetObject("AppIcon48"), (rc.right-rc.left)/2-24, (rc.bottom-rc.top)/2-24);
+										using (Bitmap bmp = (Bitmap) resources.GetObject("AppIcon48")) g.DrawImage(bmp, (rc.right-rc.left)/2-24, (rc.bottom-rc.top)/2-24);
 										break;
 								}
 							}
@@ -2239,7 +2241,7 @@ namespace SimpleSlideShowViewer
 		private void notifyIconSSSViewer_BalloonTipClicked(object sender, System.EventArgs e)
 		{
 			// The click handler tells the two tips apart only by their text.
-			if (notifyIconSSSViewer.BalloonTipText.Contains("new pictures"))
+			if (notifyIconSSSViewer.BalloonTipText.Contains("new picture"))
 			{
 				// User wants to see the new pictures
 				ShowSimpleSlideShow();
@@ -2299,6 +2301,7 @@ namespace SimpleSlideShowViewer
 				// The image is re-saved as a BMP next to the executable and passed to
 				// SystemParametersInfo as the wallpaper file.
 				using (FileStream fsWallpaper = File.Create(Application.StartupPath + "\\Wallpaper.bmp")) bmDesktop.Save(fsWallpaper, ImageFormat.Bmp);
+				bmDesktop.Dispose();
 
 				// Set wallpaper style registry keys to point to new file
 				SetWallpaperStyle();

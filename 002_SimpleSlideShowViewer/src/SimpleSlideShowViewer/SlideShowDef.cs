@@ -1,5 +1,6 @@
 using System;
 using System.Xml;
+using System.Security;
 
 namespace SimpleSlideShowViewer
 {
@@ -298,11 +299,11 @@ namespace SimpleSlideShowViewer
 					nodeTemp = nodeMain.SelectSingleNode("EmailSettings");
 					if (nodeTemp != null)
 					{
-						XmlNode nodeTemp2 = nodeTemp.SelectSingleNode("//POP3Server");
+						XmlNode nodeTemp2 = nodeTemp.SelectSingleNode("POP3Server");
 						if (nodeTemp2 != null)
 							m_strPOP3Server = nodeTemp2.InnerText;
 
-						nodeTemp2 = nodeTemp.SelectSingleNode("//EmailUserName");
+						nodeTemp2 = nodeTemp.SelectSingleNode("EmailUserName");
 						if (nodeTemp2 != null)
 							m_strEmailUserName = nodeTemp2.InnerText;
 
@@ -313,68 +314,72 @@ namespace SimpleSlideShowViewer
 							else
 								m_strEmailPassword = nodeTemp2.InnerText;
 
-						nodeTemp2 = nodeTemp.SelectSingleNode("//UsePOP3SPA");
+						nodeTemp2 = nodeTemp.SelectSingleNode("UsePOP3SPA");
 						if (nodeTemp2 != null)
 							m_bUsePOP3SPA = bool.Parse(nodeTemp2.InnerText);
 
-						nodeTemp2 = nodeTemp.SelectSingleNode("//POP3Port");
+						nodeTemp2 = nodeTemp.SelectSingleNode("POP3Port");
 						if (nodeTemp2 != null)
 							m_nPOP3Port = int.Parse(nodeTemp2.InnerText);
 
-						nodeTemp2 = nodeTemp.SelectSingleNode("//UsePOP3SSL");
+						nodeTemp2 = nodeTemp.SelectSingleNode("UsePOP3SSL");
 						if (nodeTemp2 != null)
 							m_bUsePOP3SSL = bool.Parse(nodeTemp2.InnerText);
 
-						nodeTemp2 = nodeTemp.SelectSingleNode("//SMTPServer");
+						nodeTemp2 = nodeTemp.SelectSingleNode("SMTPServer");
 						if (nodeTemp2 != null)
 							m_strSMTPServer = nodeTemp2.InnerText;
 
-						nodeTemp2 = nodeTemp.SelectSingleNode("//SMTPPort");
+						nodeTemp2 = nodeTemp.SelectSingleNode("SMTPPort");
 						if (nodeTemp2 != null)
 							m_nSMTPPort = int.Parse(nodeTemp2.InnerText);
 						
-						nodeTemp2 = nodeTemp.SelectSingleNode("//UseSMTPSSL");
+						nodeTemp2 = nodeTemp.SelectSingleNode("UseSMTPSSL");
 						if (nodeTemp2 != null)
 							m_bUseSMTPSSL = bool.Parse(nodeTemp2.InnerText);
 
-						nodeTemp2 = nodeTemp.SelectSingleNode("//SMTPAuth");
+						nodeTemp2 = nodeTemp.SelectSingleNode("SMTPAuth");
 						if (nodeTemp2 != null)
 							m_bSMTPAuth = bool.Parse(nodeTemp2.InnerText);
 
-						nodeTemp2 = nodeTemp.SelectSingleNode("//UsePOP3Credentials");
+						nodeTemp2 = nodeTemp.SelectSingleNode("UsePOP3Credentials");
 						if (nodeTemp2 != null)
 							m_bUsePOP3Credentials = bool.Parse(nodeTemp2.InnerText);
 
-						nodeTemp2 = nodeTemp.SelectSingleNode("//SMTPUserName");
+						nodeTemp2 = nodeTemp.SelectSingleNode("SMTPUserName");
 						if (nodeTemp2 != null)
 							m_strSMTPUserName = nodeTemp2.InnerText;
 						
-						nodeTemp2 = nodeTemp.SelectSingleNode("//SMTPPassword");
+						nodeTemp2 = nodeTemp.SelectSingleNode("SMTPPassword");
 						if (nodeTemp2 != null)
 							if (bEncryptedPassword)
 								m_strSMTPPassword = WordSync.GetWord(nodeTemp2.InnerText);
 							else
 								m_strSMTPPassword = nodeTemp2.InnerText;
 
-						nodeTemp2 = nodeTemp.SelectSingleNode("//SendSTARTTLS");
+						nodeTemp2 = nodeTemp.SelectSingleNode("SendSTARTTLS");
 						if (nodeTemp2 != null)
 							m_bSendSTARTTLS = bool.Parse(nodeTemp2.InnerText);
 
-						nodeTemp2 = nodeTemp.SelectSingleNode("//ServerTimeouts");
+						nodeTemp2 = nodeTemp.SelectSingleNode("ServerTimeouts");
 						if (nodeTemp2 != null)
 							m_nServerTimeouts = int.Parse(nodeTemp2.InnerText);
 					}
 				}
-				else if (m_SyncType == SyncType.FTP)
+				else if (m_SyncType == SyncType.FTP || m_SyncType == SyncType.Web)
 				{
 					nodeTemp = nodeMain.SelectSingleNode("FTPSettings");
 					if (nodeTemp != null)
 					{
 						// For FTP shows the server also overwrites Address, replacing the value
-						// read from the Address element above.
+						// read from the Address element above. A Web show keeps its web address.
 						XmlNode nodeTemp2 = nodeTemp.SelectSingleNode("FTPServer");
 						if (nodeTemp2 != null)
-							m_strFTPServer = m_strAddress = nodeTemp2.InnerText;
+						{
+							m_strFTPServer = nodeTemp2.InnerText;
+							if (m_SyncType == SyncType.FTP)
+								m_strAddress = m_strFTPServer;
+						}
 
 						nodeTemp2 = nodeTemp.SelectSingleNode("Anonymous");
 						if (nodeTemp2 != null)
@@ -427,15 +432,15 @@ namespace SimpleSlideShowViewer
 		/// <summary>
 		/// Builds one ShowDef element as text for inclusion in a larger file. Passwords are always
 		/// encoded with WordSync.PutWord, so read the result back with bEncryptedPassword set to
-		/// true. Booleans come out as True or False, which bool.Parse accepts. A null Name or
-		/// Address gives an empty element.
+		/// true. Booleans come out as True or False, which bool.Parse accepts. Text is escaped for
+		/// XML, and a null Name or Address gives an empty element.
 		/// </summary>
 		public string GetXml()
 		{
 			String strXml;
 			strXml =	"		<ShowDef>\n";
-			strXml +=	"			<Name>" + Name + "</Name>\n";
-			strXml +=	"			<Address>" + Address + "</Address>\n";
+			strXml +=	"			<Name>" + SecurityElement.Escape(Name) + "</Name>\n";
+			strXml +=	"			<Address>" + SecurityElement.Escape(Address) + "</Address>\n";
 			strXml +=	"			<Type>" + ShowSyncType.ToString() + "</Type>\n";
 			strXml +=	"			<SyncShow>" + SyncShow.ToString() + "</SyncShow>\n";
 			strXml +=	"			<ViewShow>" + ViewShow.ToString() + "</ViewShow>\n";
@@ -443,18 +448,18 @@ namespace SimpleSlideShowViewer
 			if (ShowSyncType == SlideShowDef.SyncType.Email)
 			{
 				strXml = strXml +	"				<EmailSettings>";
-				strXml +=	"					<POP3Server>" + POP3Server + "</POP3Server>\n";
-				strXml +=	"					<EmailUserName>" + EmailUserName + "</EmailUserName>\n";
+				strXml +=	"					<POP3Server>" + SecurityElement.Escape(POP3Server) + "</POP3Server>\n";
+				strXml +=	"					<EmailUserName>" + SecurityElement.Escape(EmailUserName) + "</EmailUserName>\n";
 				strXml +=	"					<EmailPassword>" + WordSync.PutWord(EmailPassword) + "</EmailPassword>\n";
 				strXml +=	"					<UsePOP3SPA>" + UsePOP3SPA.ToString() + "</UsePOP3SPA>\n";
 				strXml +=	"					<POP3Port>" + POP3Port.ToString() + "</POP3Port>\n";
 				strXml +=	"					<UsePOP3SSL>" + UsePOP3SSL.ToString() + "</UsePOP3SSL>\n";
-				strXml +=	"					<SMTPServer>" + SMTPServer + "</SMTPServer>\n";
+				strXml +=	"					<SMTPServer>" + SecurityElement.Escape(SMTPServer) + "</SMTPServer>\n";
 				strXml +=	"					<SMTPPort>" + SMTPPort.ToString() + "</SMTPPort>\n";
 				strXml +=	"					<UseSMTPSSL>" + UseSMTPSSL.ToString() + "</UseSMTPSSL>\n";
 				strXml +=	"					<SMTPAuth>" + SMTPAuth.ToString() + "</SMTPAuth>\n";
 				strXml +=	"					<UsePOP3Credentials>" + UsePOP3Credentials.ToString() + "</UsePOP3Credentials>\n";
-				strXml +=	"					<SMTPUserName>" + SMTPUserName + "</SMTPUserName>\n";
+				strXml +=	"					<SMTPUserName>" + SecurityElement.Escape(SMTPUserName) + "</SMTPUserName>\n";
 				strXml +=	"					<SMTPPassword>" + WordSync.PutWord(SMTPPassword) + "</SMTPPassword>\n";
 				strXml +=	"					<SendSTARTTLS>" + SendSTARTTLS.ToString() + "</SendSTARTTLS>\n";
 				strXml +=	"					<ServerTimeouts>" + ServerTimeouts.ToString() + "</ServerTimeouts>\n";
@@ -465,11 +470,11 @@ namespace SimpleSlideShowViewer
 					ShowSyncType == SlideShowDef.SyncType.Web)
 			{
 					strXml +=		"				<FTPSettings>\n";
-					strXml +=		"					<FTPServer>" + FTPServer + "</FTPServer>\n";
+					strXml +=		"					<FTPServer>" + SecurityElement.Escape(FTPServer) + "</FTPServer>\n";
 					strXml +=		"					<Anonymous>" + FTPAnonymous.ToString() + "</Anonymous>\n";
-					strXml +=		"					<FTPUserName>" + FTPUserName + "</FTPUserName>\n";
+					strXml +=		"					<FTPUserName>" + SecurityElement.Escape(FTPUserName) + "</FTPUserName>\n";
 					strXml +=		"					<FTPPassword>" + WordSync.PutWord(FTPPassword) + "</FTPPassword>\n";
-					strXml +=		"					<FTPRemotePath>" + FTPRemotePath + "</FTPRemotePath>\n";
+					strXml +=		"					<FTPRemotePath>" + SecurityElement.Escape(FTPRemotePath) + "</FTPRemotePath>\n";
 					strXml +=		"				</FTPSettings>\n";
 			}
 

@@ -128,6 +128,8 @@ namespace SimpleSlideShowViewer
 				if (m_alImageFiles != null)
 				{
 					listViewImages.Clear();
+					// The thumbnails of the previous list are dropped with its items.
+					imageList1.Images.Clear();
 					dlgWait.Show();
 					timerPause.Enabled = true;
 				}
@@ -243,7 +245,10 @@ namespace SimpleSlideShowViewer
                     // ThumbDim 150 and border 2, the size is 148x111 and the top-left corner is
                     // (1,19); the grey outline is drawn over the picture's edge.
                     gBmp.DrawImage(bmpOriginal, new Rectangle(new Point((m_nThumbDim - sizeThumb.Width) / 2, (m_nThumbDim - sizeThumb.Height) / 2), sizeThumb));
-                    gBmp.DrawRectangle(new Pen(new SolidBrush(Color.FromArgb(128, 128, 128)), 1), new Rectangle(new Point((m_nThumbDim - sizeThumb.Width) / 2, (m_nThumbDim - sizeThumb.Height) / 2), sizeThumb));
+                    using (SolidBrush brOutline = new SolidBrush(Color.FromArgb(128, 128, 128)))
+                    using (Pen penOutline = new Pen(brOutline, 1))
+                        gBmp.DrawRectangle(penOutline, new Rectangle(new Point((m_nThumbDim - sizeThumb.Width) / 2, (m_nThumbDim - sizeThumb.Height) / 2), sizeThumb));
+                    gBmp.Dispose();
 
 					return picture;
 				} 
@@ -293,6 +298,8 @@ namespace SimpleSlideShowViewer
 		{
 			listViewImages.Location = new Point(0,0); 
 			listViewImages.Size = new Size(this.Width,this.Height);
+			// The Up/Down and page steps follow the new size.
+			ComputeNumThumbs();
 		}
 		
 		// The user has selected an image to be shown in full-size mode.
