@@ -535,6 +535,15 @@ namespace SimpleSlideShowViewer
 				// get the contents of the image as a stream
 				string strLength = hwsrResp.GetResponseHeader("content-length");
 				stmContent = hwsrResp.GetResponseStream();
+				// A response without a length is read to its end first, which gives the length.
+				if (strLength.Length == 0)
+				{
+					MemoryStream msContent = new MemoryStream();
+					stmContent.CopyTo(msContent);
+					stmContent.Close();
+					strLength = msContent.Length.ToString();
+					stmContent = new MemoryStream(msContent.ToArray());
+				}
 
 				int nRead;
 				int nLength = Int32.Parse(strLength);
