@@ -19,7 +19,6 @@ namespace SimpleSlideShow.Tests
 	{
 		private const string Show = "Family#1b4e28ba-2fa1-11d2-883f-0016d3cca427";
 		private readonly string m_strDir = Path.Combine(Path.GetTempPath(), "sss_sync_" + Guid.NewGuid().ToString("N"));
-		private readonly string m_strServerRoot = ServerRoot;
 		private readonly string m_strName = Guid.NewGuid().ToString("N");
 
 		public SyncTests()
@@ -32,9 +31,9 @@ namespace SimpleSlideShow.Tests
 			Directory.Delete(m_strDir, true);
 			foreach (string strServer in new string[] { "web", "ftp" })
 			{
-				if (Directory.Exists(m_strServerRoot + "/" + strServer + "/" + m_strName))
+				if (Directory.Exists(ServerRoot + "/" + strServer + "/" + m_strName))
 				{
-					Directory.Delete(m_strServerRoot + "/" + strServer + "/" + m_strName, true);
+					Directory.Delete(ServerRoot + "/" + strServer + "/" + m_strName, true);
 				}
 			}
 		}
@@ -159,7 +158,7 @@ namespace SimpleSlideShow.Tests
 		public void Web_DownloadsTheSubscribedShowOverHttp()
 		{
 			StartServers();
-			MakePublisher(m_strServerRoot + "\\web\\" + m_strName, "Beach\\sea", "cake");
+			MakePublisher(ServerRoot + "\\web\\" + m_strName, "Beach\\sea", "cake");
 			SlideShowDef ssd = new SlideShowDef("Family", "http://127.0.0.1:18080/" + m_strName, SlideShowDef.SyncType.Web);
 
 			SynchronizeDialog dlg;
@@ -173,7 +172,7 @@ namespace SimpleSlideShow.Tests
 		public void Ftp_DownloadsTheSubscribedShowWithUserAndPassword()
 		{
 			StartServers();
-			MakePublisher(m_strServerRoot + "\\ftp\\" + m_strName, "Beach\\sea", "cake");
+			MakePublisher(ServerRoot + "\\ftp\\" + m_strName, "Beach\\sea", "cake");
 			SlideShowDef ssd = new SlideShowDef("Family", "127.0.0.1:18021", SlideShowDef.SyncType.FTP);
 			ssd.FTPServer = "127.0.0.1:18021";
 			ssd.FTPRemotePath = "/" + m_strName;
@@ -191,7 +190,7 @@ namespace SimpleSlideShow.Tests
 		{
 			StartServers();
 			// The first new image (harbour) sorts after cake on screen
-			MakePublisher(m_strServerRoot + "\\web\\" + m_strName, "harbour", "cake");
+			MakePublisher(ServerRoot + "\\web\\" + m_strName, "harbour", "cake");
 			OptionsFile of = new OptionsFile(m_strDir + "\\App\\Options.xml");
 			of.ImageStorageFolder = m_strDir + "\\Images";
 			of.SlideShows.Add(new SlideShowDef("Family", "http://127.0.0.1:18080/" + m_strName, SlideShowDef.SyncType.Web));
@@ -214,7 +213,7 @@ namespace SimpleSlideShow.Tests
 		public void Cancel_WhileTheJobRunsStopsItAndClosesTheDialog()
 		{
 			StartServers();
-			MakePublisher(m_strServerRoot + "\\web\\" + m_strName, "cake");
+			MakePublisher(ServerRoot + "\\web\\" + m_strName, "cake");
 			OptionsFile of = new OptionsFile(m_strDir + "\\App\\Options.xml");
 			of.ImageStorageFolder = m_strDir + "\\Images";
 			SynchronizeDialog dlg = new SynchronizeDialog();
@@ -243,13 +242,13 @@ namespace SimpleSlideShow.Tests
 			Assert.Equal(0, dlg.NewImageCount);
 
 			// A manifest naming an image that is not there: the image's error is shown, the rest comes
-			MakePublisher(m_strServerRoot + "\\web\\" + m_strName, "Beach\\sea", "cake");
-			File.Delete(m_strServerRoot + "\\web\\" + m_strName + "\\Desktop1024x768\\" + Show + "\\cake.jpg");
+			MakePublisher(ServerRoot + "\\web\\" + m_strName, "Beach\\sea", "cake");
+			File.Delete(ServerRoot + "\\web\\" + m_strName + "\\Desktop1024x768\\" + Show + "\\cake.jpg");
 			strStatus = RunDialog(ssdWeb, new ManifestFile(m_strDir + "\\App\\Manifest.xml"), "", out dlg);
 			Assert.Contains("404", strStatus);
 			AssertSynchronized(ssdWeb, dlg, "Beach\\sea");
 
-			MakePublisher(m_strServerRoot + "\\ftp\\" + m_strName, "cake");
+			MakePublisher(ServerRoot + "\\ftp\\" + m_strName, "cake");
 			SlideShowDef ssdFtp = new SlideShowDef("Family", "127.0.0.1:18021", SlideShowDef.SyncType.FTP);
 			ssdFtp.FTPServer = "127.0.0.1:18021";
 			ssdFtp.FTPRemotePath = m_strName;
